@@ -1,0 +1,268 @@
+namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
+{
+    using EvriRen.Modules.LanraVexnews.Library;
+    using EvriRen.Modules.LanraVexNews.CustomFields;
+    using System;
+
+    public partial class CustomFieldsManager : AdminModuleBase
+    {
+        bool SaveControlOptions(CFControlType cfType)
+        {
+
+            try
+            {
+                switch (cfType)
+                {
+                    case CFControlType.Label:
+                        // no any settings to save
+                        break;
+
+                    case CFControlType.Date:
+                        currentField.Options = 
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null), 
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),                                
+                                new System.Xml.Linq.XElement("newsDateField", ddlNewsDateField.SelectedValue),
+                                new System.Xml.Linq.XElement("showTime", cbNewsDateShowTime.Checked.ToString().ToLower())
+                        ));
+
+                        break;
+
+                    case CFControlType.Address:
+
+                        break;
+
+                    case CFControlType.Time:
+
+                        break;
+
+                    case CFControlType.CurrencySearchRange:
+
+                        break;
+
+                    case CFControlType.CurrencyWithListUnitSearchRange:
+
+                        break;
+
+                    case CFControlType.NumberSearchRange:
+
+                        break;
+
+                    case CFControlType.DateSearchRange:
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("showTime", cbShowTimePicker.Checked.ToString().ToLower())
+                        ));
+
+                        break;
+
+                    case CFControlType.DateTimeSearchRange:
+
+                        break;
+
+                    case CFControlType.Switch:
+
+                        break;
+
+                    case CFControlType.Currency:
+                        int digits;
+                        if (!(int.TryParse(tbxCurrencyDecimalDigits.Text, out digits) && digits >= 0 && digits <= 4))
+                        {
+                            lblSaveInfo.Text = "Incorrect value of Decimal Displays";
+                            return false;
+                        }
+
+                        decimal stepDecimal = 0.01M;
+                        if (!decimal.TryParse(tbRangeSearchStepDecimal.Text, System.Globalization.NumberStyles.Currency, System.Globalization.CultureInfo.InvariantCulture, out stepDecimal))
+                            stepDecimal = 0.01M;
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null), 
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("decimalDigits", digits.ToString()),
+                                new System.Xml.Linq.XElement("step", stepDecimal.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)) 
+                        ));
+
+                        break;
+
+                    case CFControlType.Number:
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("multilinetextbox", cbMultiLineTextBox.Checked.ToString().ToLower())
+                        ));
+                        break;
+
+                    case CFControlType.NumberRange:
+
+                        decimal stepDecimal1 = new decimal(.01);
+                        if (!decimal.TryParse(tbRangeSearchStepDecimal.Text, System.Globalization.NumberStyles.Currency, System.Globalization.CultureInfo.InvariantCulture, out stepDecimal1))
+                        {
+                            break;
+                        }
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("step", stepDecimal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))
+                        ));
+                        break;
+
+                    case CFControlType.NumberIntRange:
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("step", tbRangeSearchStepInteger.Text.ToString().ToLower())
+                        ));
+
+                        break;
+
+                    case CFControlType.MultiCheckboxes:
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),                                
+                                new System.Xml.Linq.XElement("search", new System.Xml.Linq.XElement(
+                                    "viewType", rblSearchMultiCheckBoxViewType.SelectedValue))
+                        ));
+
+                        break;
+
+                    case CFControlType.MultiSelectBox:
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("search", new System.Xml.Linq.XElement(
+                                    "viewType", rblSearchMultiCheckBoxViewType.SelectedValue))
+                        ));
+
+                        break;
+
+                    case CFControlType.Options:
+
+                        break;
+
+                    case CFControlType.CheckBox:
+
+                        break;
+
+                    case CFControlType.RadioButtonOptions:
+
+                        break;
+
+                    case CFControlType.DropDownListOptions:
+
+                        break;
+
+                    case CFControlType.YouTubeVideo:
+
+                        break;
+
+                    case CFControlType.YouTubeVideoList:
+
+                        break;
+
+                    case CFControlType.Hyperlink:
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("openLinkInNewWindow", cbHyperLinkOpenLinkInNewWindow.Checked)                               
+                        ));
+
+                        break;
+
+                    case CFControlType.HyperlinkList:
+
+                        break;
+
+                    case CFControlType.SingleLineTextBox:
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("highlightWordBeginning", cbSearchFieldAutocomplete.Checked.ToString().ToLower())
+                        ));
+
+                        break;
+
+                    case CFControlType.HtmlEditor:
+
+                        break;
+
+                    case CFControlType.PrivateHTMLEditor:
+
+                        break;
+
+                    case CFControlType.UploadAttachments:
+
+                        int uploadFileSize;
+                        string[] typeList;
+
+                        if (!(int.TryParse(tbxUploadFileSizeLimit.Text, out uploadFileSize) && uploadFileSize > 0))
+                        {
+                            lblSaveInfo.Text = "Incorrect value of Upload File Size";
+                            return false;
+                        }
+
+                        typeList = tbxFileTypes.Text.Trim().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (typeList.Length < 1)
+                        {
+                            lblSaveInfo.Text = "Incorrect value of File Types";
+                            return false;
+                        }
+
+                        System.Xml.Linq.XElement fileTypeXmlElement = new System.Xml.Linq.XElement("fileTypes");
+                        foreach (string fileType in typeList)
+                            fileTypeXmlElement.Add(new System.Xml.Linq.XElement(fileType));
+
+                        currentField.Options =
+                            new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
+                            new System.Xml.Linq.XElement(
+                                "settings",
+                                new System.Xml.Linq.XAttribute("mode", "1.0"),
+                                new System.Xml.Linq.XElement("contentType", rblUploadContentType.SelectedValue),
+                                new System.Xml.Linq.XElement("maxFileSize", uploadFileSize.ToString()),
+                                fileTypeXmlElement 
+                        ));
+
+                        break;
+
+                    default:
+                        break;
+                }
+
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+
+    }
+}
