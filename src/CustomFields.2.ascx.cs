@@ -12,15 +12,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.Script.Serialization;
 using System.ComponentModel;
 
-using DotNetNuke.Common;
-using DotNetNuke.Common.Utilities;
-using DotNetNuke.Entities.Modules.Actions;
-using DotNetNuke.Entities.Modules;
-using DotNetNuke.Services.Exceptions;
-using DotNetNuke.Services.FileSystem;
 
 using EvriRen.Modules.LanraVexnews.Library;
-using EvriRen.Modules.LanraVexnews.CustomFields;
 
 namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 {
@@ -30,7 +23,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         private enum PageType
         {
             Add = 0,
-            Edit = 1
+            Edit = 1,
+            Single = 2
         }
 
         #region Conditional Update Panel Support

@@ -6,15 +6,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.Security;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Security.Roles;
 using System.Data;
-using EvriRen.Modules.LanraVexNews.NewsConfiguration;
 using EvriRen.Modules.LanraVexNews.CustomFields;
-using EvriRen.Modules.LanraVexNews.NewsInterfaces;
-using EvriRen.Modules.LanraVexNews.ControlExtender;
-using DotNetNuke.Services.FileSystem;
 using EvriRen.Modules.LanraVexNews;
-using DotNetNuke.Common.Utilities;
 
 namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 {

@@ -4,12 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using EvriRen.Modules.LanraVexnews.Library;
-using DotNetNuke.Entities.Tabs;
-using DotNetNuke.Entities.Portals;
-using DotNetNuke.Services.Localization;
-using DotNetNuke.Services.Exceptions;
-using DotNetNuke.Services.Localization;
-using DotNetNuke.Entities.Users;
 
 
 namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
@@ -31,7 +25,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             int.TryParse(ddlSelectPerentElement.SelectedValue, out parentId);
                         }
 
-                        CustomFieldsDB.ExchangeMultiElementsPositions(1, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex(),parentId!=0 ? (System.Nullable<int>)parentId:null);
+                        CustomFieldsDB.ExchangeMultiElementsPositions(true, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex(),parentId!=0 ? (System.Nullable<int>)parentId:null);
                         gvChildeParentElements.DataBind();
                         break;
                     }
@@ -43,7 +37,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             int.TryParse(ddlSelectPerentElement.SelectedValue, out parentId);
                         }
 
-                        CustomFieldsDB.ExchangeMultiElementsPositions(0, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex(),parentId!=0 ? (System.Nullable<int>)parentId:null);
+                        CustomFieldsDB.ExchangeMultiElementsPositions(false, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex(),parentId!=0 ? (System.Nullable<int>)parentId:null);
                         gvChildeParentElements.DataBind();
                         break;
                     }

@@ -6,16 +6,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using DotNetNuke.Entities.Host;
-using DotNetNuke.Entities.Modules;
-using DotNetNuke.Entities.Portals;
-using DotNetNuke.Entities.Users;
-using DotNetNuke.Entities.Tabs;
-using DotNetNuke.Security;
-using DotNetNuke.Security.Roles;
-using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Services.Installer;
 using System.Data;
 using EvriRen.Modules.LanraVexnews.Library;
 
@@ -275,7 +266,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     case CFControlType.TextBox:
                     case CFControlType.DateTime:
-                    case CFControlType.Number:
+                    case CFControlType.Money:
                     case CFControlType.Short_Integer:
                     case CFControlType.Decimal:
                         pnlOrderable.Visible = true;

@@ -8,27 +8,6 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 	public partial class CustomFieldsManager : AdminModuleBase
 	{
 
-		protected TextBox tbxCurrencyDecimalDigits;
-		protected RadioButtonList rblSearchMultiCheckBoxViewType;
-		protected RadioButtonList rblSearchExtensionType;
-		protected RadioButtonList rblCalculateFromDB;
-		protected TextBox tbxFromValue;
-		protected TextBox tbxToValue;
-		protected Panel pnlRangeSearchFromToManual;
-		protected TextBox tbRangeSearchStepInteger;
-		protected TextBox tbRangeSearchStepDecimal;
-		protected Panel pnlRangeSearch;
-		protected Panel pnlIsSearchableExtensions;
-		protected CheckBox cbHyperLinkOpenLinkInNewWindow;
-		protected CheckBox cbShowTimePicker;
-		protected DropDownList ddlNewsDateField;
-		protected CheckBox cbNewsDateShowTime;
-		protected CheckBox cbSearchFieldAutocomplete;
-		protected RadioButtonList rblUploadContentType;
-		protected TextBox tbxUploadFileSizeLimit;
-		protected TextBox tbxFileTypes;
-		protected CheckBox cbMultiLineTextBox;
-		private CustomFieldsController.CustomField currentField;
 
 		private bool LoadControlOptions(CFControlType thisCFFieldControlType)
 		{

@@ -4,11 +4,8 @@ using System.Data;
 using System.Web.UI.WebControls;
 
 using EvriRen.Modules.LanraVexnews.Library;
-using EvriRen.Modules.LanraVexnews.Library.UI;
-using EvriRen.Modules.LanraVexnews.Library.UI.Controls;
 
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Common.Utilities;
 namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 {
     public partial class CustomFieldsManager : AdminModuleBase

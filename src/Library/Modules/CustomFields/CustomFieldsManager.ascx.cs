@@ -7,14 +7,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using DotNetNuke.Entities.Host; // Host configuration
-using DotNetNuke.Common;
-using DotNetNuke.Common.Utilities;
 using DotNetNuke.Services.Localization;
 using EvriRen.Modules.LanraVexnews.Library;
 using EvriRen.Modules.LanraVexNews.CustomFields;
-using EvriRen.Modules.LanraVexNews.CustomFields.Data;
-using EvriRen.Modules.LanraVexNews.CustomFields.Library;
 using DotNetNuke.UI.UserControls;
 
 namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
@@ -289,15 +284,36 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             ViewState["_sessionID"] = value;
         }
 
+        // the form now edits the custom field with this id (0: a new field)
+        private void ResetFields(int customFieldId)
+        {
+            SetPageIndex(customFieldId);
+            if (customFieldId == 0)
+                currentField = new CustomFieldsController.CustomField();
+        }
+
+        // the field just inserted is the one the form edits from now on
+        private void UpdateProperTabModuleIDField(int customFieldId)
+        {
+            SetPageIndex(customFieldId);
+        }
+
+        private static int CompareListItemTexts(ListItem x, ListItem y)
+        {
+            return string.Compare(x.Text, y.Text, StringComparison.CurrentCulture);
+        }
+
         #endregion
 
         #region Page Public variables
 
         PageType CurrentPageType;
         bool IsFieldLoaded;
-        List<ListItem> LanguageItems;
-        CustomFieldsController.CustomField currentField;
-        List<ListItem> ParentElementItems;
+        List<ListItem> LanguageItems = new List<ListItem>();
+        CustomFieldsController.CustomField currentField = new CustomFieldsController.CustomField();
+        List<ListItem> ParentElementItems = new List<ListItem>();
+        Dictionary<string, string> AsagEuijf;
+        Comparison<ListItem> AscendingItemComparison;
         string ControlTitle;
 
         Dictionary<string, string> viewsAndControlKeys;

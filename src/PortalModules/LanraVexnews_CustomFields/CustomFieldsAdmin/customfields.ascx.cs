@@ -4,16 +4,9 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using DotNetNuke.Entities;
-using DotNetNuke.Entities.Portals;
-using DotNetNuke.Entities.Tabs;
-using DotNetNuke.Entities.Modules;
 using DotNetNuke.Services.Localization;
 using EvriRen.Modules.LanraVexnews.Library;
-using EvriRen.Modules.LanraVexnews.Library.BusinessLogic;
-using EvriRen.Modules.LanraVexnews.Library.WorkFlow;
 using EvriRen.Modules.LanraVexNews.CommonHelper;
-using DotNetNuke.Security;
 using System.Data;
 
 namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
@@ -60,7 +53,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 case CFControlType.Currency:
                                     isOk = CheckNumericRange(false);
                                     break;
-                                case CFControlType.Date:
+                                case CFControlType.DataTime:
                                     isOk = CheckDateRange();
                                     break;
                             }

@@ -5,17 +5,7 @@ using System.Text;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using EvriRen.Modules.LanraVexnews;
-using DotNetNuke.Entities.Modules.Actions;
-using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Services.Localization;
-using DotNetNuke;
-using DotNetNuke.Security;
-using DotNetNuke.Security.Permissions;
-using DotNetNuke.Entities.Portals;
-using DotNetNuke.Entities.Users;
-using EvriRen.Modules.LanraVexNews.Addons;
-using EvriRen.Modules.LanraVexNews.Addons.ImportExport;
 using System.IO;
 using System.Xml;
 

@@ -8,11 +8,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using EvriRen.Modules.LanraVexNews.CustomFields;
-using DotNetNuke.Entities.Portals;
 using EvriRen.Modules.LanraVexNews;
-using DotNetNuke.Common.Utilities;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.Services.Personalization;
 using System.Web.UI.WebControls.Expressions;
 
 namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
