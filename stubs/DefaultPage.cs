@@ -22,7 +22,7 @@ namespace DotNetNuke.Framework
             string src = string.IsNullOrEmpty(key) ? ConfigurationManager.AppSettings["DefaultControl"] : ConfigurationManager.AppSettings["ControlKey." + key.ToLowerInvariant()];
             if (string.IsNullOrEmpty(src))
             {
-                ModulePane.Controls.Add(new Literal { Text = "<p class=\"Normal\">The module part '" + Server.HtmlEncode(key) + "' is not installed on this site.</p>" });
+                ModulePane.Controls.Add(new Literal { Text = "<p class=\"Normal\">The module part '" + Server.HtmlEncode(key ?? "view") + "' is not installed on this site.</p>" });
                 return;
             }
             module = (PortalModuleBase)LoadControl(src);

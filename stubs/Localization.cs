@@ -18,7 +18,7 @@ namespace DotNetNuke.Services.Localization
                 return null;
             if (!key.Contains("."))
                 key += ".Text";
-            string path = HostingEnvironment.MapPath(resourceFile);
+            string path = HostingEnvironment.MapPath(resourceFile.EndsWith(".resx") ? resourceFile : resourceFile + ".resx");
             var cacheKey = "resx:" + path;
             var strings = HttpRuntime.Cache[cacheKey] as Dictionary<string, string>;
             if (strings == null)

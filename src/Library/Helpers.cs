@@ -141,7 +141,7 @@ namespace EvriRen.Modules.LanraVexNews
         public static string GenerateHTML(SettingsController.NewsPortalSettings portalSettings, int moduleId, int tabId, UserInfo user,
             bool showAdminButtons, bool showCustomFields, bool showSettings, string selected, string controlPath, bool adminNoSkinUrl, string customResxFolder)
         {
-            string resourceFile = controlPath + "App_LocalResources/CustomFieldsManager.ascx.resx";
+            string resourceFile = controlPath + "App_LocalResources/CustomFieldsManager.ascx";
             var buttons = new List<string>();
             buttons.Add(Button(DotNetNuke.Common.Globals.NavigateURL(tabId, ""), Localization.GetString("topButtonNews", resourceFile)));
             if (showAdminButtons && showCustomFields)

@@ -326,7 +326,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                      && !string.IsNullOrEmpty(ddlSearchFields.SelectedValue)
                      && Convert.ToInt16(ddlSearchFields.SelectedValue) == 301)
             {
-                IncludeJavaScript = "<script type=\"text/javascript\"> var treeDispose = \"" + tvAuthorAndGroupSelection.ClientID + "\"; </script>";
+                IncludeJavaScript = " var treeDispose = \"" + tvAuthorAndGroupSelection.ClientID + "\"; ";
             }
 
             //update buttons
