@@ -97,7 +97,7 @@
                 <asp:TemplateField>
                     <ItemTemplate>
                         <asp:LinkButton ID="lbEditCustomField" runat="server" CommandName="Edit" CommandArgument='<%# Eval("CustomFieldID") %>' resourcekey="cmdEdit" Text="Edit" />
-                        <asp:LinkButton ID="lbDeleteCustomField" runat="server" CommandName="Delete" CommandArgument='<%# Eval("CustomFieldID") %>' resourcekey="cmdDelete" Text="Delete" />
+                        <asp:LinkButton ID="lbDeleteCustomField" runat="server" CommandName="Delete" resourcekey="cmdDelete" Text="Delete" />
                     </ItemTemplate>
                 </asp:TemplateField>
             </Columns>

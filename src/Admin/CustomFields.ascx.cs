@@ -23,8 +23,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),                                
-                                new System.Xml.Linq.XElement("newsDateField", ddlNewsDateField.SelectedValue),
-                                new System.Xml.Linq.XElement("showTime", cbNewsDateShowTime.Checked.ToString().ToLower())
+                                new System.Xml.Linq.XElement("ChangeDateField", ddlNewsDateField.SelectedValue),
+                                new System.Xml.Linq.XElement("ShowTimePicker", cbNewsDateShowTime.Checked.ToString().ToLower())
                         ));
 
                         break;
@@ -56,7 +56,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("showTime", cbShowTimePicker.Checked.ToString().ToLower())
+                                new System.Xml.Linq.XElement("ShowTimePicker", cbShowTimePicker.Checked.ToString().ToLower())
                         ));
 
                         break;
@@ -86,8 +86,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("decimalDigits", digits.ToString()),
-                                new System.Xml.Linq.XElement("step", stepDecimal.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)) 
+                                new System.Xml.Linq.XElement("CurrencyDecimalDigits", digits.ToString()),
+                                new System.Xml.Linq.XElement("RangeSearchStepDecimal", stepDecimal.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)) 
                         ));
 
                         break;
@@ -98,7 +98,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("multilinetextbox", cbMultiLineTextBox.Checked.ToString().ToLower())
+                                new System.Xml.Linq.XElement("MultiLineTextBox", cbMultiLineTextBox.Checked.ToString().ToLower())
                         ));
                         break;
 
@@ -115,7 +115,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("step", stepDecimal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))
+                                new System.Xml.Linq.XElement("RangeSearchStepDecimal", stepDecimal1.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))
                         ));
                         break;
 
@@ -126,7 +126,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("step", tbRangeSearchStepInteger.Text.ToString().ToLower())
+                                new System.Xml.Linq.XElement("RangeSearchStepInteger", tbRangeSearchStepInteger.Text.ToString().ToLower())
                         ));
 
                         break;
@@ -138,8 +138,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),                                
-                                new System.Xml.Linq.XElement("search", new System.Xml.Linq.XElement(
-                                    "viewType", rblSearchMultiCheckBoxViewType.SelectedValue))
+                                new System.Xml.Linq.XElement("RangeSearchFieldSeparator", new System.Xml.Linq.XElement(
+                                    "ViewType", rblSearchMultiCheckBoxViewType.SelectedValue))
                         ));
 
                         break;
@@ -151,8 +151,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("search", new System.Xml.Linq.XElement(
-                                    "viewType", rblSearchMultiCheckBoxViewType.SelectedValue))
+                                new System.Xml.Linq.XElement("RangeSearchFieldSeparator", new System.Xml.Linq.XElement(
+                                    "ViewType", rblSearchMultiCheckBoxViewType.SelectedValue))
                         ));
 
                         break;
@@ -188,7 +188,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("openLinkInNewWindow", cbHyperLinkOpenLinkInNewWindow.Checked)                               
+                                new System.Xml.Linq.XElement("ConvertFromString", cbHyperLinkOpenLinkInNewWindow.Checked)                               
                         ));
 
                         break;
@@ -204,7 +204,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("highlightWordBeginning", cbSearchFieldAutocomplete.Checked.ToString().ToLower())
+                                new System.Xml.Linq.XElement("SearchAutoComplete", cbSearchFieldAutocomplete.Checked.ToString().ToLower())
                         ));
 
                         break;
@@ -235,7 +235,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             return false;
                         }
 
-                        System.Xml.Linq.XElement fileTypeXmlElement = new System.Xml.Linq.XElement("fileTypes");
+                        System.Xml.Linq.XElement fileTypeXmlElement = new System.Xml.Linq.XElement("FileTypes");
                         foreach (string fileType in typeList)
                             fileTypeXmlElement.Add(new System.Xml.Linq.XElement(fileType));
 
@@ -244,8 +244,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("contentType", rblUploadContentType.SelectedValue),
-                                new System.Xml.Linq.XElement("maxFileSize", uploadFileSize.ToString()),
+                                new System.Xml.Linq.XElement("FileContentType", rblUploadContentType.SelectedValue),
+                                new System.Xml.Linq.XElement("FileSizeLimit", uploadFileSize.ToString()),
                                 fileTypeXmlElement 
                         ));
 

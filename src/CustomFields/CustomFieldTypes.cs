@@ -12,8 +12,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
         MultiControls = 3, MultiControl = 3, MultiSelectFields = 3,
         Portal = 4, PortalSpecific = 4,
         SearchFields = 5, SpecialData = 5, SearchPanel = 5,
-        Special = 6, CustomFiled = 6,
-        Container = 7
+        Special = 6, CustomFiled = 6, Container = 6
     }
 
     /// <summary>
@@ -44,9 +43,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
         DropDownListText = 22,
         CheckBoxList = 23, MC_CheckBoxList = 23, MC_MultiSelect = 23, MultiCheckboxes = 23, checklist = 23,
         SQLdatasource = 24,
-        Container = 25,
         // upload field
-        Special = 26, UploadAttachments = 26, file = 26,
+        Special = 25, UploadAttachments = 25, file = 25, Container = 25,
         // types of the news module that this screen does not create
         Label = 40, Address = 41, Time = 42, CurrencySearchRange = 43, CurrencyWithListUnitSearchRange = 44,
         NumberSearchRange = 45, DateTimeSearchRange = 46, Switch = 47, Options = 48, RadioButtonOptions = 49,

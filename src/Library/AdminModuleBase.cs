@@ -15,7 +15,7 @@ namespace EvriRen.Modules.LanraVexnews.Library
         public const string ZERO = "0";
 
         /// <summary>value of each CFFieldType in the field type list</summary>
-        public static readonly int[] FIELD_TYPES = { 0, 1, 2, 3, 4, 5, 6, 7 };
+        public static readonly int[] FIELD_TYPES = { 0, 1, 2, 3, 4, 5, 6 };
 
         public const string CUSTOM_FIELDS_CONTROL_KEY = "customfields";
 

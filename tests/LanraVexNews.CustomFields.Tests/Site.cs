@@ -142,9 +142,9 @@ namespace LanraVexNews.CustomFields.Tests
         /// <summary>The name of the form field whose id ends with the control's id</summary>
         public string Name(string id)
         {
-            Match m = Regex.Match(Html, "name=\"([^\"]*)\"[^>]*id=\"[^\"]*" + id + "\"");
-            Assert.True(m.Success, "no control " + id);
-            return m.Groups[1].Value;
+            Match tag = Regex.Match(Html, "<(input|select|textarea)[^>]* id=\"[^\"]*_" + id + "(_\\d+)?\"[^>]*>");
+            Assert.True(tag.Success, "no control " + id);
+            return Attribute(tag.Value, "name");
         }
 
         public Browser Set(string id, string value)

@@ -126,7 +126,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 		{
 			tbxFromValue.Text = String.Empty;
 			tbxToValue.Text = String.Empty;
-			rblCalculateFromDB.SelectedValue = "1";
+			rblCalculateFromDB.SelectedValue = "0";
 
 			//BIND search settings of of the item to the front end item
 			if (GetPageIndex() != 0)
@@ -136,24 +136,24 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     pnlIsSearchableExtensions.Visible = true;
 					if (currentField.RangeSource == null)
 					{
-						rblSearchExtensionType.SelectedValue = "1";
+						rblSearchExtensionType.SelectedValue = "0";
 						pnlRangeSearch.Visible = false;
 					}
 					else if (!(bool)currentField.RangeSource)
 					{
-						rblSearchExtensionType.SelectedValue = "2";
+						rblSearchExtensionType.SelectedValue = "1";
 						pnlRangeSearch.Visible = false;
 
-						rblCalculateFromDB.SelectedValue = "1";
+						rblCalculateFromDB.SelectedValue = "0";
 						pnlRangeSearch.Visible = true;
 						pnlRangeSearchFromToManual.Visible = false;
 					}
 					else if (currentField.RangeSource == true)
 					{
-						rblSearchExtensionType.SelectedValue = "2";
+						rblSearchExtensionType.SelectedValue = "1";
 						pnlRangeSearch.Visible = false;
 
-						rblCalculateFromDB.SelectedValue = "2";
+						rblCalculateFromDB.SelectedValue = "1";
 						pnlRangeSearch.Visible = true;
 						pnlRangeSearchFromToManual.Visible = true;
 
@@ -178,7 +178,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 				{
           pnlIsSearchableExtensions.Visible = false;
 					//reset to default if not searchable 
-					rblSearchExtensionType.SelectedValue = "1";
+					rblSearchExtensionType.SelectedValue = "0";
 				}
 			}
 		}

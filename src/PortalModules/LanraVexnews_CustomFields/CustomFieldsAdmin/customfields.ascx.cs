@@ -150,11 +150,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 return isOk;
             }
 
-            if (!string.IsNullOrEmpty(tbxFromValue.Text))
+            if (string.IsNullOrEmpty(tbxFromValue.Text))
             {
                 fromValue = 0;
             }
-            if (!string.IsNullOrEmpty(tbxToValue.Text))
+            if (string.IsNullOrEmpty(tbxToValue.Text))
             {
                 toValue = 0;
             }

@@ -51,7 +51,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void rblCalculateFromDB_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (rblCalculateFromDB.SelectedValue == "True")
+            if (rblCalculateFromDB.SelectedValue == "1")
             {
                 pnlRangeSearchFromToManual.Visible = true;
             }
@@ -69,8 +69,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 ddlCurrencySimbol.Enabled = true;
                 ddlCurrencySimbol.Items.Clear();
                 ddlCurrencySimbol.DataSource = GetCulturesForCurrency(ddlMoneyDefSelect.SelectedValue);
-                ddlCurrencySimbol.DataValueField = "CurrencySimbolID";
-                ddlCurrencySimbol.DataTextField = "Code";
+                ddlCurrencySimbol.DataValueField = "Value";
+                ddlCurrencySimbol.DataTextField = "Text";
                 ddlCurrencySimbol.DataBind();
             }
             else
@@ -102,7 +102,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void btnSaveField_Click(object sender, EventArgs e)
         {
-            this.SaveCustomField(false, false);
+            if (!this.SaveCustomField(false, false))
+                return;
 
             var ct = (CFControlType)currentField.ControlTypeID;
 
@@ -153,7 +154,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         {
             tbxToken.Text = tbxToken.Text.RemoveEmptySpaceStripTabsAndNewlines();
 
-            lblCheckToken.Text = CustomFieldsDB.CheckTokenAveilibility(tbxToken.Text, this.PortalId) ? (DotNetNuke.Services.Localization.Localization.GetString("TokenNotAveilible", LocalResourceFile)) : (DotNetNuke.Services.Localization.Localization.GetString("TokenAveilible", LocalResourceFile));
+            lblCheckToken.Text = !CustomFieldsDB.CheckTokenAveilibility(tbxToken.Text, this.PortalId) ? (DotNetNuke.Services.Localization.Localization.GetString("TokenNotAveilible", LocalResourceFile)) : (DotNetNuke.Services.Localization.Localization.GetString("TokenAveilible", LocalResourceFile));
             lblCheckToken.CssClass = "LanraVexnewsOK";
         }
 
@@ -414,12 +415,13 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     this.LoadCustomField(Convert.ToInt32(e.CommandArgument));
                 }
-                else if (e.CommandName == "Remove")
+                else if (e.CommandName == "Delete")
                 {
-                    CustomFieldsDB.DeleteOrderByItems(Convert.ToInt32(e.CommandArgument));
+                    int customFieldId = Convert.ToInt32(gvListOfCustomFields.DataKeys[((GridViewRow)((Control)e.CommandSource).NamingContainer).RowIndex].Value);
+                    CustomFieldsDB.DeleteOrderByItems(customFieldId);
 
                     //if any cffiles are assigned assigend remove those files (source)
-                    List<CFFileUploadInfo> columns = CustomFieldsDB.GetCFFileUploadFileNamesByCustomFieldID(Convert.ToInt32(e.CommandArgument));
+                    List<CFFileUploadInfo> columns = CustomFieldsDB.GetCFFileUploadFileNamesByCustomFieldID(customFieldId);
                     if (columns.Count > 0)
                     {
                         string filesDir;

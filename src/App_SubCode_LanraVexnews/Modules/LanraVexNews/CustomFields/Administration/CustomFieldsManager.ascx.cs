@@ -97,6 +97,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 if (!(isUpdate && tbxToken.Text == currentField.Token))
                 {
                     lblSaveInfo.Text = Localization.GetString("TokeAlreadyExistsInCF.ErrorMessage", base.LocalResourceFile); 
+                    return false;
                 }
             }
 
@@ -199,7 +200,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                             break;
                         case CFControlType.Money:
-                            if (ddlMoneyDefSelect.SelectedValue != "00")
+                            if (ddlMoneyDefSelect.SelectedValue != "0")
                             {
                                 if (string.IsNullOrEmpty(tbxDefaultValue.Text))
                                 {
@@ -579,14 +580,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 if (rblIsParentOrChilde.SelectedValue == "childField")
                 {
                     currentField.IsChilde = true;
-                    if (ddlParentCFSelect.SelectedValue != null && ddlParentCFSelect.SelectedValue != "00")
+                    if (ddlParentCFSelect.SelectedValue != null && ddlParentCFSelect.SelectedValue != "0")
                     {
                         currentField.CommonDataID = null;
                     }
                 }
-                else if (rblIsParentOrChilde.SelectedValue == "00")
+                else if (rblIsParentOrChilde.SelectedValue == "0")
                 {
-                    if (rblStandardTypeSourceSelect.SelectedValue == "00")
+                    if (rblStandardTypeSourceSelect.SelectedValue == "0")
                     {
                         currentField.IsChilde = false;
                     }
@@ -606,7 +607,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         private void ResetMultiElementParent(bool shouldClearMultiElements)
         {
-            if (shouldClearMultiElements || (currentField.IsChilde && this.rblIsParentOrChilde.SelectedValue == "00"))
+            if (shouldClearMultiElements || (currentField.IsChilde && this.rblIsParentOrChilde.SelectedValue == "0"))
             {
                 currentField.IsChilde = false;
 
