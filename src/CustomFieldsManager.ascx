@@ -172,7 +172,7 @@
                 </table>
             </asp:Panel>
             <asp:Label ID="lblMultiElementsMainInfo" runat="server" />
-            <asp:Panel ID="pnlStandardTypeSourceSelect" runat="server" Visible="false">
+            <asp:Panel ID="pnlStandardTypeSourceSelect" runat="server">
                 <asp:RadioButtonList ID="rblStandardTypeSourceSelect" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="rblStandardTypeSourceSelect_SelectedIndexChanged">
                     <asp:ListItem Value="0" Selected="True" resourcekey="rbStandardElements">Standard elements</asp:ListItem>
                     <asp:ListItem Value="1" resourcekey="rbPortalCommonData">Portal common data</asp:ListItem>
@@ -221,7 +221,7 @@
                                     </asp:TemplateField>
                                     <asp:TemplateField HeaderText="hdrElement">
                                         <ItemTemplate><%# Eval("Text") %></ItemTemplate>
-                                        <EditItemTemplate><asp:TextBox ID="txtLocName" runat="server" Text='<%# Eval("Text") %>' MaxLength="300" /></EditItemTemplate>
+                                        <EditItemTemplate><asp:TextBox ID="txtLocName" runat="server" Text='<%# Bind("Text") %>' MaxLength="300" /></EditItemTemplate>
                                     </asp:TemplateField>
                                     <asp:TemplateField HeaderText="hdrParent">
                                         <ItemTemplate><%# GetParentName(Eval("ParentElementName"), Eval("ParentCFName")) %>

@@ -342,7 +342,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
         /// <summary>Child elements of the field, filtered by parent field and parent element (0: no filter)</summary>
         public static DataSet GetChildeParentElements(int customFieldId, int parentCustomFieldId, int parentElementId)
         {
-            return Query(@"SELECT e.FieldElementID AS Id, COALESCE(e.ParentElementID, 0) AS ParentId, e.FieldElementID AS CustomFieldID, e.Text,
+            return Query(@"SELECT e.FieldElementID AS Id, COALESCE(e.ParentElementID, 0) AS ParentId, e.FieldElementID AS CustomFieldID, e.FieldElementID, e.Text,
                 e.ParentElementID AS Parent, COALESCE(p.Text, '') AS ParentElementName, COALESCE(f.Name, '') AS ParentCFName,
                 EXISTS (SELECT 1 FROM LanraVexNews_CFMultiElements c WHERE c.ParentElementID = e.FieldElementID) AS HasChildes
                 FROM LanraVexNews_CFMultiElements e
@@ -350,6 +350,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
                 LEFT JOIN LanraVexNews_CustomFields f ON f.CustomFieldID = p.CustomFieldID
                 WHERE e.CustomFieldID = @p0 AND (@p1 = 0 OR p.CustomFieldID = @p1) AND (@p2 = 0 OR e.ParentElementID = @p2)
                 ORDER BY e.Position", customFieldId, parentCustomFieldId, parentElementId);
+        }
+
+        public static void UpdateChildeParentElement(int Id, int ParentId, string Text)
+        {
+            UpdateMultiControlElement(Id, Convert.ToInt32(Scalar("SELECT CustomFieldID FROM LanraVexNews_CFMultiElements WHERE FieldElementID = @p0", Id)), Text);
         }
 
         public static List<CFMultiElementShort> GetCustomFieldsElementsSibblingsByParentElementID(int parentElementId)

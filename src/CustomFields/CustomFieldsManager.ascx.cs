@@ -145,10 +145,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     int elId = elementId;
                     int parId = parentId;
                     int? ddlParId =  (!string.IsNullOrEmpty(ddParentControls.SelectedValue) && ddParentControls.SelectedValue != "0" ? (System.Nullable<int>)System.Convert.ToInt32(ddParentControls.SelectedValue) : null);
-                    bool IsMultiControlsParent = rblIsParentOrChilde.SelectedValue == "rbParent";
+                    bool IsMultiControlsParent = rblIsParentOrChilde.SelectedValue == "childField";
                     string newLocalName = txtLocName.Text;
 
-                    CustomFieldsDB.IUMultiControlElementManualyWithoutODS(elId, parId, ddlParId, IsMultiControlsParent, newLocalName, false, 0);
+                    CustomFieldsDB.IUMultiControlElementManualyWithoutODS(GetPageIndex(), elId, ddlParId, IsMultiControlsParent, newLocalName, false, 0);
                     
                 }
             }
@@ -487,7 +487,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         protected void rblIsParentOrChilde_SelectedIndexChanged(object sender, EventArgs e)
         {
             ConfigureFieldPanels(false);
-            if (rblIsParentOrChilde.SelectedValue == "rbParent")
+            if (rblIsParentOrChilde.SelectedValue == "childField")
             {
                 LoadParentCustomFields(GetPageIndex());
             }

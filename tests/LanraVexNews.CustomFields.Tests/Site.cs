@@ -142,9 +142,14 @@ namespace LanraVexNews.CustomFields.Tests
         /// <summary>The name of the form field whose id ends with the control's id</summary>
         public string Name(string id)
         {
+            return Attribute(Tag(id), "name");
+        }
+
+        private string Tag(string id)
+        {
             Match tag = Regex.Match(Html, "<(input|select|textarea)[^>]* id=\"[^\"]*_" + id + "(_\\d+)?\"[^>]*>");
             Assert.True(tag.Success, "no control " + id);
-            return Attribute(tag.Value, "name");
+            return tag.Value;
         }
 
         public Browser Set(string id, string value)
@@ -155,7 +160,7 @@ namespace LanraVexNews.CustomFields.Tests
 
         public Browser Check(string id, bool isChecked)
         {
-            if (isChecked) form[Name(id)] = "on"; else form.Remove(Name(id));
+            if (isChecked) form[Name(id)] = Attribute(Tag(id), "value") ?? "on"; else form.Remove(Name(id));
             return this;
         }
 
@@ -187,6 +192,16 @@ namespace LanraVexNews.CustomFields.Tests
             var values = new Dictionary<string, string>(form);
             values["__EVENTTARGET"] = link.Groups[1].Value;
             values["__EVENTARGUMENT"] = link.Groups[2].Value;
+            return Load(client.PostAsync(Url, new FormUrlEncodedContent(values)).Result);
+        }
+
+        /// <summary>Clicks the link button with this id</summary>
+        public Browser Link(string id)
+        {
+            Match link = Regex.Match(Html, "<a id=\"[^\"]*_" + id + "(_\\d+)?\"[^>]*href=\"javascript:__doPostBack\\(&#39;([^&]*)&#39;");
+            Assert.True(link.Success, "no link " + id);
+            var values = new Dictionary<string, string>(form);
+            values["__EVENTTARGET"] = link.Groups[2].Value;
             return Load(client.PostAsync(Url, new FormUrlEncodedContent(values)).Result);
         }
 

@@ -281,7 +281,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     TextBox txtThiredCultureElementText = (TextBox)row.FindControl("txtThiredCultureElementText");
                     if (txtThiredCultureElementText != null)
                     {
-                        CustomFieldsDB.IUMultiControlElementManualyWithoutODS(FieldElementID, CustomFieldID, null, false, txtThiredCultureElementText.Text, false, 0);
+                        CustomFieldsDB.IUMultiControlElementManualyWithoutODS(CustomFieldID, FieldElementID, null, false, txtThiredCultureElementText.Text, false, 0);
                     }
 
                 }
@@ -448,7 +448,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 else
                 {
                     DataRowView rowView = (DataRowView)e.Row.DataItem;
-                    DropDownList ddlCultureSelect = (DropDownList)e.Row.FindControl("ddlThiredCultureElement_Child");
+                    DropDownList ddlCultureSelect = (DropDownList)e.Row.FindControl("ddlCControls");
 
                     if (ddlCultureSelect != null)
                     {
@@ -462,7 +462,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 ddlCultureSelect.Items.Add(new ListItem(drInsideRow["NAME"].ToString(), drInsideRow["FieldID"].ToString()));
                             }
 
-                            DropDownList ddlThiredCultureElement_Child = (DropDownList)e.Row.FindControl("ddlThiredCultureElement_Child");
+                            DropDownList ddlThiredCultureElement_Child = (DropDownList)e.Row.FindControl("ddlParentControls");
                             if (ddlThiredCultureElement_Child != null)
                             {
                                 

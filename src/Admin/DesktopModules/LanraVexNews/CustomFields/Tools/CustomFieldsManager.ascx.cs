@@ -239,7 +239,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                     int MultiControlElementID = CustomFieldsDB.IUMultiControlElementManualyWithoutODS(currentField.CustomFieldID,
                         0, parentID,
-                        rblIsParentOrChilde.SelectedValue == "True", tbxElementWithParentText.Text, false, 0);
+                        rblIsParentOrChilde.SelectedValue == "childField", tbxElementWithParentText.Text, false, 0);
 
                     if (MultiControlElementID != 0)
                     {
@@ -368,7 +368,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 this.ddlFieldType.Enabled = false; this.ddlMultiControlType.Enabled = false;
                 if (currentField.IsChilde)
                 {
-                    rblIsParentOrChilde.SelectedValue = "True";
+                    rblIsParentOrChilde.SelectedValue = "childField";
                 }
                 rblIsParentOrChilde_SelectedIndexChanged(null, null);
                 ConfigureFieldPanels(true);

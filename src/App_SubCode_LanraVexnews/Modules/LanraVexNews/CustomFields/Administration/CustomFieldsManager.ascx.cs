@@ -591,7 +591,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     {
                         currentField.IsChilde = false;
                     }
-                    else if (ddlPortalCommonData.SelectedValue != null)
+                    else if (!string.IsNullOrEmpty(ddlPortalCommonData.SelectedValue))
                     {
                         currentField.CommonDataID = Convert.ToInt32(ddlPortalCommonData.SelectedValue);
                     }
