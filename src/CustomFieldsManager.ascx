@@ -562,16 +562,20 @@
                                 </asp:TemplateField>
                                 <asp:TemplateField HeaderText="hdrOrderByName">
                                     <ItemTemplate><%# Eval("Name") %></ItemTemplate>
-                                    <EditItemTemplate><asp:TextBox ID="txtLocName" runat="server" Text='<%# Eval("Name") %>' MaxLength="200" /></EditItemTemplate>
+                                    <EditItemTemplate><asp:TextBox ID="txtLocName" runat="server" Text='<%# Bind("Name") %>' MaxLength="200" /></EditItemTemplate>
                                 </asp:TemplateField>
                                 <asp:TemplateField HeaderText="hdrOrderByDefinition">
                                     <ItemTemplate><%# GetSortByDefinitionValue(Eval("CfIdOrderable"), Eval("SysIdOrderable"), Eval("SortOrder"), Eval("OrderByDefinition")) %></ItemTemplate>
                                 </asp:TemplateField>
-                                <asp:CommandField ShowEditButton="true" />
                                 <asp:TemplateField>
-                                    <ItemTemplate>
-                                        <asp:LinkButton ID="btnEdit" runat="server" CommandName="UpdateItem" resourcekey="cmdLocalize" Text="Localize" Visible="false" />
-                                    </ItemTemplate>
+                                    <ItemTemplate><asp:LinkButton ID="btnEdit" runat="server" CommandName="Edit" resourcekey="cmdEdit" Text="Edit" Visible="false" /></ItemTemplate>
+                                    <EditItemTemplate>
+                                        <asp:LinkButton ID="lbUpdateOrderByItem" runat="server" CommandName="Update" resourcekey="cmdUpdate" Text="Update" />
+                                        <asp:LinkButton ID="lbCancelOrderByItem" runat="server" CommandName="Cancel" resourcekey="cmdCancel" Text="Cancel" />
+                                    </EditItemTemplate>
+                                </asp:TemplateField>
+                                <asp:TemplateField>
+                                    <ItemTemplate><asp:LinkButton ID="btnUpdate" runat="server" CommandName="UpdateItem" resourcekey="cmdLocalize" Text="Localize" /></ItemTemplate>
                                     <EditItemTemplate />
                                 </asp:TemplateField>
                                 <asp:TemplateField Visible="false">

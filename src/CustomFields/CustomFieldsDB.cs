@@ -447,7 +447,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
 
         public static List<string> GetSelectedGroups(int customFieldId)
         {
-            return Selection("LanraVexNews_CFSearchAuthorGroups", "GroupID", customFieldId);
+            return Selection("LanraVexNews_CFSearchAuthorGroups", "'group_' || GroupID", customFieldId);
         }
 
         #endregion
@@ -503,9 +503,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
                 UPDATE LanraVexNews_CFOrderByItems SET Position = @p3 WHERE Id = @p2;", items[index].Id, items[other].Position, items[other].Id, items[index].Position);
         }
 
-        public static void UpdateOrderByItem(int orderByItemId, int id, string name)
+        public static void UpdateOrderByItem(int OrderByItemId, int Id, string Name)
         {
-            Execute("UPDATE LanraVexNews_CFOrderByItems SET Name = @p1 WHERE Id = @p0", orderByItemId, name);
+            Execute("UPDATE LanraVexNews_CFOrderByItems SET Name = @p1 WHERE Id = @p0", OrderByItemId, Name);
         }
 
         public static void DeleteOrderByItems(int customFieldId)

@@ -445,6 +445,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     {
                         lblInfoAddOrderBy.CssClass = "NormalRedDNN";
                         lblInfoAddOrderBy.Text = "AddFolderEventNews.Text";
+                        e.Cancel = true;
                     }
                     else
                     {

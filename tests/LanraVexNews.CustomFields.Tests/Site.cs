@@ -124,7 +124,7 @@ namespace LanraVexNews.CustomFields.Tests
             {
                 string name = Attribute(select.Value, "name");
                 var options = Regex.Matches(select.Groups[1].Value, "<option [^>]*>").Cast<Match>().ToList();
-                var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options.FirstOrDefault();
+                var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? (select.Value.Contains(" size=") ? null : options.FirstOrDefault());
                 if (name != null && chosen != null)
                     fields[name] = WebUtility.HtmlDecode(Attribute(chosen.Value, "value"));
             }
@@ -147,7 +147,7 @@ namespace LanraVexNews.CustomFields.Tests
 
         private string Tag(string id)
         {
-            Match tag = Regex.Match(Html, "<(input|select|textarea)[^>]* id=\"[^\"]*_" + id + "(_\\d+)?\"[^>]*>");
+            Match tag = Regex.Match(Html, "<(input|select|textarea)[^>]* (id=\"[^\"]*_" + id + "(_\\d+)?|name=\"" + Regex.Escape(id) + ")\"[^>]*>");
             Assert.True(tag.Success, "no control " + id);
             return tag.Value;
         }

@@ -574,6 +574,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11354);
                 return;
             }
+            listSortFields.Items.Add(new ListItem(ddlSortFieldBy.SelectedItem.Text + "[" + or.SortOrder + "]", ddlSortFieldBy.SelectedValue + "|" + or.SortOrder));
+            ddlSortFieldBy.Items.Remove(ddlSortFieldBy.SelectedItem);
             gvOrderByItems.DataBind();
         }
     }
