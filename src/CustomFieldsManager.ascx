@@ -234,7 +234,7 @@
                                     <asp:CommandField ShowEditButton="true" />
                                     <asp:TemplateField>
                                         <ItemTemplate>
-                                            <asp:LinkButton ID="lbChilde" runat="server" CommandName="UpdateItem" resourcekey="cmdLocalize" Text="Localize" />
+                                            <asp:LinkButton ID="btnDelMultiElement" runat="server" CommandName="UpdateItem" resourcekey="cmdLocalize" Text="Localize" />
                                         </ItemTemplate>
                                     </asp:TemplateField>
                                     <asp:TemplateField Visible="false">
@@ -303,7 +303,7 @@
                             <asp:CommandField ShowEditButton="true" />
                             <asp:TemplateField>
                                 <ItemTemplate>
-                                    <asp:LinkButton ID="btnAddChilde" runat="server" CommandName="btnAddChilde" CommandArgument='<%# Eval("FieldElementID") %>' resourcekey="cmdLocalize" Text="Localize" />
+                                    <asp:LinkButton ID="btnDelMultiElement" runat="server" CommandName="btnAddChilde" resourcekey="cmdLocalize" Text="Localize" />
                                 </ItemTemplate>
                                 <EditItemTemplate />
                             </asp:TemplateField>
@@ -339,7 +339,7 @@
     </table>
     <asp:UpdatePanel ID="uplbLabelLocalization" runat="server" UpdateMode="Conditional" OnUnload="UpdatePanel_Unload">
         <ContentTemplate>
-            <div id="rowLabelLocalization" runat="server">
+            <div id="rowLabelLocalization" runat="server" visible="false">
                 <asp:Button ID="lbLabelLocalization" runat="server" CausesValidation="false" resourcekey="lbLabelLocalization" Text="Localize label" OnClick="lbLabelLocalization_Click" />
             </div>
         </ContentTemplate>
@@ -380,7 +380,7 @@
             </table>
             <asp:UpdatePanel ID="uplbValidationLocalization" runat="server" UpdateMode="Conditional" OnUnload="UpdatePanel_Unload">
                 <ContentTemplate>
-                    <div id="rowValidationLocalization" runat="server">
+                    <div id="rowValidationLocalization" runat="server" visible="false">
                         <asp:Button ID="lbValidationLocalization" runat="server" CausesValidation="false" resourcekey="lbValidationLocalization" Text="Localize message" OnClick="lbValidationLocalization_Click" />
                     </div>
                 </ContentTemplate>

@@ -38,6 +38,12 @@ namespace DotNetNuke.Framework
             PreRenderComplete += (sender, args) => LocalizeControls(module);
         }
 
+        // no indentation: it would become part of the text of multi-line text boxes
+        protected override HtmlTextWriter CreateHtmlTextWriter(System.IO.TextWriter tw)
+        {
+            return new HtmlTextWriter(tw, string.Empty);
+        }
+
         private void LocalizeControls(Control parent)
         {
             foreach (Control control in parent.Controls)

@@ -262,8 +262,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         if (ddlAvailableControls != null)
                         {
                             ddlAvailableControls.DataSource = LanguageItems;
-                            ddlAvailableControls.DataTextField = "Value";
-                            ddlAvailableControls.DataValueField = "Key";
+                            ddlAvailableControls.DataTextField = "Text";
+                            ddlAvailableControls.DataValueField = "Value";
                             ddlAvailableControls.DataBind();
                             ddlAvailableControls.Visible = true;
                         }

@@ -18,6 +18,7 @@ namespace LanraVexNews.CustomFields.Tests
     public class Site : IDisposable
     {
         public const string Port = "18080";
+        public const string Locales = "en-US=English;de-DE=Deutsch;fr-FR=Français";
         public static readonly string Root = FindRoot();
         public static readonly string Database = Path.Combine(Root, "run", "www", "App_Data", "lanravexnews.db");
 
@@ -46,6 +47,7 @@ namespace LanraVexNews.CustomFields.Tests
             var info = new ProcessStartInfo("bash", "-c \"" + command + "\"") { WorkingDirectory = Root, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             info.EnvironmentVariables["PORT"] = Port;
             info.EnvironmentVariables["FASTCGI_PORT"] = "19000";
+            info.EnvironmentVariables["LOCALES"] = Locales;
             using (var process = Process.Start(info))
             {
                 string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();

@@ -561,7 +561,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     {
                         e.Row.Visible = true;
 
-                        DropDownList ddlThiredCultureElement = (DropDownList)e.Row.FindControl("ddlThiredCultureElement");
+                        DropDownList ddlThiredCultureElement = (DropDownList)e.Row.FindControl("ddl");
                         if (ddlThiredCultureElement != null)
                         {
                             ddlThiredCultureElement.DataSource = LanguageItems;
@@ -577,7 +577,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             btnSaveNewElement.Visible = true;
                         }
 
-                        TextBox txtThiredCultureElementText = (TextBox)e.Row.FindControl("txtThiredCultureElementText");
+                        TextBox txtThiredCultureElementText = (TextBox)e.Row.FindControl("textbox1");
                         if (txtThiredCultureElementText != null)
                         {
                             txtThiredCultureElementText.Visible = true;

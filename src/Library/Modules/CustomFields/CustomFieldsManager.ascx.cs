@@ -320,13 +320,13 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         bool AdminNoSkinUrl;
         XDocument ScriptDocument;
 
-        int PageSizeSetting;
+        int PageSizeSetting = -1;
         int SortIndex;
         string SelectedParentKey;
-        int ChildEditRowIndex;
+        int ChildEditRowIndex = -1;
         int ChildLastRowIndex;
         string ChildPendingParentValue;
-        int OrderByEditRowIndex;
+        int OrderByEditRowIndex = -1;
         int OrderByLastSelectedRowIndex;
         string CurrentLanguageCode;
         int DecimalDigitsSetting;
