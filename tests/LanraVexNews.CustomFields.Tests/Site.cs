@@ -58,15 +58,8 @@ namespace LanraVexNews.CustomFields.Tests
 
         public static int Execute(string sql, params object[] args)
         {
-            using (var connection = new SqliteConnection("Data Source=" + Database + ";Version=3;"))
-            {
-                connection.Open();
-                var command = new SqliteCommand(sql, connection);
-                for (int i = 0; i < args.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, args[i]);
-                object result = command.ExecuteScalar();
-                return result == null || result == DBNull.Value ? 0 : Convert.ToInt32(result);
-            }
+            string result = Scalar(sql, args);
+            return result == null ? 0 : Convert.ToInt32(result);
         }
 
         public static string Scalar(string sql, params object[] args)
