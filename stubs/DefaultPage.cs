@@ -60,10 +60,7 @@ namespace DotNetNuke.Framework
                         else if (control is LinkButton) ((LinkButton)control).Text = text;
                         else if (control is CheckBox) ((CheckBox)control).Text = text;
                         else if (control is Label) ((Label)control).Text = text;
-                        else if (control is HyperLink) ((HyperLink)control).Text = text;
                     }
-                    string help = Localization.GetString(key.Replace(".Text", "") + ".ToolTip", module.LocalResourceFile);
-                    if (help != null) web.ToolTip = help;
                 }
                 var list = control as ListControl;
                 if (list != null)

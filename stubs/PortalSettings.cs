@@ -44,7 +44,6 @@ namespace DotNetNuke.Entities.Users
     public class UserInfo
     {
         public int UserID { get; set; }
-        public string Username { get; set; }
         public string DisplayName { get; set; }
         public bool IsAdministrator { get; set; }
 
@@ -55,7 +54,6 @@ namespace DotNetNuke.Entities.Users
                 return new UserInfo
                 {
                     UserID = int.Parse(ConfigurationManager.AppSettings["UserId"] ?? "1"),
-                    Username = ConfigurationManager.AppSettings["UserName"] ?? "admin",
                     DisplayName = ConfigurationManager.AppSettings["UserDisplayName"] ?? "Administrator",
                     IsAdministrator = true
                 };

@@ -52,8 +52,6 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
         public class CustomFieldMultiElement
         {
             public int FieldElementID { get; set; }
-            public int CustomFieldID { get; set; }
-            public string Text { get; set; }
         }
     }
 
@@ -100,7 +98,6 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
         public int? SysIdOrderable { get; set; }
         public string SortOrder { get; set; }
         public string OrderByDefinition { get; set; }
-        public int Position { get; set; }
     }
 
     public class CustomFieldItem

@@ -299,15 +299,19 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
         /// <summary>Moves an element one place up or down among the field's elements (among the children of the parent element when one is given)</summary>
         public static void ExchangeMultiElementsPositions(bool up, int fieldElementId, int customFieldId, int? parentElementId = null)
         {
-            var elements = Rows(@"SELECT FieldElementID, Position FROM LanraVexNews_CFMultiElements WHERE CustomFieldID = @p0
-                AND (@p1 IS NULL OR ParentElementID = @p1) ORDER BY Position", customFieldId, parentElementId).ToList();
-            int index = elements.FindIndex(r => Convert.ToInt32(r["FieldElementID"]) == fieldElementId);
+            SwapWithNeighbour("LanraVexNews_CFMultiElements", "FieldElementID", fieldElementId, up, Rows(@"SELECT FieldElementID, Position FROM LanraVexNews_CFMultiElements
+                WHERE CustomFieldID = @p0 AND (@p1 IS NULL OR ParentElementID = @p1) ORDER BY Position", customFieldId, parentElementId).ToList());
+        }
+
+        /// <summary>Swaps the positions of the row with the id and of its neighbour above or below it among the rows (id, Position) in their order</summary>
+        private static void SwapWithNeighbour(string table, string idColumn, int id, bool up, List<DataRow> rows)
+        {
+            int index = rows.FindIndex(r => Convert.ToInt32(r[0]) == id);
             int other = up ? index - 1 : index + 1;
-            if (index < 0 || other < 0 || other >= elements.Count)
+            if (index < 0 || other < 0 || other >= rows.Count)
                 return;
-            Execute(@"UPDATE LanraVexNews_CFMultiElements SET Position = @p1 WHERE FieldElementID = @p0;
-                UPDATE LanraVexNews_CFMultiElements SET Position = @p3 WHERE FieldElementID = @p2;",
-                elements[index]["FieldElementID"], elements[other]["Position"], elements[other]["FieldElementID"], elements[index]["Position"]);
+            Execute("UPDATE " + table + " SET Position = @p1 WHERE " + idColumn + " = @p0; UPDATE " + table + " SET Position = @p3 WHERE " + idColumn + " = @p2;",
+                rows[index][0], rows[other]["Position"], rows[other][0], rows[index]["Position"]);
         }
 
         public static CustomFieldsController.CustomFieldMultiElement GetSelectedMultiControlsElement(int customFieldId)
@@ -317,8 +321,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
 
         public static List<CustomFieldsController.CustomFieldMultiElement> GetSelectedMultiControlsElements(int customFieldId)
         {
-            return Rows("SELECT FieldElementID, CustomFieldID, Text FROM LanraVexNews_CFMultiElements WHERE CustomFieldID = @p0 AND IsSelected = 1 ORDER BY Position", customFieldId)
-                .Select(r => new CustomFieldsController.CustomFieldMultiElement { FieldElementID = Convert.ToInt32(r["FieldElementID"]), CustomFieldID = Convert.ToInt32(r["CustomFieldID"]), Text = Text(r["Text"]) })
+            return Rows("SELECT FieldElementID FROM LanraVexNews_CFMultiElements WHERE CustomFieldID = @p0 AND IsSelected = 1 ORDER BY Position", customFieldId)
+                .Select(r => new CustomFieldsController.CustomFieldMultiElement { FieldElementID = Convert.ToInt32(r["FieldElementID"]) })
                 .ToList();
         }
 
@@ -456,7 +460,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
 
         public static List<OrderByItem> GetOrderByItems(int customFieldId)
         {
-            return Rows(@"SELECT o.Id, o.CustomFieldID, o.Name, o.CfIdOrderable, o.SysIdOrderable, o.SortOrder, o.Position, f.Name AS FieldName
+            return Rows(@"SELECT o.Id, o.CustomFieldID, o.Name, o.CfIdOrderable, o.SysIdOrderable, o.SortOrder, f.Name AS FieldName
                 FROM LanraVexNews_CFOrderByItems o LEFT JOIN LanraVexNews_CustomFields f ON f.CustomFieldID = o.CfIdOrderable
                 WHERE o.CustomFieldID = @p0 ORDER BY o.Position", customFieldId)
                 .Select(r => new OrderByItem
@@ -467,7 +471,6 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
                     CfIdOrderable = NullableInt(r["CfIdOrderable"]),
                     SysIdOrderable = NullableInt(r["SysIdOrderable"]),
                     SortOrder = Text(r["SortOrder"]),
-                    Position = Convert.ToInt32(r["Position"]),
                     OrderByDefinition = r["FieldName"] == DBNull.Value ? null : r["FieldName"] + " " + r["SortOrder"]
                 }).ToList();
         }
@@ -494,13 +497,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
 
         public static void ExchangeOrderByItemsPositions(int up, int id, int customFieldId)
         {
-            var items = GetOrderByItems(customFieldId);
-            int index = items.FindIndex(i => i.Id == id);
-            int other = up == 1 ? index - 1 : index + 1;
-            if (index < 0 || other < 0 || other >= items.Count)
-                return;
-            Execute(@"UPDATE LanraVexNews_CFOrderByItems SET Position = @p1 WHERE Id = @p0;
-                UPDATE LanraVexNews_CFOrderByItems SET Position = @p3 WHERE Id = @p2;", items[index].Id, items[other].Position, items[other].Id, items[index].Position);
+            SwapWithNeighbour("LanraVexNews_CFOrderByItems", "Id", id, up == 1,
+                Rows("SELECT Id, Position FROM LanraVexNews_CFOrderByItems WHERE CustomFieldID = @p0 ORDER BY Position", customFieldId).ToList());
         }
 
         public static void UpdateOrderByItem(int OrderByItemId, int Id, string Name)

@@ -113,13 +113,10 @@ namespace EvriRen.Modules.LanraVexNews
             ScriptManager.RegisterClientScriptInclude(page, typeof(ResourceManager), url, page.ResolveUrl(url));
         }
 
-        /// <summary>jQuery UI's date picker, in the language of the culture when one is given</summary>
+        /// <summary>The style sheet of jQuery UI's date picker (its script comes with edsJquery)</summary>
         public void LoadDatePicker(string controlPath, string cultureName)
         {
             RegisterStyleSheet("~/DesktopModules/LanraVexNews/jquery/jquery-ui.min.css");
-            if (!string.IsNullOrEmpty(cultureName))
-                ScriptManager.RegisterStartupScript(page, typeof(ResourceManager), "datepickerRegional",
-                    "if (window.jQuery && jQuery.datepicker && jQuery.datepicker.regional['" + cultureName.Split('-')[0] + "']) jQuery.datepicker.setDefaults(jQuery.datepicker.regional['" + cultureName.Split('-')[0] + "']);", true);
         }
     }
 
@@ -147,8 +144,6 @@ namespace EvriRen.Modules.LanraVexNews
             if (showAdminButtons && showCustomFields)
                 buttons.Add(Button(LinkManager.UrlResolve.GetUrl(tabId, moduleId, LanraVexnews.Library.AdminModuleBase.CUSTOM_FIELDS_CONTROL_KEY, adminNoSkinUrl),
                     Localization.GetString("topButtonCustomFields", resourceFile)));
-            if (showAdminButtons && showSettings)
-                buttons.Add(Button(LinkManager.UrlResolve.GetUrl(tabId, moduleId, "settings", adminNoSkinUrl), Localization.GetString("topButtonSettings", resourceFile)));
             return "<div class=\"LanraVexNewsTopButtons\">" + string.Join("", buttons) + "<span class=\"Normal\">" + HttpUtility.HtmlEncode(user.DisplayName) + "</span></div>";
         }
 

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace LanraVexNews.CustomFields.Tests
@@ -106,27 +105,18 @@ namespace LanraVexNews.CustomFields.Tests
         {
             EditField("ONELANGUAGE", 20);
             Element("ONELANGUAGE", "Dry");
-            string config = Path.Combine(Site.Root, "run", "www", "web.config");
-            string text = File.ReadAllText(config);
             try
             {
-                File.WriteAllText(config, text.Replace(Site.Locales, "en-US=English"));
+                Site.Start("en-US=English");
                 var page = EditField("ONELANGUAGE", 20);
-                for (int i = 0; i < 30 && page.Html.Contains("lbLabelLocalization"); i++)
-                {
-                    System.Threading.Thread.Sleep(1000);
-                    page = EditField("ONELANGUAGE", 20);
-                }
-                Assert.DoesNotContain("lbLabelLocalization", page.Html);
-                Assert.DoesNotContain("lbValidationLocalization", page.Html);
+                Assert.DoesNotContain("id=\"ctr_lbLabelLocalization\"", page.Html);
+                Assert.DoesNotContain("id=\"ctr_lbValidationLocalization\"", page.Html);
                 Assert.DoesNotContain(">Localize<", page.Html);
             }
             finally
             {
-                File.WriteAllText(config, text);
+                Site.Start(Site.Locales);
             }
-            for (int i = 0; i < 30 && !EditField("ONELANGUAGE", 20).Html.Contains("lbLabelLocalization"); i++)
-                System.Threading.Thread.Sleep(1000);
             Assert.Contains(">Localize<", EditField("ONELANGUAGE", 20).Html);
         }
     }

@@ -26,12 +26,18 @@ namespace LanraVexNews.CustomFields.Tests
         {
             if (File.Exists(Database))
                 File.Delete(Database);
-            Run("./start");
+            Start(Locales);
+        }
+
+        /// <summary>Starts the program as the README does, with these languages enabled for the portal</summary>
+        public static void Start(string locales)
+        {
+            Run("./start", locales);
         }
 
         public void Dispose()
         {
-            Run("./start stop");
+            Run("./start stop", Locales);
         }
 
         private static string FindRoot()
@@ -42,12 +48,12 @@ namespace LanraVexNews.CustomFields.Tests
             return dir;
         }
 
-        private static void Run(string command)
+        private static void Run(string command, string locales)
         {
             var info = new ProcessStartInfo("bash", "-c \"" + command + "\"") { WorkingDirectory = Root, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             info.EnvironmentVariables["PORT"] = Port;
             info.EnvironmentVariables["FASTCGI_PORT"] = "19000";
-            info.EnvironmentVariables["LOCALES"] = Locales;
+            info.EnvironmentVariables["LOCALES"] = locales;
             using (var process = Process.Start(info))
             {
                 string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
