@@ -103,7 +103,7 @@
             </Columns>
         </asp:GridView>
     </asp:Panel>
-    <asp:Label ID="lblCustomFieldsInfo" runat="server" />
+    <asp:Label ID="lblCustomFieldsInfo" runat="server" EnableViewState="false" />
 </asp:Panel>
 
 <asp:Panel ID="pnlAllSettings" runat="server">
@@ -124,7 +124,7 @@
                     <asp:UpdatePanel ID="UpdatePanel1" runat="server" RenderMode="Inline" OnUnload="UpdatePanel_Unload">
                         <ContentTemplate>
                             <asp:Button ID="btnCheckToken" runat="server" CausesValidation="false" resourcekey="btnCheckToken" Text="Check token" OnClick="btnCheckToken_Click" />
-                            <asp:Label ID="lblCheckToken" runat="server" />
+                            <asp:Label ID="lblCheckToken" runat="server" EnableViewState="false" />
                         </ContentTemplate>
                     </asp:UpdatePanel></td>
             </tr>
@@ -191,7 +191,7 @@
                         <asp:TextBox ID="tbxElementWithParentText" runat="server" MaxLength="300" />
                         <asp:RequiredFieldValidator ID="rfvSaveElementWithParent" runat="server" ControlToValidate="tbxElementWithParentText" ValidationGroup="ChildElement" Display="Dynamic" CssClass="NormalRed" Text="*" />
                         <asp:Button ID="btnSaveElementWithParent" runat="server" ValidationGroup="ChildElement" resourcekey="btnSaveElementWithParent" Text="Add element" OnClick="btnSaveElementWithParent_Click" />
-                        <asp:Label ID="lblSaveElementWithParentInfo" runat="server" />
+                        <asp:Label ID="lblSaveElementWithParentInfo" runat="server" EnableViewState="false" />
                     </ContentTemplate>
                 </asp:UpdatePanel>
                 <asp:UpdateProgress ID="uppCreateChildeElement" runat="server" AssociatedUpdatePanelID="upCreateChildeElement"><ProgressTemplate>...</ProgressTemplate></asp:UpdateProgress>
@@ -264,7 +264,7 @@
             <asp:Panel ID="pnlNormalMultiElementsAdministration" runat="server" Visible="false">
                 <asp:TextBox ID="tbxMultiControlElementText" runat="server" MaxLength="300" />
                 <asp:Button ID="btnCreateDropDownElement" runat="server" CausesValidation="false" resourcekey="btnCreateDropDownElement" Text="Add element" OnClick="btnCreateDropDownElement_Click" />
-                <asp:Label ID="lblCreateMultiElementInfo" runat="server" />
+                <asp:Label ID="lblCreateMultiElementInfo" runat="server" EnableViewState="false" />
                 <asp:Panel ID="pnlMultiControlElements" runat="server" Visible="false">
                     <asp:Panel ID="pnlDropDownListDefault" runat="server" Visible="false">
                         <asp:Label ID="lblDropDownListDefault" runat="server" resourcekey="lblMultiDefault" AssociatedControlID="ddlDropDownListDefault" />
@@ -354,7 +354,7 @@
                 <asp:Button ID="lbCopyLabelLocalization" runat="server" CausesValidation="false" resourcekey="cmdCopy" Text="Copy default" OnClick="lbCopyLabelLocalization_Click" />
                 <asp:Button ID="lbDeleteLabelLocalization" runat="server" CausesValidation="false" resourcekey="cmdDelete" Text="Delete" OnClick="lbDeleteLabelLocalization_Click" />
                 <asp:Button ID="lbCloseLabelLocalization" runat="server" CausesValidation="false" resourcekey="cmdClose" Text="Close" OnClick="lbCloseLabelLocalization_Click" />
-                <asp:Label ID="lblLabelLocalizationInfo" runat="server" />
+                <asp:Label ID="lblLabelLocalizationInfo" runat="server" EnableViewState="false" />
             </asp:Panel>
         </ContentTemplate>
     </asp:UpdatePanel>
@@ -394,7 +394,7 @@
                         <asp:Button ID="lbCopyValidationLocalization" runat="server" CausesValidation="false" resourcekey="cmdCopy" Text="Copy default" OnClick="lbCopyValidationLocalization_Click" />
                         <asp:Button ID="lbDeleteValidationLocalization" runat="server" CausesValidation="false" resourcekey="cmdDelete" Text="Delete" OnClick="lbDeleteValidationLocalization_Click" />
                         <asp:Button ID="lbCloseValidationLocalization" runat="server" CausesValidation="false" resourcekey="cmdClose" Text="Close" OnClick="lbCloseValidationLocalization_Click" />
-                        <asp:Label ID="lblValidationLocalizationInfo" runat="server" />
+                        <asp:Label ID="lblValidationLocalizationInfo" runat="server" EnableViewState="false" />
                     </asp:Panel>
                 </ContentTemplate>
             </asp:UpdatePanel>
@@ -450,7 +450,7 @@
                     <asp:Label ID="lblToValue" runat="server" resourcekey="lblToValue" AssociatedControlID="tbxToValue" />
                     <asp:TextBox ID="tbxToValue" runat="server" Columns="12" />
                 </asp:Panel>
-                <asp:Label ID="lblRangeSearchFromToManualInfo" runat="server" />
+                <asp:Label ID="lblRangeSearchFromToManualInfo" runat="server" EnableViewState="false" />
             </asp:Panel>
             <asp:Panel ID="pnlRangeSearchStepInteger" runat="server" Visible="false">
                 <asp:Label ID="lblRangeSearchStepInteger" runat="server" resourcekey="lblRangeSearchStep" AssociatedControlID="tbRangeSearchStepInteger" />
@@ -541,7 +541,7 @@
                     </table>
                     <asp:ListBox ID="listSortFields" runat="server" Rows="5" />
                     <asp:Button ID="btnRemoveSortFields" runat="server" CausesValidation="false" resourcekey="btnRemoveSortFields" Text="Remove" OnClick="btnRemoveSortDields_Click" />
-                    <asp:Label ID="lblInfoAddOrderBy" runat="server" />
+                    <asp:Label ID="lblInfoAddOrderBy" runat="server" EnableViewState="false" />
                     <asp:Panel ID="pnlOrderByAdministration" runat="server" Visible="false">
                         <asp:ObjectDataSource ID="odsOrderByItems" runat="server" TypeName="EvriRen.Modules.LanraVexNews.CustomFields.CustomFieldsDB" SelectMethod="GetOrderByItems"
                             UpdateMethod="UpdateOrderByItem">
@@ -623,6 +623,6 @@
         <asp:Button ID="btnClose" runat="server" CausesValidation="false" resourcekey="btnClose" Text="Close" OnClick="btnClose_Click" />
     </div>
 </asp:Panel>
-<asp:Label ID="lblSaveInfo" runat="server" />
+<asp:Label ID="lblSaveInfo" runat="server" EnableViewState="false" />
 </asp:Panel>
 <script type="text/javascript"><%= IncludeJavaScript %></script>

@@ -64,6 +64,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 rblSearchExtensionType.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
                 cbIsOrderable.Checked = currentField.IsOrderable;
                 tbxRequiredErrorMsg.Text = currentField.ValidationErrorMsg;
+                ddlValidationType.SelectedValue = currentField.ValidationType.ToString();
+                tbxRegularExpression.Text = currentField.RegularExpression;
                 cbShowAllMultiElements.Checked = currentField.ShowAllMultiElements;
                 cbRequired.Enabled = true;
                 tbxRequiredErrorMsg.Enabled = true;

@@ -15,10 +15,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
             public int ControlTypeID { get; set; }
             public string Name { get; set; }
             public string Token { get; set; }
-            public bool IsPublished { get; set; }
+            public bool IsPublished { get; set; } = true;
             public bool IsHidden { get; set; }
             public bool IsSearchable { get; set; }
-            public bool ShowLabel { get; set; }
+            public bool ShowLabel { get; set; } = true;
             public bool IsOrderable { get; set; }
             public string LabelValue { get; set; }
             public string LabelHelp { get; set; }

@@ -104,6 +104,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
                 DELETE FROM LanraVexNews_CFSearchAuthors WHERE CustomFieldID = @p0;
                 DELETE FROM LanraVexNews_CFSearchAuthorGroups WHERE CustomFieldID = @p0;
                 DELETE FROM LanraVexNews_CFFileUploads WHERE CustomFieldID = @p0;
+                DELETE FROM LanraVexNews_CFOrderByItemLocalization WHERE OrderByItemID IN (SELECT Id FROM LanraVexNews_CFOrderByItems WHERE CfIdOrderable = @p0);
+                DELETE FROM LanraVexNews_CFOrderByItems WHERE CfIdOrderable = @p0;
                 DELETE FROM LanraVexNews_CustomFields WHERE CustomFieldID = @p0;", CustomFieldID);
         }
 

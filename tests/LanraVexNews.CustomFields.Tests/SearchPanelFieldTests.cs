@@ -82,7 +82,9 @@ namespace LanraVexNews.CustomFields.Tests
         {
             Assert.Equal("CheckNewsDateField.ErrorMessage", NewSearchField("302", "Date", "NEWSDATE").Click("btnSaveField").Text("lblSaveInfo"));
             NewSearchField("302", "Date", "NEWSDATE").Set("ddlNewsDateField", "DatePublished").Check("cbNewsDateShowTime", true).Click("btnSaveField");
-            NewSearchField("303", "Search", "SEARCH").Check("cbSearchFieldAutocomplete", true).Click("btnSaveField");
+            var search = NewSearchField("303", "Search", "SEARCH");
+            Assert.False(search.Html.Contains("cbIsHidden") || search.Html.Contains("ddlValidationType"));
+            search.Check("cbSearchFieldAutocomplete", true).Click("btnSaveField");
 
             var date = XDocument.Parse(Site.Scalar("SELECT Options FROM LanraVexNews_CustomFields WHERE Token = 'NEWSDATE'")).Root;
             Assert.Equal("DatePublished|true", date.Element("ChangeDateField").Value + "|" + date.Element("ShowTimePicker").Value);

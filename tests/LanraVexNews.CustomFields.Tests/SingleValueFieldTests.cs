@@ -39,18 +39,26 @@ namespace LanraVexNews.CustomFields.Tests
                 Site.Scalar("SELECT Name || '|' || ControlTypeID || '|' || LabelValue || '|' || LabelHelp || '|' || IsRequired || '|' || ValidationErrorMsg || '|' || ValidationType || '|' || RegularExpression || '|' || IsPublished || '|' || IsHidden || '|' || DefText FROM LanraVexNews_CustomFields WHERE Token = 'GRAPE'"));
             Assert.Equal("true", Options("GRAPE").Element("MultiLineTextBox").Value);
             Assert.Contains("Grape variety", new Browser().Open("mmid=2").Html);
+
+            var edit = new Browser().Open("mmid=2&cfid=" + FieldId("GRAPE"));
+            Assert.Equal("2|^[A-Za-z ]+$", edit.Value("ddlValidationType") + "|" + edit.Value("tbxRegularExpression"));
+            edit.Check("cbIsOrderable", true).Click("btnUpdateField");
+            Assert.Equal("2|^[A-Za-z ]+$|1", Site.Scalar("SELECT ValidationType || '|' || RegularExpression || '|' || IsOrderable FROM LanraVexNews_CustomFields WHERE Token = 'GRAPE'"));
+            Assert.Equal("on", new Browser().Open("mmid=2&cfid=" + FieldId("GRAPE")).Value("cbIsOrderable"));
         }
 
         [Theory]
-        [InlineData("3", "tbxDefaultValue", "42", "DefInteger", "42")]
-        [InlineData("4", "tbxDefaultValue", "2.5", "DefDecimal", "2.5")]
-        [InlineData("7", "tbxDefaultValue", "http://example.org/", "DefText", "http://example.org/")]
-        [InlineData("9", "tbxDefaultValue", "12/24/2026", "DefDtime", "2026-12-24T00:00:00")]
-        [InlineData("2", "rtbDefault", "<b>Dry</b>", "DefRichText", "<b>Dry</b>")]
-        public void EachTextBoxTypeStoresItsDefault(string textBoxType, string box, string value, string column, string stored)
+        [InlineData("3", "tbxDefaultValue", "42", "DefInteger", "42", true)]
+        [InlineData("4", "tbxDefaultValue", "2.5", "DefDecimal", "2.5", true)]
+        [InlineData("7", "tbxDefaultValue", "http://example.org/", "DefText", "http://example.org/", false)]
+        [InlineData("9", "tbxDefaultValue", "12/24/2026", "DefDtime", "2026-12-24T00:00:00", true)]
+        [InlineData("2", "rtbDefault", "<b>Dry</b>", "DefRichText", "<b>Dry</b>", false)]
+        public void EachTextBoxTypeStoresItsDefault(string textBoxType, string box, string value, string column, string stored, bool orderable)
         {
             string token = "TB" + textBoxType;
-            var page = NewField("1", textBoxType).Set("tbxCustomFieldName", "Type " + textBoxType).Set("tbxToken", token).Set(box, value).Click("btnSaveField");
+            var page = NewField("1", textBoxType);
+            Assert.Equal(orderable, page.Html.Contains("cbIsOrderable"));
+            page.Set("tbxCustomFieldName", "Type " + textBoxType).Set("tbxToken", token).Set(box, value).Click("btnSaveField");
 
             Assert.Equal("The custom field was saved.", page.Text("lblSaveInfo"));
             Assert.Equal(textBoxType + "|" + stored, Site.Scalar("SELECT ControlTypeID || '|' || " + column + " FROM LanraVexNews_CustomFields WHERE Token = @p0", token));
@@ -100,9 +108,9 @@ namespace LanraVexNews.CustomFields.Tests
         [Fact]
         public void CreateYesNoFieldStoresItsDefault()
         {
-            NewField("2").Set("tbxCustomFieldName", "Organic").Set("tbxToken", "ORGANIC").Check("cbDefaultValue", true).Click("btnSaveField");
+            NewField("2").Set("tbxCustomFieldName", "Organic").Set("tbxToken", "ORGANIC").Set("tbxLabelOfTheFeild", "Organic wine").Check("cbDefaultValue", true).Click("btnSaveField");
 
-            Assert.Equal("14|1", Site.Scalar("SELECT ControlTypeID || '|' || DefBool FROM LanraVexNews_CustomFields WHERE Token = 'ORGANIC'"));
+            Assert.Equal("14|1|1|1|Organic wine", Site.Scalar("SELECT ControlTypeID || '|' || DefBool || '|' || IsPublished || '|' || ShowLabel || '|' || LabelValue FROM LanraVexNews_CustomFields WHERE Token = 'ORGANIC'"));
         }
 
         [Fact]
@@ -147,6 +155,15 @@ namespace LanraVexNews.CustomFields.Tests
             Assert.Equal("1", page.Value("rblCalculateFromDB"));
             Assert.Equal("5", page.Value("tbxFromValue"));
             Assert.Equal("10", page.Value("tbxToValue"));
+
+            page.Set("tbxToValue", "5").Click("btnUpdateField");
+            Assert.Equal("'From' and 'to' must differ.", page.Text("lblRangeSearchFromToManualInfo").Trim());
+            Assert.Equal("", page.Text("lblSaveInfo"));
+            page.Set("tbxToValue", "12").Click("btnUpdateField");
+            Assert.Equal("", page.Text("lblRangeSearchFromToManualInfo"));
+            Assert.Equal("The custom field was updated.", page.Text("lblSaveInfo"));
+            page.Set("tbxFromValue", "x").Click("btnUpdateField");
+            Assert.Equal("Invalid 'from' value.|", page.Text("lblRangeSearchFromToManualInfo").Trim() + "|" + page.Text("lblSaveInfo"));
         }
 
         [Theory]
@@ -206,13 +223,19 @@ namespace LanraVexNews.CustomFields.Tests
         [Fact]
         public void DeleteRemovesTheFieldItsOrderByItemsAndUploadedFiles()
         {
-            Site.Execute("INSERT INTO LanraVexNews_CustomFields (PortalID, ControlTypeID, Name, Token) VALUES (0, 304, 'Sorting', 'SORTING')");
-            int id = FieldId("SORTING");
-            Site.Execute("INSERT INTO LanraVexNews_CFOrderByItems (CustomFieldID, Name, SysIdOrderable, SortOrder) VALUES (@p0, 'Newest', 2, 'DESC')", id);
+            Site.Execute("INSERT INTO LanraVexNews_CustomFields (PortalID, ControlTypeID, Name, Token, IsOrderable) VALUES (0, 304, 'Sorting', 'SORTING', 0), (0, 3, 'Age', 'AGE', 1)");
+            int id = FieldId("SORTING"), age = FieldId("AGE");
+            Site.Execute("INSERT INTO LanraVexNews_CFOrderByItems (CustomFieldID, Name, SysIdOrderable, CfIdOrderable, SortOrder, Position) VALUES (@p0, 'Oldest', NULL, @p1, 'DESC', 1), (@p0, 'Newest', 2, NULL, 'DESC', 2)", id, age);
+            Site.Execute("INSERT INTO LanraVexNews_CFOrderByItemLocalization (OrderByItemID, LanguageCode, Name) SELECT Id, 'de-DE', 'Älteste' FROM LanraVexNews_CFOrderByItems WHERE CfIdOrderable = @p0", age);
             Site.Execute("INSERT INTO LanraVexNews_CFFileUploads (CustomFieldID, ArticleID, FileName) VALUES (@p0, 7, 'scan.pdf')", id);
             string file = System.IO.Path.Combine(Site.Root, "run", "www", "Portals", "0", "CFFIL_7", "scan.pdf");
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
             System.IO.File.WriteAllText(file, "scan");
+
+            new Browser().Open("mmid=2").Command("AGE", "Delete");
+            Assert.Equal("Newest", Site.Scalar("SELECT group_concat(Name) FROM LanraVexNews_CFOrderByItems WHERE CustomFieldID = @p0", id));
+            Assert.Equal(0, Site.Execute("SELECT COUNT(*) FROM LanraVexNews_CFOrderByItemLocalization WHERE Name = 'Älteste'"));
+            Assert.Contains("Date published DESC", new Browser().Open("mmid=2&cfid=" + id).Html);
 
             var page = new Browser().Open("mmid=2").Command("SORTING", "Delete");
 

@@ -259,7 +259,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             rowOptionIsHidden.Visible = true;
             pnlValidation.Visible = true;
             //set orderable options visibility
-            if (ddlFieldType.SelectedValue == "2"
+            if (ddlFieldType.SelectedValue == "1"
                 && !string.IsNullOrEmpty(ddlTextBoxType.SelectedValue))
             {
                 switch ((CFControlType)Convert.ToInt16(ddlTextBoxType.SelectedValue))
@@ -276,7 +276,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         break;
                 }
             }
-            else if (ddlFieldType.SelectedValue == "1"
+            else if (ddlFieldType.SelectedValue == "5"
                      && !string.IsNullOrEmpty(ddlSearchFields.SelectedValue))
             {
                 rowOptionIsHidden.Visible = false;
@@ -322,7 +322,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         });";
                 }
             }
-            else if (ddlFieldType.SelectedValue == "1"
+            else if (ddlFieldType.SelectedValue == "5"
                      && !string.IsNullOrEmpty(ddlSearchFields.SelectedValue)
                      && Convert.ToInt16(ddlSearchFields.SelectedValue) == 301)
             {
