@@ -204,11 +204,11 @@
                             <asp:Parameter Name="parentElementId" Type="Int32" DefaultValue="0" />
                         </SelectParameters>
                     </asp:ObjectDataSource>
-                    <asp:Label ID="lblFilterByParents" runat="server" resourcekey="lblFilterByParents" />
-                    <asp:DropDownList ID="ddlFilterByCFParentID" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlFilterByCFParentID_SelectedIndexChanged" />
-                    <asp:DropDownList ID="ddlFilterByCFELParentID" runat="server" AutoPostBack="true" Visible="false" OnSelectedIndexChanged="ddlFilterByCFELParentID_SelectedIndexChanged" />
                     <asp:UpdatePanel ID="upMultiElements" runat="server" OnUnload="UpdatePanel_Unload">
                         <ContentTemplate>
+                            <asp:Label ID="lblFilterByParents" runat="server" resourcekey="lblFilterByParents" />
+                            <asp:DropDownList ID="ddlFilterByCFParentID" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlFilterByCFParentID_SelectedIndexChanged" />
+                            <asp:DropDownList ID="ddlFilterByCFELParentID" runat="server" AutoPostBack="true" Visible="false" OnSelectedIndexChanged="ddlFilterByCFELParentID_SelectedIndexChanged" />
                             <asp:GridView ID="gvChildeParentElements" runat="server" DataSourceID="odsChildeParentElements" DataKeyNames="Id,ParentId" AutoGenerateColumns="false"
                                 CssClass="LanraVexNewsGrid" OnRowCommand="gvChildeParentElements_RowCommand" OnRowUpdating="gvChildeParentElements_RowUpdating"
                                 OnRowDataBound="gvChildeParentElements_RowDataBound" OnRowEditing="gvChildeParentElements_RowEditing" OnPreRender="gvChildeParentElements_PreRender">

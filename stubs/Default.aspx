@@ -3,6 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
+    <meta content="text/html; charset=UTF-8" http-equiv="Content-Type" />
     <title>LanraVexNews</title>
 </head>
 <body>

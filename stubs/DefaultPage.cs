@@ -77,3 +77,19 @@ namespace DotNetNuke.Framework
         }
     }
 }
+
+namespace DotNetNuke.UI.WebControls
+{
+    // The site's text box (web.config maps asp:TextBox to it): an UpdatePanel's partial rendering
+    // writes with an indenting writer of its own, whose indentation would become part of the text of
+    // a multi-line box, so the box renders through a writer without indentation.
+    public class UnindentedTextBox : TextBox
+    {
+        protected override void Render(HtmlTextWriter writer)
+        {
+            var html = new System.IO.StringWriter();
+            base.Render(new HtmlTextWriter(html, string.Empty));
+            writer.Write(html.ToString());
+        }
+    }
+}

@@ -33,6 +33,7 @@ namespace LanraVexNews.CustomFields.Tests
 
             Assert.Equal("", page.Set("ddlLabelSelectLanguage", "fr-FR").Post("ddlLabelSelectLanguage").Value("tbxLabelOfTheFeildLoc"));
             Assert.Equal("Rebsorte", page.Set("ddlLabelSelectLanguage", "de-DE").Post("ddlLabelSelectLanguage").Value("tbxLabelOfTheFeildLoc"));
+            Assert.Matches("tbxLabelHelpLoc\"[^>]*>\r?\nDie Rebsorte</textarea>", page.PartialPost("upLabelLocalization", "ddlLabelSelectLanguage"));
             page.Click("lbCopyLabelLocalization");
             Assert.Equal("Grape|The grape", page.Value("tbxLabelOfTheFeildLoc") + "|" + page.Value("tbxLabelHelpLoc"));
             page.Click("lbDeleteLabelLocalization");

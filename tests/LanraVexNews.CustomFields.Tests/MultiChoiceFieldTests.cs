@@ -136,8 +136,9 @@ namespace LanraVexNews.CustomFields.Tests
             page.Set("ddlSelectPerentElement", Element("France").ToString()).Set("tbxElementWithParentText", "Provence").Click("btnSaveElementWithParent");
             Assert.Equal("Šifrant 'Provence' je bil uspešno dodan.", page.Text("lblSaveElementWithParentInfo"));
             page.Set("ddlSelectPerentElement", Element("France").ToString()).Set("tbxElementWithParentText", "Alsace").Click("btnSaveElementWithParent");
-            page.Set("ddlSelectPerentElement", Element("Italy").ToString()).Set("tbxElementWithParentText", "Tuscany").Click("btnSaveElementWithParent");
-            Assert.Contains("Country / Italy", Row(page, "Tuscany"));
+            string redrawn = page.Set("ddlSelectPerentElement", Element("Italy").ToString()).Set("tbxElementWithParentText", "Tuscany").PartialPost("upCreateChildeElement", "btnSaveElementWithParent", true);
+            Assert.Matches("ddlFilterByCFELParentID.*selected=\"selected\" value=\"" + Element("Italy") + "\".*Country / Italy", redrawn.Replace("\n", ""));
+            Assert.DoesNotContain("Provence", redrawn);
 
             page.Set("ddlFilterByCFELParentID", Element("France").ToString()).Post("ddlFilterByCFELParentID");
             Assert.Contains(">Alsace<", page.Html);

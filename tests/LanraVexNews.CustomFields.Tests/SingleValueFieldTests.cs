@@ -106,6 +106,14 @@ namespace LanraVexNews.CustomFields.Tests
         }
 
         [Fact]
+        public void NonAsciiTextIsStoredAsTyped()
+        {
+            NewField("1", "1").Set("tbxCustomFieldName", "Preis Größe").Set("tbxToken", "GROESSE").Click("btnSaveField");
+
+            Assert.Equal("Preis Größe", Site.Scalar("SELECT Name FROM LanraVexNews_CustomFields WHERE Token = 'GROESSE'"));
+        }
+
+        [Fact]
         public void CreateYesNoFieldStoresItsDefault()
         {
             NewField("2").Set("tbxCustomFieldName", "Organic").Set("tbxToken", "ORGANIC").Set("tbxLabelOfTheFeild", "Organic wine").Check("cbDefaultValue", true).Click("btnSaveField");

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -94,6 +95,7 @@ namespace LanraVexNews.CustomFields.Tests
         public string Html { get; private set; }
         public Uri Url { get; private set; }
         private Dictionary<string, string> form = new Dictionary<string, string>();
+        private Encoding encoding;
 
         public Browser Open(string query)
         {
@@ -106,7 +108,18 @@ namespace LanraVexNews.CustomFields.Tests
             Url = response.RequestMessage.RequestUri;
             Assert.True(response.IsSuccessStatusCode && !Html.Contains("Error 500"), Html);
             form = ReadForm(Html);
+            Match charset = Regex.Match(Html, "<meta [^>]*charset=([\\w-]+)");
+            encoding = charset.Success ? Encoding.GetEncoding(charset.Groups[1].Value) : Encoding.GetEncoding("iso-8859-1");
             return this;
+        }
+
+        /// <summary>The form as a browser sends it: in the character set that the page declares</summary>
+        private HttpContent Form(Dictionary<string, string> values)
+        {
+            string body = string.Join("&", values.Select(v => System.Web.HttpUtility.UrlEncode(v.Key, encoding) + "=" + System.Web.HttpUtility.UrlEncode(v.Value, encoding)));
+            var content = new ByteArrayContent(Encoding.ASCII.GetBytes(body));
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
+            return content;
         }
 
         private static Dictionary<string, string> ReadForm(string html)
@@ -174,12 +187,23 @@ namespace LanraVexNews.CustomFields.Tests
                 values[name] = "x";
             else
                 values["__EVENTTARGET"] = name;
-            return Load(client.PostAsync(Url, new FormUrlEncodedContent(values)).Result);
+            return Load(client.PostAsync(Url, Form(values)).Result);
         }
 
         public Browser Click(string id)
         {
             return Post(id, true);
+        }
+
+        /// <summary>Posts the form as Post does, as the partial postback of the control's UpdatePanel; returns the panels that the response redraws</summary>
+        public string PartialPost(string panel, string id, bool isButton = false)
+        {
+            string name = Name(id);
+            var values = new Dictionary<string, string>(form) { ["ScriptManager"] = name.Substring(0, name.LastIndexOf('$') + 1) + panel + "|" + name, ["__ASYNCPOST"] = "true" };
+            values[isButton ? name : "__EVENTTARGET"] = isButton ? "x" : name;
+            var request = new HttpRequestMessage(HttpMethod.Post, Url) { Content = Form(values) };
+            request.Headers.Add("X-MicrosoftAjax", "Delta=true");
+            return client.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
         }
 
         /// <summary>Follows a link button or a grid's command link whose text is given, in the row that holds the text</summary>
@@ -193,7 +217,7 @@ namespace LanraVexNews.CustomFields.Tests
             var values = new Dictionary<string, string>(form);
             values["__EVENTTARGET"] = link.Groups[1].Value;
             values["__EVENTARGUMENT"] = link.Groups[2].Value;
-            return Load(client.PostAsync(Url, new FormUrlEncodedContent(values)).Result);
+            return Load(client.PostAsync(Url, Form(values)).Result);
         }
 
         /// <summary>Clicks the link button with this id</summary>
@@ -203,7 +227,7 @@ namespace LanraVexNews.CustomFields.Tests
             Assert.True(link.Success, "no link " + id);
             var values = new Dictionary<string, string>(form);
             values["__EVENTTARGET"] = link.Groups[2].Value;
-            return Load(client.PostAsync(Url, new FormUrlEncodedContent(values)).Result);
+            return Load(client.PostAsync(Url, Form(values)).Result);
         }
 
         public string Text(string id)
