@@ -38,12 +38,6 @@ namespace DotNetNuke.Framework
             PreRenderComplete += (sender, args) => LocalizeControls(module);
         }
 
-        // no indentation: it would become part of the text of multi-line text boxes
-        protected override HtmlTextWriter CreateHtmlTextWriter(System.IO.TextWriter tw)
-        {
-            return new HtmlTextWriter(tw, string.Empty);
-        }
-
         private void LocalizeControls(Control parent)
         {
             foreach (Control control in parent.Controls)
@@ -80,9 +74,9 @@ namespace DotNetNuke.Framework
 
 namespace DotNetNuke.UI.WebControls
 {
-    // The site's text box (web.config maps asp:TextBox to it): an UpdatePanel's partial rendering
-    // writes with an indenting writer of its own, whose indentation would become part of the text of
-    // a multi-line box, so the box renders through a writer without indentation.
+    // The site's text box (web.config maps asp:TextBox to it): Mono writes the page and each
+    // UpdatePanel's partial rendering with indenting writers, whose indentation would become part of
+    // the text of a multi-line box, so the box renders through a writer without indentation.
     public class UnindentedTextBox : TextBox
     {
         protected override void Render(HtmlTextWriter writer)

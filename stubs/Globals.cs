@@ -22,7 +22,7 @@ namespace DotNetNuke.Common
 
 namespace DotNetNuke.UI.UserControls
 {
-    public class TextEditor : TextBox
+    public class TextEditor : DotNetNuke.UI.WebControls.UnindentedTextBox
     {
         public TextEditor()
         {

@@ -178,8 +178,8 @@ namespace LanraVexNews.CustomFields.Tests
             return this;
         }
 
-        /// <summary>Posts the form as the control with this id would (a button's click, or an auto-postback list's change)</summary>
-        public Browser Post(string id, bool isButton = false)
+        /// <summary>The form as the control with this id posts it (a button's click, or an auto-postback list's change)</summary>
+        private Dictionary<string, string> Values(string id, bool isButton)
         {
             var values = new Dictionary<string, string>(form);
             string name = Name(id);
@@ -187,7 +187,12 @@ namespace LanraVexNews.CustomFields.Tests
                 values[name] = "x";
             else
                 values["__EVENTTARGET"] = name;
-            return Load(client.PostAsync(Url, Form(values)).Result);
+            return values;
+        }
+
+        public Browser Post(string id, bool isButton = false)
+        {
+            return Load(client.PostAsync(Url, Form(Values(id, isButton))).Result);
         }
 
         public Browser Click(string id)
@@ -199,8 +204,9 @@ namespace LanraVexNews.CustomFields.Tests
         public string PartialPost(string panel, string id, bool isButton = false)
         {
             string name = Name(id);
-            var values = new Dictionary<string, string>(form) { ["ScriptManager"] = name.Substring(0, name.LastIndexOf('$') + 1) + panel + "|" + name, ["__ASYNCPOST"] = "true" };
-            values[isButton ? name : "__EVENTTARGET"] = isButton ? "x" : name;
+            var values = Values(id, isButton);
+            values["ScriptManager"] = name.Substring(0, name.LastIndexOf('$') + 1) + panel + "|" + name;
+            values["__ASYNCPOST"] = "true";
             var request = new HttpRequestMessage(HttpMethod.Post, Url) { Content = Form(values) };
             request.Headers.Add("X-MicrosoftAjax", "Delta=true");
             return client.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
