@@ -122,7 +122,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                     UpdateRangeSearchControls(CFControlType.TextBoxInteger);
                                     LoadControlOptions(controlType);
                                 }
-                                catch { }
+                                catch (Exception exc) { DataAccess.LogException(exc, "Error in loading the integer text box field", base.UserId, base.PortalSettings); }
 
                                 break;
                             case CFControlType.TextBoxDecimal:
@@ -135,7 +135,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                     UpdateRangeSearchControls(CFControlType.TextBoxDecimal);
                                     LoadControlOptions(controlType);
                                 }
-                                catch { }
+                                catch (Exception exc) { DataAccess.LogException(exc, "Error in loading the decimal text box field", base.UserId, base.PortalSettings); }
                                 break;
                             case CFControlType.TextBoxMoney:
                                 pnlTextBoxDefault.Visible = true;
@@ -182,7 +182,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                         }
                                         UpdateRangeSearchControls(CFControlType.TextBoxMoney);
                                     }
-                                    catch { }
+                                    catch (Exception exc) { DataAccess.LogException(exc, "Error in loading the currencies of the money field", base.UserId, base.PortalSettings); }
                                 }
                                 else
                                 {

@@ -107,7 +107,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         decimal stepDecimal1 = new decimal(.01);
                         if (!decimal.TryParse(tbRangeSearchStepDecimal.Text, System.Globalization.NumberStyles.Currency, System.Globalization.CultureInfo.InvariantCulture, out stepDecimal1))
                         {
-                            break;
+                            stepDecimal1 = new decimal(.01);
                         }
 
                         currentField.Options =
@@ -228,7 +228,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             return false;
                         }
 
-                        typeList = tbxFileTypes.Text.Trim().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                        typeList = tbxFileTypes.Text.Trim().Split(new char[] { ';', ' ' }, StringSplitOptions.RemoveEmptyEntries);
                         if (typeList.Length < 1)
                         {
                             lblSaveInfo.Text = "Incorrect value of File Types";
@@ -237,7 +237,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         System.Xml.Linq.XElement fileTypeXmlElement = new System.Xml.Linq.XElement("FileTypes");
                         foreach (string fileType in typeList)
-                            fileTypeXmlElement.Add(new System.Xml.Linq.XElement(fileType));
+                            fileTypeXmlElement.Add(new System.Xml.Linq.XElement(fileType.TrimStart('.')));
 
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),

@@ -104,8 +104,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
                 DELETE FROM LanraVexNews_CFSearchAuthors WHERE CustomFieldID = @p0;
                 DELETE FROM LanraVexNews_CFSearchAuthorGroups WHERE CustomFieldID = @p0;
                 DELETE FROM LanraVexNews_CFFileUploads WHERE CustomFieldID = @p0;
-                DELETE FROM LanraVexNews_CFOrderByItemLocalization WHERE OrderByItemID IN (SELECT Id FROM LanraVexNews_CFOrderByItems WHERE CfIdOrderable = @p0);
-                DELETE FROM LanraVexNews_CFOrderByItems WHERE CfIdOrderable = @p0;
+                DELETE FROM LanraVexNews_CFOrderByItemLocalization WHERE OrderByItemID IN (SELECT Id FROM LanraVexNews_CFOrderByItems WHERE CfIdOrderable = @p0 OR CustomFieldID = @p0);
+                DELETE FROM LanraVexNews_CFOrderByItems WHERE CfIdOrderable = @p0 OR CustomFieldID = @p0;
                 DELETE FROM LanraVexNews_CustomFields WHERE CustomFieldID = @p0;", CustomFieldID);
         }
 
@@ -348,7 +348,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields
         /// <summary>Child elements of the field, filtered by parent field and parent element (0: no filter)</summary>
         public static DataSet GetChildeParentElements(int customFieldId, int parentCustomFieldId, int parentElementId)
         {
-            return Query(@"SELECT e.FieldElementID AS Id, COALESCE(e.ParentElementID, 0) AS ParentId, e.FieldElementID AS CustomFieldID, e.FieldElementID, e.Text,
+            return Query(@"SELECT e.FieldElementID AS Id, COALESCE(e.ParentElementID, 0) AS ParentId, e.CustomFieldID, e.FieldElementID, e.Text,
                 e.ParentElementID AS Parent, COALESCE(p.Text, '') AS ParentElementName, COALESCE(f.Name, '') AS ParentCFName,
                 EXISTS (SELECT 1 FROM LanraVexNews_CFMultiElements c WHERE c.ParentElementID = e.FieldElementID) AS HasChildes
                 FROM LanraVexNews_CFMultiElements e

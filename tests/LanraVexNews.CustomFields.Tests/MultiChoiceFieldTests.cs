@@ -146,7 +146,9 @@ namespace LanraVexNews.CustomFields.Tests
             page.Set("ddlSelectPerentElement", Element("France").ToString()).Command("Alsace", "Up");
             Assert.Equal("Alsace,Provence,Tuscany", Order("WINEREGION"));
 
-            page.Set("ddlFilterByCFELParentID", "0").Post("ddlFilterByCFELParentID").Command("Provence", "Edit")
+            page.Set("ddlFilterByCFELParentID", "0").Post("ddlFilterByCFELParentID").Command("Alsace", "Edit");
+            Assert.Matches("selected=\"selected\" value=\"" + Element("France") + "\">France<", Row(page, "Alsace"));
+            page.Command("Alsace", "Cancel").Command("Provence", "Edit")
                 .Set("ddlParentControls", Element("Italy").ToString()).Command("Provence", "Update");
             Assert.Equal(Element("Italy"), Site.Execute("SELECT ParentElementID FROM LanraVexNews_CFMultiElements WHERE Text = 'Provence'"));
 

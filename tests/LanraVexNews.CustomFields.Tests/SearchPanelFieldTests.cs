@@ -122,7 +122,7 @@ namespace LanraVexNews.CustomFields.Tests
             page.Command("By vintage", "Up");
             Assert.Equal("By vintage,Newest", Site.Scalar("SELECT group_concat(Name, ',') FROM (SELECT Name FROM LanraVexNews_CFOrderByItems WHERE CustomFieldID = @p0 ORDER BY Position)", FieldId("SORTFIELD")));
             page.Command("Newest", "Edit").Set("txtLocName", "").Command("Date published DESC", "Update");
-            Assert.Equal("AddFolderEventNews.Text", page.Text("lblInfoAddOrderBy"));
+            Assert.Equal("Enter the item's name.", page.Text("lblInfoAddOrderBy"));
             page.Set("txtLocName", "Latest first").Command("Date published DESC", "Update");
             Assert.Equal("By vintage,Latest first", Site.Scalar("SELECT group_concat(Name, ',') FROM (SELECT Name FROM LanraVexNews_CFOrderByItems WHERE CustomFieldID = @p0 ORDER BY Position)", FieldId("SORTFIELD")));
         }

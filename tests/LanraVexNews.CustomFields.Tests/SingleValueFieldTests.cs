@@ -218,7 +218,7 @@ namespace LanraVexNews.CustomFields.Tests
             Assert.Equal("Incorrect value of File Types", NewField("6").Set("tbxCustomFieldName", "Label scan").Set("tbxToken", "SCAN").Set("tbxUploadFileSizeLimit", "500").Set("tbxFileTypes", " ").Click("btnSaveField").Text("lblSaveInfo"));
             Assert.Equal(0, FieldId("SCAN"));
 
-            NewField("6").Set("tbxCustomFieldName", "Label scan").Set("tbxToken", "SCAN").Set("rblUploadContentType", "1").Set("tbxUploadFileSizeLimit", "500").Set("tbxFileTypes", "pdf;jpg").Click("btnSaveField");
+            NewField("6").Set("tbxCustomFieldName", "Label scan").Set("tbxToken", "SCAN").Set("rblUploadContentType", "1").Set("tbxUploadFileSizeLimit", "500").Set("tbxFileTypes", "pdf; .jpg").Click("btnSaveField");
             var options = Options("SCAN");
             Assert.Equal("1|500|pdf,jpg", options.Element("FileContentType").Value + "|" + options.Element("FileSizeLimit").Value + "|" + string.Join(",", System.Linq.Enumerable.Select(options.Element("FileTypes").Elements(), e => e.Name.LocalName)));
 

@@ -85,7 +85,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     cultureType = cInfo.CultureTypes.ToString();
                     if (!cultureType.Contains(CultureTypes.NeutralCultures.ToString()))
                     {
-                        RegionInfo regionInfo = new RegionInfo(cInfo.LCID);
+                        RegionInfo regionInfo = new RegionInfo(cInfo.Name);
 
                         if (ISOCURSY == regionInfo.ISOCurrencySymbol)
                             if (!result.Contains(new ListItem(cInfo.Name + ", " + String.Format(CultureInfo.CreateSpecificCulture(cInfo.Name), "{0:C}", counter), cInfo.Name)))
@@ -197,7 +197,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 NameValueCollection query = HttpUtility.ParseQueryString(Request.QueryString.ToString());
                 this.AsagEuijf = new Dictionary<string, string>(query.Count);
 
-                foreach (String key in query.AllKeys)
+                foreach (String key in query.AllKeys.Where(k => k != null))
                 {
                     this.AsagEuijf.Add(key.ToLower(), query.Get(key).ToLower());
                 }

@@ -286,8 +286,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                DataAccess.LogException(exc, "Error in updating an element of the field", base.UserId, base.PortalSettings);
             }
         }
 
@@ -398,7 +399,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                if (e.Row.RowState != DataControlRowState.Edit && e.Row.RowState != (DataControlRowState.Edit | DataControlRowState.Alternate))
+                if ((e.Row.RowState & DataControlRowState.Edit) == 0)
                 {
                     DataRow lrv = ((DataRowView)e.Row.DataItem).Row;
                     LinkButton lbAddChilde = (LinkButton)e.Row.FindControl(Resources.StringTable.PWSiUUYy9v(10200));
@@ -587,7 +588,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 {
                                     DataRowView lrvElement = (DataRowView)e.Row.DataItem;
                                     int lElementID = 0;
-                                    if (int.TryParse(lrvElement["CustomFieldID"].ToString(), out lElementID))
+                                    if (int.TryParse(lrvElement["FieldElementID"].ToString(), out lElementID))
                                     {
                                         txtThiredCultureElementText.Text = CustomFieldsDB.GetMultiControlsElementLocalizedText(lElementID, ddlThiredCultureElement.SelectedValue);
                                     }
@@ -597,7 +598,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             {
                                 DataRowView lrvElement = (DataRowView)e.Row.DataItem;
                                 int lElementID = 0;
-                                if (int.TryParse(lrvElement["CustomFieldID"].ToString(), out lElementID))
+                                if (int.TryParse(lrvElement["FieldElementID"].ToString(), out lElementID))
                                 {
                                     txtThiredCultureElementText.Text = CustomFieldsDB.GetMultiControlsElementLocalizedText(lElementID, ChildPendingParentValue);
                                 }

@@ -476,8 +476,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                DataAccess.LogException(exc, "Error in binding the elements of the field", base.UserId, base.PortalSettings);
             }
         }
 

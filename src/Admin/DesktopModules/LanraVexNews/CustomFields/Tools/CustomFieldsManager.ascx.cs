@@ -155,7 +155,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             tbxToken.Text = tbxToken.Text.RemoveEmptySpaceStripTabsAndNewlines();
 
             lblCheckToken.Text = !CustomFieldsDB.CheckTokenAveilibility(tbxToken.Text, this.PortalId) ? (DotNetNuke.Services.Localization.Localization.GetString("TokenNotAveilible", LocalResourceFile)) : (DotNetNuke.Services.Localization.Localization.GetString("TokenAveilible", LocalResourceFile));
-            lblCheckToken.CssClass = "LanraVexnewsOK";
+            lblCheckToken.CssClass = CustomFieldsDB.CheckTokenAveilibility(tbxToken.Text, this.PortalId) ? "LanraVexnewsOK" : "NormalRed";
         }
 
 
@@ -254,7 +254,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                             ddlFilterByCFParentID.Items.Clear();
 
-                            foreach (ListItem it in ddlParentCFSelect.Items)
+                            foreach (ListItem it in ddlParentCFSelect.Items.Cast<ListItem>().Select(item => new ListItem(item.Text, item.Value)))
                             {
                                 if (it.Value == ZERO)
                                 {
@@ -278,7 +278,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                             ddlFilterByCFELParentID.Items.Clear();
 
-                            foreach (ListItem it in ddlSelectPerentElement.Items)
+                            foreach (ListItem it in ddlSelectPerentElement.Items.Cast<ListItem>().Select(item => new ListItem(item.Text, item.Value)))
                             {
                                 if (it.Value == ZERO)
                                 {
@@ -431,15 +431,17 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             if (System.IO.File.Exists(Server.MapPath(filesDir + c.FileName)))
                             {
                                 try { System.IO.File.Delete(Server.MapPath(filesDir + c.FileName)); }
-                                catch { }
+                                catch (Exception exc) { DataAccess.LogException(exc, "Error in deleting a file of the field", base.UserId, base.PortalSettings); }
                                 ;
                             }
                         }
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception exc)
+            {
+                DataAccess.LogException(exc, "Error in removing the order-by items and files of the field", base.UserId, base.PortalSettings);
+            }
         }
 
 

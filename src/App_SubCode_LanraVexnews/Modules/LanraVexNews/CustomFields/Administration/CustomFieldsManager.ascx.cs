@@ -436,7 +436,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 currentField.IsSearchable = true;
                                 pnlSpecificOptions.Visible = true;
                                 pnlSearchField.Visible = true;
-                                SaveControlOptions(ControlType);
+                                if (!SaveControlOptions(ControlType))
+                                {
+                                    dataIsOK = false;
+                                }
                             }
                             break;
                         case CFControlType.SearchField_NewsSortField:
