@@ -154,8 +154,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         {
             tbxToken.Text = tbxToken.Text.RemoveEmptySpaceStripTabsAndNewlines();
 
-            lblCheckToken.Text = !CustomFieldsDB.CheckTokenAveilibility(tbxToken.Text, this.PortalId) ? (DotNetNuke.Services.Localization.Localization.GetString("TokenNotAveilible", LocalResourceFile)) : (DotNetNuke.Services.Localization.Localization.GetString("TokenAveilible", LocalResourceFile));
-            lblCheckToken.CssClass = CustomFieldsDB.CheckTokenAveilibility(tbxToken.Text, this.PortalId) ? "LanraVexnewsOK" : "NormalRed";
+            bool tokenAveilible = CustomFieldsDB.CheckTokenAveilibility(tbxToken.Text, this.PortalId);
+            lblCheckToken.Text = !tokenAveilible ? (DotNetNuke.Services.Localization.Localization.GetString("TokenNotAveilible", LocalResourceFile)) : (DotNetNuke.Services.Localization.Localization.GetString("TokenAveilible", LocalResourceFile));
+            lblCheckToken.CssClass = tokenAveilible ? "LanraVexnewsOK" : "NormalRed";
         }
 
 
