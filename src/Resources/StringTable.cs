@@ -108,7 +108,7 @@ namespace EvriRen.Modules.LanraVexNews.Resources
             { 11354, "The item could not be saved." }
         };
 
-        public static string PWSiUUYy9v(int offset)
+        public static string GetString(int offset)
         {
             return Strings[offset];
         }

@@ -444,7 +444,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     if (txtTextbox1.Text.Trim().Length == 0)
                     {
                         lblInfoAddOrderBy.CssClass = "NormalRedDNN";
-                        lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11076);
+                        lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11076);
                         e.Cancel = true;
                     }
                     else

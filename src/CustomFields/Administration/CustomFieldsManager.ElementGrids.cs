@@ -402,14 +402,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 if ((e.Row.RowState & DataControlRowState.Edit) == 0)
                 {
                     DataRow lrv = ((DataRowView)e.Row.DataItem).Row;
-                    LinkButton lbAddChilde = (LinkButton)e.Row.FindControl(Resources.StringTable.PWSiUUYy9v(10200));
+                    LinkButton lbAddChilde = (LinkButton)e.Row.FindControl(Resources.StringTable.GetString(10200));
                     if (lrv != null && lbAddChilde != null)
                     {
-                        if (Convert.ToBoolean(lrv[Resources.StringTable.PWSiUUYy9v(10220)]))
+                        if (Convert.ToBoolean(lrv[Resources.StringTable.GetString(10220)]))
                         {
                             lbAddChilde.Enabled = false;
                             lbAddChilde.OnClientClick = "";
-                            lbAddChilde.ToolTip = Resources.StringTable.PWSiUUYy9v(10244);
+                            lbAddChilde.ToolTip = Resources.StringTable.GetString(10244);
                         }
                         else
                         {
@@ -638,7 +638,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 }
                 else
                 {
-                    LinkButton lbDelete = (LinkButton)e.Row.FindControl(Resources.StringTable.PWSiUUYy9v(10584));
+                    LinkButton lbDelete = (LinkButton)e.Row.FindControl(Resources.StringTable.GetString(10584));
                     if (lbDelete != null)
                     {
                         lbDelete.Visible = false;

@@ -61,7 +61,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 cbIsPublished.Checked = currentField.IsPublished;
                 cbIsHidden.Checked = currentField.IsHidden;
                 cbIsSearchable.Checked = currentField.IsSearchable;
-                rblSearchExtensionType.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                rblSearchExtensionType.SelectedValue = Resources.StringTable.GetString(36);
                 cbIsOrderable.Checked = currentField.IsOrderable;
                 tbxRequiredErrorMsg.Text = currentField.ValidationErrorMsg;
                 ddlValidationType.SelectedValue = currentField.ValidationType.ToString();
@@ -97,7 +97,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 pnlTextBoxDefault.Visible = true;
                                 pnlTextBox_Text.Visible = true;
                                 pnlSpecificOptions.Visible = true;
-                                tbxDefaultValue.ToolTip = Resources.StringTable.PWSiUUYy9v(5460);
+                                tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5460);
                                 tbxDefaultValue.MaxLength = 300;
                                 tbxDefaultValue.Text = currentField.DefText;
                                 LoadControlOptions(controlType);
@@ -116,7 +116,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 try
                                 {
                                     pnlTextBoxDefault.Visible = true;
-                                    tbxDefaultValue.ToolTip = Resources.StringTable.PWSiUUYy9v(5520);
+                                    tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5520);
                                     tbxDefaultValue.Text = currentField.DefInteger.ToString();
                                     pnlRangeSearchStepInteger.Visible = true;
                                     UpdateRangeSearchControls(CFControlType.TextBoxInteger);
@@ -129,7 +129,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 try
                                 {
                                     pnlTextBoxDefault.Visible = true;
-                                    tbxDefaultValue.ToolTip = Resources.StringTable.PWSiUUYy9v(5622);
+                                    tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5622);
                                     tbxDefaultValue.Text = currentField.DefDecimal.ToString();
                                     pnlRangeSearchStepDecimal.Visible = true;
                                     UpdateRangeSearchControls(CFControlType.TextBoxDecimal);
@@ -151,25 +151,25 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                     {
                                         ddlMoneyDefSelect.Enabled = true;
                                         rfvMoneyDefSelect.Enabled = true;
-                                        tbxDefaultValue.ToolTip = Resources.StringTable.PWSiUUYy9v(5690);
+                                        tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5690);
                                         tbxDefaultValue.Text = currentField.DefDecimal.ToString();
                                         pnlTextBoxMoneyDef.Visible = true;
                                         ddlMoneyDefSelect.Items.Clear();
                                         ddlMoneyDefSelect.DataSource = GetCurrencyListItems();
-                                        ddlMoneyDefSelect.DataValueField = Resources.StringTable.PWSiUUYy9v(5446);
-                                        ddlMoneyDefSelect.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
+                                        ddlMoneyDefSelect.DataValueField = Resources.StringTable.GetString(5446);
+                                        ddlMoneyDefSelect.DataTextField = Resources.StringTable.GetString(92);
                                         ddlMoneyDefSelect.DataBind();
                                         if (ddlMoneyDefSelect.Items.FindByValue(currentField.ACode) != null)
                                         {
                                             ddlMoneyDefSelect.SelectedValue = currentField.ACode;
                                         }
-                                        if (ddlMoneyDefSelect.SelectedValue != null && ddlMoneyDefSelect.SelectedValue != Resources.StringTable.PWSiUUYy9v(36))
+                                        if (ddlMoneyDefSelect.SelectedValue != null && ddlMoneyDefSelect.SelectedValue != Resources.StringTable.GetString(36))
                                         {
                                             ddlCurrencySimbol.Enabled = true;
                                             ddlCurrencySimbol.Items.Clear();
                                             ddlCurrencySimbol.DataSource = GetCulturesForCurrency(ddlMoneyDefSelect.SelectedValue);
-                                            ddlCurrencySimbol.DataValueField = Resources.StringTable.PWSiUUYy9v(5446);
-                                            ddlCurrencySimbol.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
+                                            ddlCurrencySimbol.DataValueField = Resources.StringTable.GetString(5446);
+                                            ddlCurrencySimbol.DataTextField = Resources.StringTable.GetString(92);
                                             ddlCurrencySimbol.DataBind();
                                             if (ddlCurrencySimbol.Items.FindByValue(currentField.DisplayFormat) != null)
                                             {
@@ -189,8 +189,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                     pnlMainSelect.Visible = true;
                                     pnlControlOptions.Visible = false;
                                     lblInfoWhenControlSelected.Visible = true;
-                                    lblInfoWhenControlSelected.Text = string.Format(Localization.GetString(Resources.StringTable.PWSiUUYy9v(5774), LocalResourceFile), LinkManager.UrlResolve.GetUrl(TabId, ModuleId, Resources.StringTable.PWSiUUYy9v(5824), AdminNoSkinUrl)); 
-                                    lblInfoWhenControlSelected.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
+                                    lblInfoWhenControlSelected.Text = string.Format(Localization.GetString(Resources.StringTable.GetString(5774), LocalResourceFile), LinkManager.UrlResolve.GetUrl(TabId, ModuleId, Resources.StringTable.GetString(5824), AdminNoSkinUrl)); 
+                                    lblInfoWhenControlSelected.CssClass = Resources.StringTable.GetString(5858);
                                 }
                                 break;
                             case CFControlType.EmailAddress:
@@ -200,7 +200,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 break;
                             case CFControlType.HyperLink:
                                 pnlTextBoxDefault.Visible = true;
-                                tbxDefaultValue.ToolTip = Resources.StringTable.PWSiUUYy9v(5902);
+                                tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5902);
                                 tbxDefaultValue.Text = currentField.DefText;
                                 break;
                             case CFControlType.DateTimePicker:
@@ -215,8 +215,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 LoadControlOptions(controlType);
                                 break;
                             default:
-                                lblSaveInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                                lblSaveInfo.Text = Resources.StringTable.PWSiUUYy9v(5944);
+                                lblSaveInfo.CssClass = Resources.StringTable.GetString(4096);
+                                lblSaveInfo.Text = Resources.StringTable.GetString(5944);
                                 break;
                         }
                         break;
@@ -224,7 +224,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         pnlCheckBoxDefault.Visible = true;
                         cbRequired.Enabled = false;
                         tbxRequiredErrorMsg.Enabled = false;
-                        cbDefaultValue.ToolTip = Resources.StringTable.PWSiUUYy9v(6012);
+                        cbDefaultValue.ToolTip = Resources.StringTable.GetString(6012);
                         cbDefaultValue.Checked = currentField.DefBool;
                         break;
                     case CFFieldType.MultiControl:
@@ -237,15 +237,15 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         if (currentField.CustomFieldID == 0)
                         {
                             pnlNormalMultiElementsAdministration.Visible = false;
-                            if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+                            if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.GetString(36))
                             {
-                                lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.PWSiUUYy9v(6072), LocalResourceFile);
-                                lblInfoMultiPreSave.CssClass = Resources.StringTable.PWSiUUYy9v(6154);
+                                lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.GetString(6072), LocalResourceFile);
+                                lblInfoMultiPreSave.CssClass = Resources.StringTable.GetString(6154);
                             }
-                            else if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.PWSiUUYy9v(1094))
+                            else if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.GetString(1094))
                             {
-                                lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.PWSiUUYy9v(6192), LocalResourceFile);
-                                lblInfoMultiPreSave.CssClass = Resources.StringTable.PWSiUUYy9v(6154);
+                                lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.GetString(6192), LocalResourceFile);
+                                lblInfoMultiPreSave.CssClass = Resources.StringTable.GetString(6154);
                             }
                         }
                         else
@@ -269,7 +269,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 {
                                     ddlParentCFSelect.Enabled = false;
                                 }
-                                rblIsParentOrChilde.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                                rblIsParentOrChilde.SelectedValue = Resources.StringTable.GetString(36);
                                 pnlIsParentOrChilde.Visible = false;
                                 pnlRadioButtonListDefault.Visible = true;
                                 BindMultiControlElements(currentField.CustomFieldID, true);
@@ -280,7 +280,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 {
                                     ddlParentCFSelect.Enabled = false;
                                 }
-                                rblIsParentOrChilde.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                                rblIsParentOrChilde.SelectedValue = Resources.StringTable.GetString(36);
                                 pnlIsParentOrChilde.Visible = false;
                                 break;
                             case CFControlType.CheckBoxList:
@@ -300,8 +300,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 LoadControlOptions(controlType);
                                 break;
                             default:
-                                lblSaveInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                                lblSaveInfo.Text = Resources.StringTable.PWSiUUYy9v(5944);
+                                lblSaveInfo.CssClass = Resources.StringTable.GetString(4096);
+                                lblSaveInfo.Text = Resources.StringTable.GetString(5944);
                                 break;
                         }
 
@@ -322,7 +322,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         {
                             case CFControlType.NewsCategories:
                                 cvCategoriesTreeView.Enabled = true;
-                                cvCategoriesTreeView.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
+                                cvCategoriesTreeView.CssClass = Resources.StringTable.GetString(4096);
                                 pnlSpecificOptions.Visible = true;
                                 pnlNewsCategories.Visible = true;
                                 Categories.CategoryHelper.CreateCategoryTreeView(tvNewsCategories, PortalId);
@@ -330,7 +330,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 break;
                             case CFControlType.NewsAuthors:
                                 cvAuthorsTreeView.Enabled = true;
-                                cvAuthorsTreeView.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
+                                cvAuthorsTreeView.CssClass = Resources.StringTable.GetString(4096);
                                 pnlSpecificOptions.Visible = true;
                                 pnlAuthorAndGroupSelection.Visible = true;
                                 BindAuthorTree(PortalId);
@@ -357,15 +357,15 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 else
                                 {
                                     lblSaveBeforeInsert.Visible = true;
-                                    lblSaveBeforeInsert.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
+                                    lblSaveBeforeInsert.CssClass = Resources.StringTable.GetString(5858);
                                 }
                                 LoadSortFieldOptions();
                                 odsOrderByItems.SelectParameters[0].DefaultValue = currentField.CustomFieldID.ToString();
                                 gvOrderByItems.DataBind();
                                 break;
                             default:
-                                lblSaveInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                                lblSaveInfo.Text = Resources.StringTable.PWSiUUYy9v(5944);
+                                lblSaveInfo.CssClass = Resources.StringTable.GetString(4096);
+                                lblSaveInfo.Text = Resources.StringTable.GetString(5944);
                                 break;
                         }
                         break;
@@ -379,14 +379,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         pnlDropDownListDefault.Visible = false;
                         pnlRadioButtonListDefault.Visible = false;
                         pnlCheckBoxListDefault.Visible = false;
-                        lblSaveInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                        lblSaveInfo.Text = Resources.StringTable.PWSiUUYy9v(5944);
+                        lblSaveInfo.CssClass = Resources.StringTable.GetString(4096);
+                        lblSaveInfo.Text = Resources.StringTable.GetString(5944);
                         break;
                 }
             }
             catch (Exception ex)
             {
-                DataAccess.LogException(ex, Resources.StringTable.PWSiUUYy9v(6264), UserId, PortalSettings);
+                DataAccess.LogException(ex, Resources.StringTable.GetString(6264), UserId, PortalSettings);
             }
         }
 
@@ -398,7 +398,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             {
                 if (node.Checked)
                 {
-                    values += node.Value + Resources.StringTable.PWSiUUYy9v(3842);
+                    values += node.Value + Resources.StringTable.GetString(3842);
                 }
                 if (node.ChildNodes.Count > 0)
                 {
@@ -434,11 +434,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             LinkButton button = (LinkButton)sender;
             if (button != null)
             {
-                if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6344)))
+                if (button.ID.Contains(Resources.StringTable.GetString(6344)))
                 {
                     tvNewsCategories.CollapseAll();
                 }
-                else if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6364)))
+                else if (button.ID.Contains(Resources.StringTable.GetString(6364)))
                 {
                     tvAuthorAndGroupSelection.CollapseAll();
                 }
@@ -450,11 +450,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             LinkButton button = (LinkButton)sender;
             if (button != null)
             {
-                if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6344)))
+                if (button.ID.Contains(Resources.StringTable.GetString(6344)))
                 {
                     tvNewsCategories.ExpandAll();
                 }
-                else if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6364)))
+                else if (button.ID.Contains(Resources.StringTable.GetString(6364)))
                 {
                     tvAuthorAndGroupSelection.ExpandAll();
                 }
@@ -466,11 +466,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             LinkButton button = (LinkButton)sender;
             if (button != null)
             {
-                if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6344)))
+                if (button.ID.Contains(Resources.StringTable.GetString(6344)))
                 {
                     SetNodesChecked(tvNewsCategories.Nodes, true);
                 }
-                else if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6364)))
+                else if (button.ID.Contains(Resources.StringTable.GetString(6364)))
                 {
                     SetNodesChecked(tvAuthorAndGroupSelection.Nodes, true);
                 }
@@ -482,11 +482,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             LinkButton button = (LinkButton)sender;
             if (button != null)
             {
-                if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6344)))
+                if (button.ID.Contains(Resources.StringTable.GetString(6344)))
                 {
                     SetNodesChecked(tvNewsCategories.Nodes, false);
                 }
-                else if (button.ID.Contains(Resources.StringTable.PWSiUUYy9v(6364)))
+                else if (button.ID.Contains(Resources.StringTable.GetString(6364)))
                 {
                     SetNodesChecked(tvAuthorAndGroupSelection.Nodes, false);
                 }
@@ -531,10 +531,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 TreeNode node = new TreeNode();
                 node.ShowCheckBox = true;
                 node.SelectAction = TreeNodeSelectAction.None;
-                if (string.IsNullOrEmpty(row[Resources.StringTable.PWSiUUYy9v(6380)].ToString()))
+                if (string.IsNullOrEmpty(row[Resources.StringTable.GetString(6380)].ToString()))
                 {
-                    node.Text = row[Resources.StringTable.PWSiUUYy9v(6398)].ToString();
-                    node.Value = row[Resources.StringTable.PWSiUUYy9v(6424)].ToString();
+                    node.Text = row[Resources.StringTable.GetString(6398)].ToString();
+                    node.Value = row[Resources.StringTable.GetString(6424)].ToString();
                     if (insideGroup)
                     {
                         groupNode.ChildNodes.Add(node);
@@ -546,8 +546,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 }
                 else
                 {
-                    node.Text = row[Resources.StringTable.PWSiUUYy9v(6440)].ToString();
-                    node.Value = Resources.StringTable.PWSiUUYy9v(6462) + row[Resources.StringTable.PWSiUUYy9v(6380)].ToString();
+                    node.Text = row[Resources.StringTable.GetString(6440)].ToString();
+                    node.Value = Resources.StringTable.GetString(6462) + row[Resources.StringTable.GetString(6380)].ToString();
                     node.Expand();
                     tvAuthorAndGroupSelection.Nodes.Add(node);
                     insideGroup = true;
@@ -562,9 +562,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         {
             foreach (TreeNode node in nodes)
             {
-                if (node.Checked && !node.Value.Contains(Resources.StringTable.PWSiUUYy9v(6462)))
+                if (node.Checked && !node.Value.Contains(Resources.StringTable.GetString(6462)))
                 {
-                    values += node.Value + Resources.StringTable.PWSiUUYy9v(3842);
+                    values += node.Value + Resources.StringTable.GetString(3842);
                 }
                 else if (node.ChildNodes.Count > 0)
                 {
@@ -577,9 +577,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         {
             foreach (TreeNode node in nodes)
             {
-                if (node.Checked && node.Value.Contains(Resources.StringTable.PWSiUUYy9v(6462)))
+                if (node.Checked && node.Value.Contains(Resources.StringTable.GetString(6462)))
                 {
-                    values += node.Value.Replace(Resources.StringTable.PWSiUUYy9v(6462), "") + Resources.StringTable.PWSiUUYy9v(3842);
+                    values += node.Value.Replace(Resources.StringTable.GetString(6462), "") + Resources.StringTable.GetString(3842);
                 }
             }
         }

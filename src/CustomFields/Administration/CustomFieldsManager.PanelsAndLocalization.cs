@@ -26,7 +26,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 if (currentField.IsChilde)
                 {
                     pnlSelectParentID.Visible = true;
-                    rblIsParentOrChilde.SelectedValue = Resources.StringTable.PWSiUUYy9v(7738);
+                    rblIsParentOrChilde.SelectedValue = Resources.StringTable.GetString(7738);
 
 
                     pnlNormalMultiElementsAdministration.Visible = false;
@@ -48,14 +48,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 }
                 else
                 {
-                    rblIsParentOrChilde.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                    rblIsParentOrChilde.SelectedValue = Resources.StringTable.GetString(36);
 
 
                     pnlNormalMultiElementsAdministration.Visible = true;
 
 
                     pnlStandardTypeSourceSelect.Visible = false;
-                    rblStandardTypeSourceSelect.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                    rblStandardTypeSourceSelect.SelectedValue = Resources.StringTable.GetString(36);
 
 
                     pnlIsChilde.Visible = false;
@@ -70,7 +70,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     if (currentField.IsChilde)
                     {
-                        if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.PWSiUUYy9v(7738))
+                        if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.GetString(7738))
                         {
                             pnlNormalMultiElementsAdministration.Visible = false;
 
@@ -86,16 +86,16 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             BindParentCustomFields(currentField.ControlTypeID);
                             BindChildParentElements();
                         }
-                        else if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+                        else if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.GetString(36))
                         {
                             if (CustomFieldsDB.CheckIfMultiCFHasElements(GetPageIndex()))
                             {
-                                lblMultiElementsMainInfo.Text = Localization.GetString(Resources.StringTable.PWSiUUYy9v(10770), LocalResourceFile);
-                                lblMultiElementsMainInfo.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
+                                lblMultiElementsMainInfo.Text = Localization.GetString(Resources.StringTable.GetString(10770), LocalResourceFile);
+                                lblMultiElementsMainInfo.CssClass = Resources.StringTable.GetString(5858);
                             }
                             else
                             { 
-                            lblMultiElementsMainInfo.Text = Resources.StringTable.PWSiUUYy9v(972);
+                            lblMultiElementsMainInfo.Text = Resources.StringTable.GetString(972);
                             }
                             
 
@@ -105,7 +105,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     }
                     else
                     {
-                        if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.PWSiUUYy9v(7738))
+                        if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.GetString(7738))
                         {
                             ddlParentCFSelect.Enabled = true;
 
@@ -131,7 +131,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                             BindChildParentElements();
                         }
-                        else if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+                        else if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.GetString(36))
                         {
                             ddlParentCFSelect.Enabled = false;
 
@@ -141,7 +141,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
 
                             pnlStandardTypeSourceSelect.Visible = false;
-                            rblStandardTypeSourceSelect.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                            rblStandardTypeSourceSelect.SelectedValue = Resources.StringTable.GetString(36);
 
 
                             pnlIsChilde.Visible = false;
@@ -153,7 +153,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 }
                 else
                 {
-                    if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.PWSiUUYy9v(7738))
+                    if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.GetString(7738))
                     {
                         ddlParentCFSelect.Enabled = true;
                         pnlIsChilde.Visible = false;
@@ -162,7 +162,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         pnlChildeAdministration.Visible = false;
                         pnlNormalMultiElementsAdministration.Visible = false;
                     }
-                    else if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+                    else if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.GetString(36))
                     {
                         pnlIsChilde.Visible = false;
                         pnlSelectParentID.Visible = false;
@@ -175,12 +175,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void rblStandardTypeSourceSelect_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+            if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.GetString(36))
             {
                 pnlIsChilde.Visible = false;
                 pnlPortalCommonItems.Visible = false;
             }
-            else if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.PWSiUUYy9v(1094))
+            else if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.GetString(1094))
             {
                 pnlIsChilde.Visible = false;
                 pnlPortalCommonItems.Visible = true;
@@ -189,16 +189,16 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             if (currentField.CustomFieldID == 0)
             {
-                if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+                if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.GetString(36))
                 {
 
-                    lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.PWSiUUYy9v(6072), LocalResourceFile);
-                    lblInfoMultiPreSave.CssClass = Resources.StringTable.PWSiUUYy9v(6154);
+                    lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.GetString(6072), LocalResourceFile);
+                    lblInfoMultiPreSave.CssClass = Resources.StringTable.GetString(6154);
                 }
-                else if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.PWSiUUYy9v(1094))
+                else if (rblStandardTypeSourceSelect.SelectedValue == Resources.StringTable.GetString(1094))
                 {
-                    lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.PWSiUUYy9v(6192), LocalResourceFile);
-                    lblInfoMultiPreSave.CssClass = Resources.StringTable.PWSiUUYy9v(6154);
+                    lblInfoMultiPreSave.Text = Localization.GetString(Resources.StringTable.GetString(6192), LocalResourceFile);
+                    lblInfoMultiPreSave.CssClass = Resources.StringTable.GetString(6154);
                 }
             }
         }
@@ -210,8 +210,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 pnlLabelLocalization.Visible = true;
                 ddlLabelSelectLanguage.Items.Clear();
                 ddlLabelSelectLanguage.DataSource = LanguageItems;
-                ddlLabelSelectLanguage.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
-                ddlLabelSelectLanguage.DataValueField = Resources.StringTable.PWSiUUYy9v(5446);
+                ddlLabelSelectLanguage.DataTextField = Resources.StringTable.GetString(92);
+                ddlLabelSelectLanguage.DataValueField = Resources.StringTable.GetString(5446);
                 ddlLabelSelectLanguage.DataBind();
                 lbLabelLocalization.Visible = false;
                 if (GetPageIndex() != 0)
@@ -234,8 +234,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     CustomFieldsDB.InsertUpdateFieldLabelLocalization(GetPageIndex(), ddlLabelSelectLanguage.SelectedValue, tbxLabelOfTheFeildLoc.Text, tbxLabelHelpLoc.Text);
 
-                    lblLabelLocalizationInfo.Text = Resources.StringTable.PWSiUUYy9v(10840);
-                    lblLabelLocalizationInfo.CssClass = Resources.StringTable.PWSiUUYy9v(7476);
+                    lblLabelLocalizationInfo.Text = Resources.StringTable.GetString(10840);
+                    lblLabelLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
                 }
             }
         }
@@ -266,8 +266,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     CustomFieldsDB.InsertUpdateFieldLabelLocalization(GetPageIndex(), ddlLabelSelectLanguage.SelectedValue, null, null);
                     tbxLabelOfTheFeildLoc.Text = "";
                     tbxLabelHelpLoc.Text = "";
-                    lblLabelLocalizationInfo.Text = Resources.StringTable.PWSiUUYy9v(10856);
-                    lblLabelLocalizationInfo.CssClass = Resources.StringTable.PWSiUUYy9v(7476);
+                    lblLabelLocalizationInfo.Text = Resources.StringTable.GetString(10856);
+                    lblLabelLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
                 }
             }
         }
@@ -275,8 +275,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         {
             tbxLabelOfTheFeildLoc.Text = tbxLabelOfTheFeild.Text;
             tbxLabelHelpLoc.Text = tbxLabelHelp.Text;
-            lblLabelLocalizationInfo.Text = Resources.StringTable.PWSiUUYy9v(10876);
-            lblLabelLocalizationInfo.CssClass = Resources.StringTable.PWSiUUYy9v(7476);
+            lblLabelLocalizationInfo.Text = Resources.StringTable.GetString(10876);
+            lblLabelLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
         }
 
 
@@ -288,8 +288,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 pnlValidationLocalization.Visible = true;
                 ddlValidationSelectLanguage.Items.Clear();
                 ddlValidationSelectLanguage.DataSource = LanguageItems;
-                ddlValidationSelectLanguage.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
-                ddlValidationSelectLanguage.DataValueField = Resources.StringTable.PWSiUUYy9v(5446);
+                ddlValidationSelectLanguage.DataTextField = Resources.StringTable.GetString(92);
+                ddlValidationSelectLanguage.DataValueField = Resources.StringTable.GetString(5446);
                 ddlValidationSelectLanguage.DataBind();
                 lbValidationLocalization.Visible = false;
                 if (GetPageIndex() != 0)
@@ -310,8 +310,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     CustomFieldsDB.InsertUpdateValidationLocalization(GetPageIndex(), ddlValidationSelectLanguage.SelectedValue, tbxRequiredErrorMsgLoc.Text);
 
-                    lblValidationLocalizationInfo.Text = Resources.StringTable.PWSiUUYy9v(10840);
-                    lblValidationLocalizationInfo.CssClass = Resources.StringTable.PWSiUUYy9v(7476);
+                    lblValidationLocalizationInfo.Text = Resources.StringTable.GetString(10840);
+                    lblValidationLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
                 }
             }
         }
@@ -339,29 +339,29 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     CustomFieldsDB.InsertUpdateValidationLocalization(GetPageIndex(), ddlValidationSelectLanguage.SelectedValue, null);
                     tbxRequiredErrorMsgLoc.Text = "";
-                    lblValidationLocalizationInfo.Text = Resources.StringTable.PWSiUUYy9v(10856);
-                    lblValidationLocalizationInfo.CssClass = Resources.StringTable.PWSiUUYy9v(7476);
+                    lblValidationLocalizationInfo.Text = Resources.StringTable.GetString(10856);
+                    lblValidationLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
                 }
             }
         }
         protected void lbCopyValidationLocalization_Click(object sender, EventArgs e)
         {
             tbxRequiredErrorMsgLoc.Text = tbxRequiredErrorMsg.Text;
-            lblValidationLocalizationInfo.Text = Resources.StringTable.PWSiUUYy9v(10876);
-            lblValidationLocalizationInfo.CssClass = Resources.StringTable.PWSiUUYy9v(7476);
+            lblValidationLocalizationInfo.Text = Resources.StringTable.GetString(10876);
+            lblValidationLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
         }
 
         protected void cbIsSearchable_CheckedChanged(object sender, EventArgs e)
         {
             if (cbIsSearchable.Checked == true)
             {
-                if(ddlFieldType.SelectedValue == Resources.StringTable.PWSiUUYy9v(1094))
+                if(ddlFieldType.SelectedValue == Resources.StringTable.GetString(1094))
                 {
                     if (ddlFieldType.SelectedValue != null && ddlTextBoxType.SelectedValue != null)
                     {
-                        if (ddlFieldType.SelectedValue == Resources.StringTable.PWSiUUYy9v(1094))
+                        if (ddlFieldType.SelectedValue == Resources.StringTable.GetString(1094))
                         {
-                            if (ddlTextBoxType.SelectedValue == Resources.StringTable.PWSiUUYy9v(9114) || ddlTextBoxType.SelectedValue == Resources.StringTable.PWSiUUYy9v(1100) || ddlTextBoxType.SelectedValue == Resources.StringTable.PWSiUUYy9v(10894) || ddlTextBoxType.SelectedValue == Resources.StringTable.PWSiUUYy9v(10900))
+                            if (ddlTextBoxType.SelectedValue == Resources.StringTable.GetString(9114) || ddlTextBoxType.SelectedValue == Resources.StringTable.GetString(1100) || ddlTextBoxType.SelectedValue == Resources.StringTable.GetString(10894) || ddlTextBoxType.SelectedValue == Resources.StringTable.GetString(10900))
                             {
                                 pnlIsSearchableExtensions.Visible = true;
                             }
@@ -397,20 +397,20 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 System.Data.DataRow _Row = ((System.Data.DataRowView)e.Row.DataItem).Row;
-                System.Web.UI.WebControls.LinkButton lbtn = (System.Web.UI.WebControls.LinkButton)e.Row.FindControl(Resources.StringTable.PWSiUUYy9v(10906));
+                System.Web.UI.WebControls.LinkButton lbtn = (System.Web.UI.WebControls.LinkButton)e.Row.FindControl(Resources.StringTable.GetString(10906));
                 if (_Row != null && lbtn != null)
                 {
-                    if (System.Convert.ToBoolean(_Row[Resources.StringTable.PWSiUUYy9v(10962)]) == true)
+                    if (System.Convert.ToBoolean(_Row[Resources.StringTable.GetString(10962)]) == true)
                     {
                         lbtn.Enabled = false;
                         lbtn.OnClientClick = "";
-                        lbtn.ToolTip = Resources.StringTable.PWSiUUYy9v(9466);
+                        lbtn.ToolTip = Resources.StringTable.GetString(9466);
                     }
                     else
                     {
                         lbtn.Enabled = true;
-                        lbtn.OnClientClick = Resources.StringTable.PWSiUUYy9v(9648);
-                        lbtn.ToolTip = Resources.StringTable.PWSiUUYy9v(9130);
+                        lbtn.OnClientClick = Resources.StringTable.GetString(9648);
+                        lbtn.ToolTip = Resources.StringTable.GetString(9130);
                     }
                 }
             }
@@ -421,12 +421,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             ddlFilterByCFParentID.Items.Clear();
             DataSet ds = CustomFieldsDB.GetParentCustomFieldsByChildeCFID(e);
-            ddlFilterByCFParentID.Items.Add(new System.Web.UI.WebControls.ListItem(Resources.StringTable.PWSiUUYy9v(8508), Resources.StringTable.PWSiUUYy9v(36)));
+            ddlFilterByCFParentID.Items.Add(new System.Web.UI.WebControls.ListItem(Resources.StringTable.GetString(8508), Resources.StringTable.GetString(36)));
             foreach (System.Data.DataRow _DR in ds.Tables[0].Rows)
             {
-                ddlFilterByCFParentID.Items.Add(new System.Web.UI.WebControls.ListItem(_DR[Resources.StringTable.PWSiUUYy9v(164)].ToString(), _DR[Resources.StringTable.PWSiUUYy9v(176)].ToString()));
+                ddlFilterByCFParentID.Items.Add(new System.Web.UI.WebControls.ListItem(_DR[Resources.StringTable.GetString(164)].ToString(), _DR[Resources.StringTable.GetString(176)].ToString()));
             }
-            ddlFilterByCFParentID.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+            ddlFilterByCFParentID.SelectedValue = Resources.StringTable.GetString(36);
 
 
             ddlFilterByCFELParentID.Items.Clear();
@@ -436,12 +436,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void ddlFilterByCFParentID_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ddlFilterByCFParentID.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+            if (ddlFilterByCFParentID.SelectedValue == Resources.StringTable.GetString(36))
             {
                 ddlFilterByCFELParentID.Items.Clear();
 
-                ddlFilterByCFELParentID.Items.Add(new System.Web.UI.WebControls.ListItem(Resources.StringTable.PWSiUUYy9v(8508), Resources.StringTable.PWSiUUYy9v(36)));
-                ddlFilterByCFELParentID.SelectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                ddlFilterByCFELParentID.Items.Add(new System.Web.UI.WebControls.ListItem(Resources.StringTable.GetString(8508), Resources.StringTable.GetString(36)));
+                ddlFilterByCFELParentID.SelectedValue = Resources.StringTable.GetString(36);
                 ddlFilterByCFELParentID.Visible = false;
             }
             else
@@ -449,7 +449,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                 int cfID = 0;
                 ddlFilterByCFELParentID.Items.Clear();
-                ddlFilterByCFELParentID.Items.Add(new System.Web.UI.WebControls.ListItem(Resources.StringTable.PWSiUUYy9v(8508), Resources.StringTable.PWSiUUYy9v(36)));
+                ddlFilterByCFELParentID.Items.Add(new System.Web.UI.WebControls.ListItem(Resources.StringTable.GetString(8508), Resources.StringTable.GetString(36)));
                 if (int.TryParse(ddlFilterByCFParentID.SelectedValue, out cfID))
                 {
 
@@ -492,14 +492,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             {
                 return "";
             }
-            return ParentCFName.ToString()+ Resources.StringTable.PWSiUUYy9v(10982) + ParentElementName;
+            return ParentCFName.ToString()+ Resources.StringTable.GetString(10982) + ParentElementName;
         }
 
         protected void ddlDropDownListDefault_DataBound(object sender, EventArgs e)
         {
-            if(ddlDropDownListDefault.Items.FindByValue(Resources.StringTable.PWSiUUYy9v(1046))==null)
+            if(ddlDropDownListDefault.Items.FindByValue(Resources.StringTable.GetString(1046))==null)
             ddlDropDownListDefault.Items.Insert(0,
-             new ListItem(Resources.StringTable.PWSiUUYy9v(10992), Resources.StringTable.PWSiUUYy9v(1046)));
+             new ListItem(Resources.StringTable.GetString(10992), Resources.StringTable.GetString(1046)));
         }
 
         protected void btnAddSortField_Click(object sender, EventArgs e)
@@ -508,22 +508,22 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             if (ddlSortFieldBy.SelectedIndex == -1)
             {
-                lblInfoAddOrderBy.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
-                lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11004);
+                lblInfoAddOrderBy.CssClass = Resources.StringTable.GetString(5858);
+                lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11004);
                 return;
             }
             if (currentField.CustomFieldID < 1)
             {
-                lblInfoAddOrderBy.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
-                lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11046);
+                lblInfoAddOrderBy.CssClass = Resources.StringTable.GetString(5858);
+                lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11046);
                 return;
             }
 
             string nameString = tbxOrderByName.Text.Trim();
             if (nameString.Length == 0)
             {
-                lblInfoAddOrderBy.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
-                lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11076);
+                lblInfoAddOrderBy.CssClass = Resources.StringTable.GetString(5858);
+                lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11076);
                 return;
             }
             OrderByItem or = new OrderByItem();
@@ -532,8 +532,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             if (CustomFieldsDB.CheckOrderByItemNameAveilibility(or.CustomFieldID, or.Name))
             {
-                lblInfoAddOrderBy.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
-                lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11124);
+                lblInfoAddOrderBy.CssClass = Resources.StringTable.GetString(5858);
+                lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11124);
                 return;
             }
             int tmpValue;
@@ -549,29 +549,29 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 }
                 catch
                 {
-                    lblInfoAddOrderBy.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
-                    lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11184);
+                    lblInfoAddOrderBy.CssClass = Resources.StringTable.GetString(5858);
+                    lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11184);
                     return;
                 }
             }
-            if (ddlSortFieldAscDesc.SelectedValue == Resources.StringTable.PWSiUUYy9v(11278))
+            if (ddlSortFieldAscDesc.SelectedValue == Resources.StringTable.GetString(11278))
             {
-                or.SortOrder = Resources.StringTable.PWSiUUYy9v(11278);
+                or.SortOrder = Resources.StringTable.GetString(11278);
             }
             else
             {
-                or.SortOrder = Resources.StringTable.PWSiUUYy9v(11290);
+                or.SortOrder = Resources.StringTable.GetString(11290);
             }
             if (CustomFieldsDB.CheckOrderByItemAlreadyAdded(or))
             {
-                lblInfoAddOrderBy.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
-                lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11300);
+                lblInfoAddOrderBy.CssClass = Resources.StringTable.GetString(5858);
+                lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11300);
                 return;
             }
             if(CustomFieldsDB.InsertOrderByItem(or)==0)
             {
-                lblInfoAddOrderBy.CssClass = Resources.StringTable.PWSiUUYy9v(5858);
-                lblInfoAddOrderBy.Text = Resources.StringTable.PWSiUUYy9v(11354);
+                lblInfoAddOrderBy.CssClass = Resources.StringTable.GetString(5858);
+                lblInfoAddOrderBy.Text = Resources.StringTable.GetString(11354);
                 return;
             }
             listSortFields.Items.Add(new ListItem(ddlSortFieldBy.SelectedItem.Text + "[" + or.SortOrder + "]", ddlSortFieldBy.SelectedValue + "|" + or.SortOrder));

@@ -27,17 +27,17 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             // Nur, wenn Suchfeld aktiv ist
             if (cbIsSearchable.Checked)
             {
-                if (rblSearchExtensionType.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+                if (rblSearchExtensionType.SelectedValue == Resources.StringTable.GetString(36))
                 {
                     currentField.RangeSource = null;
                 }
-                else if (rblSearchExtensionType.SelectedValue == Resources.StringTable.PWSiUUYy9v(1094))
+                else if (rblSearchExtensionType.SelectedValue == Resources.StringTable.GetString(1094))
                 {
-                    if (rblCalculateFromDB.SelectedValue == Resources.StringTable.PWSiUUYy9v(36))
+                    if (rblCalculateFromDB.SelectedValue == Resources.StringTable.GetString(36))
                     {
                         currentField.RangeSource = false;
                     }
-                    else if (rblCalculateFromDB.SelectedValue == Resources.StringTable.PWSiUUYy9v(1094))
+                    else if (rblCalculateFromDB.SelectedValue == Resources.StringTable.GetString(1094))
                     {
                         currentField.RangeSource = true;
 
@@ -68,8 +68,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     {
                         isOk = false;
                         #region Verarbeitung des Textes für den Manuellen Bereich
-                        lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                        lblRangeSearchFromToManualInfo.Text = Resources.StringTable.PWSiUUYy9v(4544);
+                        lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                        lblRangeSearchFromToManualInfo.Text = Resources.StringTable.GetString(4544);
                         #endregion
                     }
                 }
@@ -77,8 +77,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     isOk = false;
                     #region Verarbeitung des Textes für den Hauptteil
-                    lblSaveInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                    lblSaveInfo.Text = Resources.StringTable.PWSiUUYy9v(4610);
+                    lblSaveInfo.CssClass = Resources.StringTable.GetString(4096);
+                    lblSaveInfo.Text = Resources.StringTable.GetString(4610);
                     #endregion
                 }
             }
@@ -106,8 +106,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 else
                 {
                     isOk = false;
-                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                    lblRangeSearchFromToManualInfo.Text = Resources.StringTable.PWSiUUYy9v(4136);
+                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                    lblRangeSearchFromToManualInfo.Text = Resources.StringTable.GetString(4136);
                 }
             }
             else
@@ -124,8 +124,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 else
                 {
                     isOk = false;
-                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                    lblRangeSearchFromToManualInfo.Text += Resources.StringTable.PWSiUUYy9v(4184);
+                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                    lblRangeSearchFromToManualInfo.Text += Resources.StringTable.GetString(4184);
                 }
             }
             else
@@ -138,14 +138,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 if (fromValue > toValue)
                 {
                     isOk = false;
-                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                    lblRangeSearchFromToManualInfo.Text += Resources.StringTable.PWSiUUYy9v(4230);
+                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                    lblRangeSearchFromToManualInfo.Text += Resources.StringTable.GetString(4230);
                 }
                 else if (fromValue == toValue)
                 {
                     isOk = false;
-                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                    lblRangeSearchFromToManualInfo.Text += Resources.StringTable.PWSiUUYy9v(4320);
+                    lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                    lblRangeSearchFromToManualInfo.Text += Resources.StringTable.GetString(4320);
                 }
                 return isOk;
             }
@@ -167,14 +167,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             else if (fromValue == 0 && toValue <= 0)
             {
                 isOk = false;
-                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.PWSiUUYy9v(4396);
+                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.GetString(4396);
             }
             else if (toValue == 0 && fromValue >= 0)
             {
                 isOk = false;
-                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.PWSiUUYy9v(4184);
+                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.GetString(4184);
             }
 
             return isOk;
@@ -213,8 +213,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             else
             {
                 isOk = false;
-                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                lblRangeSearchFromToManualInfo.Text = Resources.StringTable.PWSiUUYy9v(4136);
+                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                lblRangeSearchFromToManualInfo.Text = Resources.StringTable.GetString(4136);
             }
 
             if (toDate.HasValue)
@@ -224,21 +224,21 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             else
             {
                 isOk = false;
-                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                lblRangeSearchFromToManualInfo.Text = Resources.StringTable.PWSiUUYy9v(4136);
+                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                lblRangeSearchFromToManualInfo.Text = Resources.StringTable.GetString(4136);
             }
 
             if (fromDate > toDate)
             {
                 isOk = false;
-                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.PWSiUUYy9v(4446);
+                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.GetString(4446);
             }
             else if (fromDate == toDate)
             {
                 isOk = false;
-                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.PWSiUUYy9v(4096);
-                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.PWSiUUYy9v(4320);
+                lblRangeSearchFromToManualInfo.CssClass = Resources.StringTable.GetString(4096);
+                lblRangeSearchFromToManualInfo.Text += Resources.StringTable.GetString(4320);
             }
 
             return isOk;
@@ -249,17 +249,17 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             //Liste der Standardfelder
             var fields = new List<ListItem>();
 
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(4724), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(4764)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(4790), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(4834)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(4864), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(4904)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(4930), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(4966)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(4988), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(5026)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(5050), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(5092)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(5120), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(5170)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(5206), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(5234)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(5248), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(5278)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(5294), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(5338)));
-            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.PWSiUUYy9v(5368), LocalResourceFile), Resources.StringTable.PWSiUUYy9v(5414)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(4724), LocalResourceFile), Resources.StringTable.GetString(4764)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(4790), LocalResourceFile), Resources.StringTable.GetString(4834)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(4864), LocalResourceFile), Resources.StringTable.GetString(4904)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(4930), LocalResourceFile), Resources.StringTable.GetString(4966)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(4988), LocalResourceFile), Resources.StringTable.GetString(5026)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(5050), LocalResourceFile), Resources.StringTable.GetString(5092)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(5120), LocalResourceFile), Resources.StringTable.GetString(5170)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(5206), LocalResourceFile), Resources.StringTable.GetString(5234)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(5248), LocalResourceFile), Resources.StringTable.GetString(5278)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(5294), LocalResourceFile), Resources.StringTable.GetString(5338)));
+            fields.Add(new ListItem(Localization.GetString(Resources.StringTable.GetString(5368), LocalResourceFile), Resources.StringTable.GetString(5414)));
 
             // Sortierbare CustomFields aus der DB holen
             List<CustomFieldItem> cfitems = CustomFieldsDB.GetOrderableCustomFields(PortalId);
@@ -278,8 +278,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             ddlSortFieldBy.Items.Clear();
             ddlSortFieldBy.DataSource = fields;
-            ddlSortFieldBy.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
-            ddlSortFieldBy.DataValueField = Resources.StringTable.PWSiUUYy9v(5446);
+            ddlSortFieldBy.DataTextField = Resources.StringTable.GetString(92);
+            ddlSortFieldBy.DataValueField = Resources.StringTable.GetString(5446);
             ddlSortFieldBy.DataBind();
         }
     }

@@ -375,7 +375,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     case 20: // drop down list
                         {
                             pnlMultiControlElements.Visible = true;
-                            string selectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                            string selectedValue = Resources.StringTable.GetString(36);
                             if (loadSavedSelection)
                             {
                                 CustomFieldsController.CustomFieldMultiElement savedElement = CustomFieldsDB.GetSelectedMultiControlsElement(currentField.CustomFieldID);
@@ -390,9 +390,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             ddlDropDownListDefault.Items.Clear();
                             odsMultiControlElements.SelectParameters[0].DefaultValue = customFieldId.ToString();
                             odsMultiControlElements.SelectParameters[1].DefaultValue = "";
-                            ddlDropDownListDefault.DataSourceID = Resources.StringTable.PWSiUUYy9v(42);
-                            ddlDropDownListDefault.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
-                            ddlDropDownListDefault.DataValueField = Resources.StringTable.PWSiUUYy9v(104);
+                            ddlDropDownListDefault.DataSourceID = Resources.StringTable.GetString(42);
+                            ddlDropDownListDefault.DataTextField = Resources.StringTable.GetString(92);
+                            ddlDropDownListDefault.DataValueField = Resources.StringTable.GetString(104);
                             ddlDropDownListDefault.DataBind();
 
                             if (ddlDropDownListDefault.Items.FindByValue(selectedValue) != null)
@@ -406,7 +406,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     case 21: // radio button list
                         {
                             pnlMultiControlElements.Visible = true;
-                            string selectedValue = Resources.StringTable.PWSiUUYy9v(36);
+                            string selectedValue = Resources.StringTable.GetString(36);
                             if (loadSavedSelection)
                             {
                                 CustomFieldsController.CustomFieldMultiElement savedElement = CustomFieldsDB.GetSelectedMultiControlsElement(currentField.CustomFieldID);
@@ -421,9 +421,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             rblRadioButtonListDefault.Items.Clear();
                             odsMultiControlElements.SelectParameters[0].DefaultValue = customFieldId.ToString();
                             odsMultiControlElements.SelectParameters[1].DefaultValue = "";
-                            rblRadioButtonListDefault.DataSourceID = Resources.StringTable.PWSiUUYy9v(42);
-                            rblRadioButtonListDefault.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
-                            rblRadioButtonListDefault.DataValueField = Resources.StringTable.PWSiUUYy9v(104);
+                            rblRadioButtonListDefault.DataSourceID = Resources.StringTable.GetString(42);
+                            rblRadioButtonListDefault.DataTextField = Resources.StringTable.GetString(92);
+                            rblRadioButtonListDefault.DataValueField = Resources.StringTable.GetString(104);
                             rblRadioButtonListDefault.DataBind();
                             gvMultiControlElements.DataBind();
 
@@ -458,9 +458,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             cblCheckBoxListDefault.Items.Clear();
                             odsMultiControlElements.SelectParameters[0].DefaultValue = customFieldId.ToString();
                             odsMultiControlElements.SelectParameters[1].DefaultValue = "";
-                            cblCheckBoxListDefault.DataSourceID = Resources.StringTable.PWSiUUYy9v(42);
-                            cblCheckBoxListDefault.DataTextField = Resources.StringTable.PWSiUUYy9v(92);
-                            cblCheckBoxListDefault.DataValueField = Resources.StringTable.PWSiUUYy9v(104);
+                            cblCheckBoxListDefault.DataSourceID = Resources.StringTable.GetString(42);
+                            cblCheckBoxListDefault.DataTextField = Resources.StringTable.GetString(92);
+                            cblCheckBoxListDefault.DataValueField = Resources.StringTable.GetString(104);
                             cblCheckBoxListDefault.DataBind();
                             gvMultiControlElements.DataBind();
 
@@ -485,26 +485,26 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         private void BindParentCustomFields(int controlTypeId)
         {
             ddlParentCFSelect.Items.Clear();
-            ddlParentCFSelect.Items.Add(new ListItem(Resources.StringTable.PWSiUUYy9v(136), Resources.StringTable.PWSiUUYy9v(36)));
+            ddlParentCFSelect.Items.Add(new ListItem(Resources.StringTable.GetString(136), Resources.StringTable.GetString(36)));
 
             DataSet parentFields = CustomFieldsDB.GetCustomFieldsByControlType(PortalId, controlTypeId, GetPageIndex());
             if (parentFields.Tables[0].Rows.Count > 0)
             {
                 foreach (DataRow row in parentFields.Tables[0].Rows)
                 {
-                    ddlParentCFSelect.Items.Add(new ListItem(row[Resources.StringTable.PWSiUUYy9v(164)].ToString(), row[Resources.StringTable.PWSiUUYy9v(176)].ToString()));
+                    ddlParentCFSelect.Items.Add(new ListItem(row[Resources.StringTable.GetString(164)].ToString(), row[Resources.StringTable.GetString(176)].ToString()));
                 }
             }
 
             ddlSelectPerentElement.Items.Clear();
-            ddlSelectPerentElement.Items.Add(new ListItem(Resources.StringTable.PWSiUUYy9v(206), Resources.StringTable.PWSiUUYy9v(36)));
+            ddlSelectPerentElement.Items.Add(new ListItem(Resources.StringTable.GetString(206), Resources.StringTable.GetString(36)));
             ddlSelectPerentElement.Enabled = false;
         }
 
         private List<ListItem> GetLocalizedElementItems(int customFieldId)
         {
             List<ListItem> items = new List<ListItem>();
-            items.Add(new ListItem(Resources.StringTable.PWSiUUYy9v(238), Resources.StringTable.PWSiUUYy9v(36)));
+            items.Add(new ListItem(Resources.StringTable.GetString(238), Resources.StringTable.GetString(36)));
 
             List<CFMultiElementInfo> elements = CustomFieldsDB.GetMultiControlsElementsLoc(customFieldId, "");
             if (elements.Count > 0)
