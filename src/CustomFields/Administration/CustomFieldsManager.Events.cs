@@ -110,15 +110,15 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             //here we need to return controll to user, when pressing insert container element
             //or new multicontrol
             //also controll return in datasource type, for next use
-            if (ct == CFControlType.MC_CheckBoxList || ct == CFControlType.MC_DropdownList
-                || ct == CFControlType.MC_RadioButtonList || ct == CFControlType.MC_MultiSelect ||
+            if (ct == CFControlType.CheckBoxList || ct == CFControlType.DropDownList
+                || ct == CFControlType.RadioButtonList ||
                 (int)CFControlType.SQLdatasource == (int)ct)
             {
                 if ((int)CFControlType.SQLdatasource == (int)ct)
                 {//view datasource customshfield settings
                     lblSaveBeforeInsert.Text = string.Empty;
                     lblSaveBeforeInsert.Visible = false;
-                    this.LoadCustomFieldIntoForm(CFFieldType.MultiSelectFields, CFControlType.SQLdatasource);
+                    this.LoadCustomFieldIntoForm(CFFieldType.MultiControl, CFControlType.SQLdatasource);
                 }
             }
             else
@@ -345,7 +345,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             if (currentField.ControlTypeID < (int)CFControlType.DropDownCalendarpicker && currentField.CustomFieldID != 0)
             { //TextBoxes
-                this.ddlFieldType.SelectedValue = FIELD_TYPES[(int)CFFieldType.Textbox].ToString();
+                this.ddlFieldType.SelectedValue = FIELD_TYPES[(int)CFFieldType.TextBox].ToString();
                 this.ddlFieldType_SelectedIndexChanged(null, null);
                 this.ddlTextBoxType.SelectedValue = currentField.ControlTypeID.ToString();
                 this.ddlTextBoxType_SelectedIndexChanged(null, null);
@@ -359,9 +359,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             }
             else if (currentField.ControlTypeID < 25) //multi control controls
             {
-                pnlCBLOtherOptions.Visible = currentField.ControlTypeID == (int)CFControlType.MC_MultiSelect; //set showing of OtherOption controls
+                pnlCBLOtherOptions.Visible = currentField.ControlTypeID == (int)CFControlType.CheckBoxList; //set showing of OtherOption controls
 
-                this.ddlFieldType.SelectedValue = FIELD_TYPES[(int)CFFieldType.MultiSelectFields].ToString();
+                this.ddlFieldType.SelectedValue = FIELD_TYPES[(int)CFFieldType.MultiControl].ToString();
                 this.ddlFieldType_SelectedIndexChanged(null, null);
                 this.ddlMultiControlType.SelectedValue = currentField.ControlTypeID.ToString();
                 this.ddlMultiControlType_SelectedIndexChanged(null, null);
@@ -374,9 +374,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 rblIsParentOrChilde_SelectedIndexChanged(null, null);
                 ConfigureFieldPanels(true);
             }
-            else if (currentField.ControlTypeID == (int)CFControlType.Container)
+            else if (currentField.ControlTypeID == (int)CFControlType.UploadAttachments)
             {
-                this.ddlFieldType.SelectedValue = FIELD_TYPES[(int)CFFieldType.Container].ToString();
+                this.ddlFieldType.SelectedValue = FIELD_TYPES[(int)CFFieldType.Special].ToString();
                 this.ddlFieldType_SelectedIndexChanged(null, null);
                 this.ddlFieldType.Enabled = false;
             }

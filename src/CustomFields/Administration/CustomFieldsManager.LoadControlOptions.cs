@@ -16,7 +16,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 			{
 				switch (thisCFFieldControlType)
 				{
-					case CFControlType.htmlTextBox:
+					case CFControlType.TextBox:
                         if (currentField.Options != null)
                         {
                             if (currentField.Options.Root.Element("MultiLineTextBox") != null)
@@ -26,7 +26,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             cbMultiLineTextBox.Checked = false;
 						break;
 
-					case CFControlType.dateRange:
+					case CFControlType.Integer:
                        if (currentField.Options != null)
                        {
                            if (currentField.Options.Root.Element("RangeSearchStepInteger") != null)
@@ -36,7 +36,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 						    tbRangeSearchStepInteger.Text = "2";
 						break;
 
-					case CFControlType.decimalRange:
+					case CFControlType.Decimal:
                         if (currentField.Options != null)
                         {
                             if (currentField.Options.Root.Element("RangeSearchStepDecimal") != null)
@@ -46,7 +46,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 						    tbRangeSearchStepDecimal.Text = "0.01";
 						break;
 
-					case CFControlType.currencyRange:
+					case CFControlType.Money:
                         if (currentField.Options != null && currentField.Options.Root.Element("CurrencyDecimalDigits") != null)
 						    tbxCurrencyDecimalDigits.Text = currentField.Options.Root.Element("CurrencyDecimalDigits").Value;
                         if (currentField.Options != null && currentField.Options.Root.Element("RangeSearchStepDecimal") != null)
@@ -55,31 +55,31 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 						    tbRangeSearchStepDecimal.Text = "0.01";
 						break;
 
-					case CFControlType.date:
+					case CFControlType.DateTime:
                         if (currentField.Options != null && currentField.Options.Root.Element("ShowTimePicker") != null)
 						    cbShowTimePicker.Checked = Convert.ToBoolean(currentField.Options.Root.Element("ShowTimePicker").Value);
 						break;
 
-					case CFControlType.checklist:
+					case CFControlType.CheckBoxList:
                         if (currentField.Options != null && currentField.Options.Root.Element("RangeSearchFieldSeparator") != null
                             && currentField.Options.Root.Element("RangeSearchFieldSeparator").Element("ViewType") != null
                             && rblSearchMultiCheckBoxViewType.Items.FindByValue(currentField.Options.Root.Element("RangeSearchFieldSeparator").Element("ViewType").Value) != null)
 						    rblSearchMultiCheckBoxViewType.SelectedValue = currentField.Options.Root.Element("RangeSearchFieldSeparator").Element("ViewType").Value;
 						break;
 
-					case CFControlType.cblPlusSearch:
+					case CFControlType.RadioButtonList:
                         if (currentField.Options != null && currentField.Options.Root.Element("RangeSearchFieldSeparator") != null
                             && currentField.Options.Root.Element("RangeSearchFieldSeparator").Element("ViewType") != null
                             && rblSearchMultiCheckBoxViewType.Items.FindByValue(currentField.Options.Root.Element("RangeSearchFieldSeparator").Element("ViewType").Value) != null)
 						    rblSearchMultiCheckBoxViewType.SelectedValue = currentField.Options.Root.Element("RangeSearchFieldSeparator").Element("ViewType").Value;
 						break;
 
-					case CFControlType.hyperLink:
+					case CFControlType.EmailAddress:
                         if (currentField.Options != null && currentField.Options.Root.Element("ConvertFromString") != null)
 						    cbHyperLinkOpenLinkInNewWindow.Checked = Convert.ToBoolean(currentField.Options.Root.Element("ConvertFromString").Value);
 						break;
 
-					case CFControlType.dateNewsChange:
+					case CFControlType.SearchField_NewsDates:
                         if (currentField.Options != null && currentField.Options.Root.Element("ChangeDateField") != null)
                         {
                             if (ddlNewsDateField.Items.FindByValue(currentField.Options.Root.Element("ChangeDateField").Value) != null)
@@ -90,12 +90,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 							cbNewsDateShowTime.Checked = Convert.ToBoolean(currentField.Options.Root.Element("ShowTimePicker").Value);
 						break;
 
-					case CFControlType.searchField:
+					case CFControlType.SearchField_GeneralSearch:
                         if (currentField.Options != null && currentField.Options.Root.Element("SearchAutoComplete") != null)
 						    cbSearchFieldAutocomplete.Checked = Convert.ToBoolean(currentField.Options.Root.Element("SearchAutoComplete").Value);
 						break;
 
-					case CFControlType.file:
+					case CFControlType.UploadAttachments:
                         if (currentField.Options != null && currentField.Options.Root.Element("FileContentType") != null)
                         {
                             if (rblUploadContentType.Items.FindByValue(currentField.Options.Root.Element("FileContentType").Value) != null)
@@ -157,7 +157,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 						pnlRangeSearch.Visible = true;
 						pnlRangeSearchFromToManual.Visible = true;
 
-						if (thisCFFieldControlType == CFControlType.date)
+						if (thisCFFieldControlType == CFControlType.DateTime)
 						{
 							DateTime? parsedDate = EvriRen.Modules.LanraVexNews.CommonHelper.DateTimeHelper.GetValidatedValue(currentField.FromValue);
 							if (parsedDate != null)

@@ -86,12 +86,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 switch (fieldType)
                 {
                     #region By Type
-                    case CFFieldType.String:
+                    case CFFieldType.TextBox:
                          ddlTextBoxType.Visible= true;
                          switch (controlType)
                         {
                             case CFControlType.CFHidden:
-                            case CFControlType.CFInformation:
+                            case CFControlType.TextArea:
                                  break;
                             case CFControlType.TextBox:
                                 pnlTextBoxDefault.Visible = true;
@@ -112,32 +112,32 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 cbIsSearchable_CheckedChanged(null, null);
                                 pnlSearchable.Visible = false;
                                 break;
-                            case CFControlType.TextBoxInteger:
+                            case CFControlType.Integer:
                                 try
                                 {
                                     pnlTextBoxDefault.Visible = true;
                                     tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5520);
                                     tbxDefaultValue.Text = currentField.DefInteger.ToString();
                                     pnlRangeSearchStepInteger.Visible = true;
-                                    UpdateRangeSearchControls(CFControlType.TextBoxInteger);
+                                    UpdateRangeSearchControls(CFControlType.Integer);
                                     LoadControlOptions(controlType);
                                 }
                                 catch (Exception exc) { DataAccess.LogException(exc, "Error in loading the integer text box field", base.UserId, base.PortalSettings); }
 
                                 break;
-                            case CFControlType.TextBoxDecimal:
+                            case CFControlType.Decimal:
                                 try
                                 {
                                     pnlTextBoxDefault.Visible = true;
                                     tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5622);
                                     tbxDefaultValue.Text = currentField.DefDecimal.ToString();
                                     pnlRangeSearchStepDecimal.Visible = true;
-                                    UpdateRangeSearchControls(CFControlType.TextBoxDecimal);
+                                    UpdateRangeSearchControls(CFControlType.Decimal);
                                     LoadControlOptions(controlType);
                                 }
                                 catch (Exception exc) { DataAccess.LogException(exc, "Error in loading the decimal text box field", base.UserId, base.PortalSettings); }
                                 break;
-                            case CFControlType.TextBoxMoney:
+                            case CFControlType.Money:
                                 pnlTextBoxDefault.Visible = true;
                                
 	                            if (CustomFieldsDB.BaseCurrencyExists(PortalId))
@@ -180,7 +180,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                         {
                                             ddlCurrencySimbol.Enabled = false;
                                         }
-                                        UpdateRangeSearchControls(CFControlType.TextBoxMoney);
+                                        UpdateRangeSearchControls(CFControlType.Money);
                                     }
                                     catch (Exception exc) { DataAccess.LogException(exc, "Error in loading the currencies of the money field", base.UserId, base.PortalSettings); }
                                 }
@@ -198,12 +198,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 pnlSpecificOptions.Visible = true;
                                 pnlHyperLinkOptions.Visible = true;
                                 break;
-                            case CFControlType.HyperLink:
+                            case CFControlType.Link:
                                 pnlTextBoxDefault.Visible = true;
                                 tbxDefaultValue.ToolTip = Resources.StringTable.GetString(5902);
                                 tbxDefaultValue.Text = currentField.DefText;
                                 break;
-                            case CFControlType.DateTimePicker:
+                            case CFControlType.DateTime:
                                 pnlTextBoxDefault.Visible = true;
                                 pnlSpecificOptions.Visible = true;
                                 pnlDateTimePickerOptions.Visible = true;
@@ -220,7 +220,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 break;
                         }
                         break;
-                    case CFFieldType.Boolean:
+                    case CFFieldType.CheckBox:
                         pnlCheckBoxDefault.Visible = true;
                         cbRequired.Enabled = false;
                         tbxRequiredErrorMsg.Enabled = false;
@@ -315,12 +315,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         break;
                     #endregion
 
-                    case CFFieldType.SpecialData:
+                    case CFFieldType.SearchPanel:
                         pnlSearchable.Visible = false;
                         cbIsSearchable.Checked = true;
                         switch (controlType)
                         {
-                            case CFControlType.NewsCategories:
+                            case CFControlType.SearchField_NewsCategories:
                                 cvCategoriesTreeView.Enabled = true;
                                 cvCategoriesTreeView.CssClass = Resources.StringTable.GetString(4096);
                                 pnlSpecificOptions.Visible = true;
@@ -328,7 +328,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 Categories.CategoryHelper.CreateCategoryTreeView(tvNewsCategories, PortalId);
                                 SelectCategoriesForField(currentField.CustomFieldID);
                                 break;
-                            case CFControlType.NewsAuthors:
+                            case CFControlType.SearchField_NewsAuthorsOrGroups:
                                 cvAuthorsTreeView.Enabled = true;
                                 cvAuthorsTreeView.CssClass = Resources.StringTable.GetString(4096);
                                 pnlSpecificOptions.Visible = true;
@@ -336,18 +336,18 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 BindAuthorTree(PortalId);
                                 SelectAuthorsAndGroups(currentField.CustomFieldID);
                                 break;
-                            case CFControlType.NewsDate:
+                            case CFControlType.SearchField_NewsDates:
                                 pnlSpecificOptions.Visible = true;
                                 pnlNewsDate.Visible = true;
                                 currentField.IsSearchable = true;
                                 LoadControlOptions(controlType);
                                 break;
-                            case CFControlType.NewsSearchField:
+                            case CFControlType.SearchField_GeneralSearch:
                                 pnlSpecificOptions.Visible = true;
                                 pnlSearchField.Visible = true;
                                 LoadControlOptions(controlType);
                                 break;
-                            case CFControlType.SortField:
+                            case CFControlType.SearchField_NewsSortField:
                                 pnlSpecificOptions.Visible = true;
                                 pnlSortField.Visible = true;
                                 if (currentField.CustomFieldID > 0)
@@ -369,7 +369,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 break;
                         }
                         break;
-                    case CFFieldType.CustomFiled:
+                    case CFFieldType.Special:
                         pnlSpecificOptions.Visible = true;
                         pnlUploadField.Visible = true;
                         LoadControlOptions(controlType);

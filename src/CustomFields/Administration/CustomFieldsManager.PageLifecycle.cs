@@ -267,7 +267,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     case CFControlType.TextBox:
                     case CFControlType.DateTime:
                     case CFControlType.Money:
-                    case CFControlType.Short_Integer:
+                    case CFControlType.Integer:
                     case CFControlType.Decimal:
                         pnlOrderable.Visible = true;
                         break;

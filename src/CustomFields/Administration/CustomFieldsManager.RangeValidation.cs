@@ -50,10 +50,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                     isOk = CheckNumericRange(true);
                                     break;
                                 case CFControlType.Decimal:
-                                case CFControlType.Currency:
+                                case CFControlType.Money:
                                     isOk = CheckNumericRange(false);
                                     break;
-                                case CFControlType.DataTime:
+                                case CFControlType.DateTime:
                                     isOk = CheckDateRange();
                                     break;
                             }

@@ -17,7 +17,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         // no any settings to save
                         break;
 
-                    case CFControlType.Date:
+                    case CFControlType.SearchField_NewsDates:
                         currentField.Options = 
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null), 
                             new System.Xml.Linq.XElement(
@@ -49,7 +49,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.DateSearchRange:
+                    case CFControlType.DateTime:
 
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
@@ -69,7 +69,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.Currency:
+                    case CFControlType.Money:
                         int digits;
                         if (!(int.TryParse(tbxCurrencyDecimalDigits.Text, out digits) && digits >= 0 && digits <= 4))
                         {
@@ -92,7 +92,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.Number:
+                    case CFControlType.TextBox:
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
                             new System.Xml.Linq.XElement(
@@ -102,7 +102,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         ));
                         break;
 
-                    case CFControlType.NumberRange:
+                    case CFControlType.Decimal:
 
                         decimal stepDecimal1 = new decimal(.01);
                         if (!decimal.TryParse(tbRangeSearchStepDecimal.Text, System.Globalization.NumberStyles.Currency, System.Globalization.CultureInfo.InvariantCulture, out stepDecimal1))
@@ -119,7 +119,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         ));
                         break;
 
-                    case CFControlType.NumberIntRange:
+                    case CFControlType.Integer:
 
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
@@ -131,7 +131,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.MultiCheckboxes:
+                    case CFControlType.CheckBoxList:
 
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
@@ -144,7 +144,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.MultiSelectBox:
+                    case CFControlType.RadioButtonList:
 
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
@@ -181,7 +181,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.Hyperlink:
+                    case CFControlType.EmailAddress:
 
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
@@ -197,7 +197,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.SingleLineTextBox:
+                    case CFControlType.SearchField_GeneralSearch:
 
                         currentField.Options =
                             new System.Xml.Linq.XDocument(new System.Xml.Linq.XDeclaration("1.0", "utf-8", null),
@@ -209,7 +209,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         break;
 
-                    case CFControlType.HtmlEditor:
+                    case CFControlType.RichTextBox:
 
                         break;
 

@@ -34,7 +34,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     return false;
                 }
             }
-            else if (fieldType == CFFieldType.MultiControls)
+            else if (fieldType == CFFieldType.MultiControl)
             {
                 if (!StringHelpers.TryParseEnum<CFControlType> (ddlMultiControlType.SelectedValue, out ControlType))
                 {
@@ -42,7 +42,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     return false;
                 }
             }
-            else if (fieldType == CFFieldType.SearchFields)
+            else if (fieldType == CFFieldType.SearchPanel)
             {
                 if (!StringHelpers.TryParseEnum<CFControlType>(ddlSearchFields.SelectedValue, out ControlType))
                 {
@@ -50,13 +50,13 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     return false;
                 }
             }
-            else if (fieldType == CFFieldType.BooleanControl)
+            else if (fieldType == CFFieldType.CheckBox)
             {
-                ControlType = CFControlType.Boolean;
+                ControlType = CFControlType.CheckBox;
             }
             else if (fieldType == CFFieldType.Special)
             {
-                ControlType = CFControlType.Special;
+                ControlType = CFControlType.UploadAttachments;
             }
             else
             {
@@ -141,7 +141,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 dataIsOK = false;
                             }
                             break;
-                        case CFControlType.TextEditor:
+                        case CFControlType.RichTextBox:
                             currentField.IsSearchable = false;
                             currentField.DefRichText = rtbDefault.Text;
                             break;
@@ -248,7 +248,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         case CFControlType.TextArea:
                             currentField.DefText = null;
                             break;
-                        case CFControlType.MultiEmail:
+                        case CFControlType.EmailAddress:
                             currentField.DefText = null;
                             if (!SaveControlOptions(ControlType))
                             {
@@ -264,12 +264,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         case CFControlType.File:
                             currentField.DefText = tbxDefaultValue.Text;
                             break;
-                        case CFControlType.DataTime:
+                        case CFControlType.DateTime:
                             if(!string.IsNullOrEmpty(tbxDefaultValue.Text))
                             {
                                 currentField.DefDtime = CommonHelper.DateTimeHelper.GetValidatedValue(tbxDefaultValue.Text);
                             }                            
-                            if (!ValidateRangeFilter(CFControlType.DataTime))
+                            if (!ValidateRangeFilter(CFControlType.DateTime))
                             {
                                 dataIsOK = false;
                             }
@@ -280,13 +280,13 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             break;
                     }
                     break;
-                case CFFieldType.BooleanControl:                    
+                case CFFieldType.CheckBox:                    
                     currentField.IsRequired = false;
                     currentField.ValidationErrorMsg = string.Empty;
                     currentField.DefBool = cbDefaultValue.Checked;
                     currentField.ShowAllMultiElements = false;
                     break;
-                case CFFieldType.MultiControls:
+                case CFFieldType.MultiControl:
 
                     switch (ControlType)
                     {
@@ -373,7 +373,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                     break;
 
-                case CFFieldType.SearchFields:
+                case CFFieldType.SearchPanel:
                     
                     switch (ControlType)
                     {
@@ -647,26 +647,26 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         ddlTextBoxType.SelectedIndex = -1;
                         pnlTextBoxDefault.Visible = true;
                         break;
-                    case CFFieldType.BooleanControl:
+                    case CFFieldType.CheckBox:
                         pnlFieldsList.Visible = false;
                         LoadCustomFieldIntoForm((CFFieldType)Convert.ToInt16(ddlFieldType.SelectedValue), default(CFControlType));
 
                         break;
-                    case CFFieldType.MultiControls:
+                    case CFFieldType.MultiControl:
                         pnlMultiControlData.Visible = true;
                         ddlMultiControlType.SelectedIndex = -1;
                         break;
-                    case CFFieldType.Portal:
+                    case CFFieldType.PortalSpecific:
                         pnlPortalSpecificData.Visible = true;
                         ddlPortalSpecificData.SelectedIndex = -1;
                         break;
-                    case CFFieldType.SearchFields:
+                    case CFFieldType.SearchPanel:
                         pnlSearchFields.Visible = true;
                         ddlSearchFields.SelectedIndex = -1;
                         break;
                     case CFFieldType.Special:
                         pnlFieldsList.Visible = false;
-                        LoadCustomFieldIntoForm((CFFieldType)Convert.ToInt16(ddlFieldType.SelectedValue), CFControlType.Special);
+                        LoadCustomFieldIntoForm((CFFieldType)Convert.ToInt16(ddlFieldType.SelectedValue), CFControlType.UploadAttachments);
 
                         break;
                 }
