@@ -540,7 +540,7 @@
                                 <asp:Button ID="btnAddSortField" runat="server" CausesValidation="false" resourcekey="btnAddSortField" Text="Add" OnClick="btnAddSortField_Click" /></td></tr>
                     </table>
                     <asp:ListBox ID="listSortFields" runat="server" Rows="5" />
-                    <asp:Button ID="btnRemoveSortFields" runat="server" CausesValidation="false" resourcekey="btnRemoveSortFields" Text="Remove" OnClick="btnRemoveSortDields_Click" />
+                    <asp:Button ID="btnRemoveSortFields" runat="server" CausesValidation="false" resourcekey="btnRemoveSortFields" Text="Remove" OnClick="btnRemoveSortFields_Click" />
                     <asp:Label ID="lblInfoAddOrderBy" runat="server" EnableViewState="false" />
                     <asp:Panel ID="pnlOrderByAdministration" runat="server" Visible="false">
                         <asp:ObjectDataSource ID="odsOrderByItems" runat="server" TypeName="EvriRen.Modules.LanraVexNews.CustomFields.CustomFieldsDB" SelectMethod="GetOrderByItems"

@@ -21,7 +21,7 @@ namespace EvriRen.Modules.LanraVexNews
         public class NewsPortalSettings
         {
             public string DefaultLanguage { get; set; }
-            public object ActiveTab { get; set; }
+            public DotNetNuke.Entities.Tabs.TabInfo ActiveTab { get; set; }
             public string HomeDirectory { get; set; }
             public bool UseAdminNoSkinUrl { get; set; }
         }

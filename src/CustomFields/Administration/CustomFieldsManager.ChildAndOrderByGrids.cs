@@ -25,7 +25,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             int.TryParse(ddlSelectPerentElement.SelectedValue, out parentId);
                         }
 
-                        CustomFieldsDB.ExchangeMultiElementsPositions(true, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex(),parentId!=0 ? (System.Nullable<int>)parentId:null);
+                        CustomFieldsDB.ExchangeMultiElementsPositions(true, Convert.ToInt32(e.CommandArgument.ToString()), GetCurrentFieldId(),parentId!=0 ? (System.Nullable<int>)parentId:null);
                         gvChildeParentElements.DataBind();
                         break;
                     }
@@ -37,7 +37,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             int.TryParse(ddlSelectPerentElement.SelectedValue, out parentId);
                         }
 
-                        CustomFieldsDB.ExchangeMultiElementsPositions(false, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex(),parentId!=0 ? (System.Nullable<int>)parentId:null);
+                        CustomFieldsDB.ExchangeMultiElementsPositions(false, Convert.ToInt32(e.CommandArgument.ToString()), GetCurrentFieldId(),parentId!=0 ? (System.Nullable<int>)parentId:null);
                         gvChildeParentElements.DataBind();
                         break;
                     }
@@ -99,7 +99,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         DropDownList ddl = (DropDownList)Row.FindControl("ddl");
                         if (ddl != null && ddl.SelectedValue != "")
                         {
-                            ChildPendingParentValue = ddl.SelectedValue;
+                            ChildLanguageCode = ddl.SelectedValue;
                         }
                         gvChildeParentElements.DataBind();
                         break;
@@ -142,13 +142,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                 if (ddListCControls != null && ddParentControls != null && txtLocName != null)
                 {
-                    int elId = elementId;
-                    int parId = parentId;
-                    int? ddlParId =  (!string.IsNullOrEmpty(ddParentControls.SelectedValue) && ddParentControls.SelectedValue != "0" ? (System.Nullable<int>)System.Convert.ToInt32(ddParentControls.SelectedValue) : null);
+                    int? ddlParId =  (!string.IsNullOrEmpty(ddParentControls.SelectedValue) && ddParentControls.SelectedValue != ZERO ? (System.Nullable<int>)System.Convert.ToInt32(ddParentControls.SelectedValue) : null);
                     bool IsMultiControlsParent = rblIsParentOrChilde.SelectedValue == "childField";
-                    string newLocalName = txtLocName.Text;
 
-                    CustomFieldsDB.IUMultiControlElementManualyWithoutODS(GetPageIndex(), elId, ddlParId, IsMultiControlsParent, newLocalName, false, 0);
+                    CustomFieldsDB.IUMultiControlElementManualyWithoutODS(GetCurrentFieldId(), elementId, ddlParId, IsMultiControlsParent, txtLocName.Text, false, 0);
                     
                 }
             }
@@ -168,11 +165,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     if (gvOrderByItems.Rows.Count != 1)
                     {
-                        LinkButton delLinkButton = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("UpItem");
-                        if (delLinkButton != null)
+                        LinkButton lbUp = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("UpItem");
+                        if (lbUp != null)
                         {
-                            delLinkButton.Visible = false;
-                            delLinkButton.Dispose();
+                            lbUp.Visible = false;
+                            lbUp.Dispose();
                         }
                     }
 
@@ -181,42 +178,42 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 {
                     if (gvOrderByItems.Rows.Count == 1)
                     {
-                        LinkButton delLinkButton = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("UpItem");
-                        if (delLinkButton != null)
+                        LinkButton lbUp = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("UpItem");
+                        if (lbUp != null)
                         {
-                            delLinkButton.Visible = false;
-                            delLinkButton.Dispose();
+                            lbUp.Visible = false;
+                            lbUp.Dispose();
                         }
-                        LinkButton delLinkButton2 = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("DownItem");
-                        if (delLinkButton2 != null)
+                        LinkButton lbDown = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("DownItem");
+                        if (lbDown != null)
                         {
-                            delLinkButton2.Visible = false;
-                            delLinkButton2.Dispose();
+                            lbDown.Visible = false;
+                            lbDown.Dispose();
                         }
                     }
                     else
                     {
-                        LinkButton delLinkButton = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("UpItem");
-                        if (delLinkButton != null)
+                        LinkButton lbUp = (LinkButton)(gvOrderByItems.Rows[0]).FindControl("UpItem");
+                        if (lbUp != null)
                         {
-                            delLinkButton.Visible = false;
-                            delLinkButton.Dispose();
+                            lbUp.Visible = false;
+                            lbUp.Dispose();
                         }
-                        LinkButton delLinkButton2 = (LinkButton)(gvOrderByItems.Rows[gvOrderByItems.Rows.Count - 1]).FindControl("DownItem");
-                        if (delLinkButton2 != null)
+                        LinkButton lbDown = (LinkButton)(gvOrderByItems.Rows[gvOrderByItems.Rows.Count - 1]).FindControl("DownItem");
+                        if (lbDown != null)
                         {
-                            delLinkButton2.Visible = false;
-                            delLinkButton2.Dispose();
+                            lbDown.Visible = false;
+                            lbDown.Dispose();
                         }
                     }
                 }
                 else if (this.gvOrderByItems.PageIndex == this.gvOrderByItems.PageCount - 1)
                 {
-                    LinkButton delLinkButton2 = (LinkButton)(gvOrderByItems.Rows[gvOrderByItems.Rows.Count - 1]).FindControl("DownItem");
-                    if (delLinkButton2 != null)
+                    LinkButton lbDown = (LinkButton)(gvOrderByItems.Rows[gvOrderByItems.Rows.Count - 1]).FindControl("DownItem");
+                    if (lbDown != null)
                     {
-                        delLinkButton2.Visible = false;
-                        delLinkButton2.Dispose();
+                        lbDown.Visible = false;
+                        lbDown.Dispose();
                     }
 
                 }
@@ -243,7 +240,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         ebut.Visible = true;
                 }
 
-                if (GetPageIndex() != 0 & IsFieldLoaded)
+                if (GetCurrentFieldId() != 0 & IsMultiLanguage)
                 {
 
                     if (OrderByEditRowIndex!=-1)
@@ -258,31 +255,31 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     if (OrderByEditRowIndex == e.Row.RowIndex)
                     {
                         e.Row.Visible = true;
-                        DropDownList ddlAvailableControls = (DropDownList)e.Row.FindControl("ddl");
-                        if (ddlAvailableControls != null)
+                        DropDownList ddlLanguages = (DropDownList)e.Row.FindControl("ddl");
+                        if (ddlLanguages != null)
                         {
-                            ddlAvailableControls.DataSource = LanguageItems;
-                            ddlAvailableControls.DataTextField = "Text";
-                            ddlAvailableControls.DataValueField = "Value";
-                            ddlAvailableControls.DataBind();
-                            ddlAvailableControls.Visible = true;
+                            ddlLanguages.DataSource = LanguageItems;
+                            ddlLanguages.DataTextField = "Text";
+                            ddlLanguages.DataValueField = "Value";
+                            ddlLanguages.DataBind();
+                            ddlLanguages.Visible = true;
                         }
-                         LinkButton btb=(LinkButton)e.Row.FindControl("btnEdit");
-                         if (btb!=null)
-                            btb.Visible=true;
+                         LinkButton lbEditItem=(LinkButton)e.Row.FindControl("btnEdit");
+                         if (lbEditItem!=null)
+                            lbEditItem.Visible=true;
 
-                        TextBox txtControlTextbox = (TextBox)e.Row.FindControl("textbox1");
+                        TextBox txtLocalizedName = (TextBox)e.Row.FindControl("textbox1");
 
-                        if (txtControlTextbox!=null)
+                        if (txtLocalizedName!=null)
                         {
-                            txtControlTextbox.Visible = true;
+                            txtLocalizedName.Visible = true;
 
-                            if (string.IsNullOrEmpty(CurrentLanguageCode))
+                            if (string.IsNullOrEmpty(OrderByLanguageCode))
                             {
-                                if (ddlAvailableControls!=null && ddlAvailableControls.SelectedValue != "")
+                                if (ddlLanguages!=null && ddlLanguages.SelectedValue != "")
                                 {
                                     OrderByItem obi = (OrderByItem)e.Row.DataItem;
-                                    txtControlTextbox.Text=CustomFieldsDB.OrderByItemLocalizedName(obi.Id, ddlAvailableControls.SelectedValue);
+                                    txtLocalizedName.Text=CustomFieldsDB.OrderByItemLocalizedName(obi.Id, ddlLanguages.SelectedValue);
 
                                 }
 
@@ -290,9 +287,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             else
                             {
                                 OrderByItem obi=(OrderByItem)e.Row.DataItem;
-                                txtControlTextbox.Text = CustomFieldsDB.OrderByItemLocalizedName(obi.Id,CurrentLanguageCode);
-                                if (ddlAvailableControls.Items.FindByValue(CurrentLanguageCode)!=null)
-                                    ddlAvailableControls.SelectedValue = CurrentLanguageCode;
+                                txtLocalizedName.Text = CustomFieldsDB.OrderByItemLocalizedName(obi.Id,OrderByLanguageCode);
+                                if (ddlLanguages.Items.FindByValue(OrderByLanguageCode)!=null)
+                                    ddlLanguages.SelectedValue = OrderByLanguageCode;
                             }
                         }
 
@@ -326,18 +323,18 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             {
                 case "UpItem":
                     {
-                        if (GetPageIndex() > 0)
+                        if (GetCurrentFieldId() > 0)
                         {
-                            CustomFieldsDB.ExchangeOrderByItemsPositions(1, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex());
+                            CustomFieldsDB.ExchangeOrderByItemsPositions(1, Convert.ToInt32(e.CommandArgument.ToString()), GetCurrentFieldId());
                             gvOrderByItems.DataBind();
                         }
                         break;
                     }
                 case "DownItem":
                     {
-                        if (GetPageIndex() > 0)
+                        if (GetCurrentFieldId() > 0)
                         {
-                            CustomFieldsDB.ExchangeOrderByItemsPositions(0, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex());
+                            CustomFieldsDB.ExchangeOrderByItemsPositions(0, Convert.ToInt32(e.CommandArgument.ToString()), GetCurrentFieldId());
                             gvOrderByItems.DataBind();
                         }
                         break;
@@ -400,7 +397,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         DropDownList ddl = (DropDownList)Row.FindControl("ddl");
                         if (ddl != null && ddl.SelectedValue != "")
                         {
-                            CurrentLanguageCode = ddl.SelectedValue;
+                            OrderByLanguageCode = ddl.SelectedValue;
                         }
                         gvOrderByItems.DataBind();
                         break;
@@ -490,7 +487,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             ConfigureFieldPanels(false);
             if (rblIsParentOrChilde.SelectedValue == "childField")
             {
-                LoadParentCustomFields(GetPageIndex());
+                LoadParentCustomFields(GetCurrentFieldId());
             }
         }
     }

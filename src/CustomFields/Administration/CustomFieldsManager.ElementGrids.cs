@@ -43,19 +43,19 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 }
 
 
-                if (GetPageIndex() != 0 && IsFieldLoaded)
+                if (GetCurrentFieldId() != 0 && IsMultiLanguage)
                 {
-                    if (PageSizeSetting != -1)
+                    if (ElementEditRowIndex != -1)
                     {
                         e.Row.Visible = false;
                     }
 
-                    if (SortIndex == e.Row.RowIndex)
+                    if (ElementLastRowIndex == e.Row.RowIndex)
                     {
-                        gvMultiControlElements.SelectedIndex = SortIndex;
+                        gvMultiControlElements.SelectedIndex = ElementLastRowIndex;
                     }
 
-                    if (PageSizeSetting == e.Row.RowIndex)
+                    if (ElementEditRowIndex == e.Row.RowIndex)
                     {
                         e.Row.Visible = true;
 
@@ -79,7 +79,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         if (txtThiredCultureElementText != null)
                         {
                             txtThiredCultureElementText.Visible = true;
-                            if (string.IsNullOrEmpty(SelectedParentKey))
+                            if (string.IsNullOrEmpty(ElementLanguageCode))
                             {
                                 if (ddlThiredCultureElement != null && ddlThiredCultureElement.SelectedValue != "")
                                 {
@@ -88,11 +88,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             }
                             else
                             {
-                                txtThiredCultureElementText.Text = CustomFieldsDB.GetMultiControlsElementLocalizedText(((CFMultiElementInfo)e.Row.DataItem).FieldElementID, SelectedParentKey);
+                                txtThiredCultureElementText.Text = CustomFieldsDB.GetMultiControlsElementLocalizedText(((CFMultiElementInfo)e.Row.DataItem).FieldElementID, ElementLanguageCode);
 
-                                if (ddlThiredCultureElement.Items.FindByValue(SelectedParentKey) != null)
+                                if (ddlThiredCultureElement.Items.FindByValue(ElementLanguageCode) != null)
                                 {
-                                    ddlThiredCultureElement.SelectedValue = SelectedParentKey;
+                                    ddlThiredCultureElement.SelectedValue = ElementLanguageCode;
                                 }
                                     
                             }
@@ -146,14 +146,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             switch (e.CommandName)
             {
                 case "btnExchangeElementsTop":
-                    CustomFieldsDB.ExchangeMultiElementsPositions(true, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex());
+                    CustomFieldsDB.ExchangeMultiElementsPositions(true, Convert.ToInt32(e.CommandArgument.ToString()), GetCurrentFieldId());
                     gvMultiControlElements.DataBind();
-                    BindMultiControlElements(GetPageIndex(), false);
+                    BindMultiControlElements(GetCurrentFieldId(), false);
                     break;
                 case "btnExchangeElementsBottom":
-                    CustomFieldsDB.ExchangeMultiElementsPositions(false, Convert.ToInt32(e.CommandArgument.ToString()), GetPageIndex());
+                    CustomFieldsDB.ExchangeMultiElementsPositions(false, Convert.ToInt32(e.CommandArgument.ToString()), GetCurrentFieldId());
                     gvMultiControlElements.DataBind();
-                    BindMultiControlElements(GetPageIndex(), false);
+                    BindMultiControlElements(GetCurrentFieldId(), false);
                     break;
 
                 case "btnAddChilde":
@@ -164,7 +164,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     gvMultiControlElements.Columns[6].Visible =  false;
 
                     GridViewRow lrParentRow = (GridViewRow)((LinkButton)e.CommandSource).NamingContainer;
-                    PageSizeSetting = lrParentRow.RowIndex;
+                    ElementEditRowIndex = lrParentRow.RowIndex;
                     break;
 
                 case "btnDelSubMultiElement":
@@ -175,7 +175,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     gvMultiControlElements.Columns[6].Visible = false;
 
                     GridViewRow lrCurrentRow1 = (GridViewRow)((LinkButton)e.CommandSource).NamingContainer;
-                    PageSizeSetting = lrCurrentRow1.RowIndex;
+                    ElementEditRowIndex = lrCurrentRow1.RowIndex;
                     DropDownList lDDLThiredCultureElementChild = (DropDownList)lrCurrentRow1.FindControl("ddlThiredCultureElement");
                     if (lDDLThiredCultureElementChild != null && lDDLThiredCultureElementChild.SelectedValue != "")
                     {
@@ -198,8 +198,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                      GridViewRow lrCurrentRow2 = (GridViewRow)((LinkButton)e.CommandSource).NamingContainer;
    
     
-                     SortIndex = lrCurrentRow2.RowIndex;
-                    PageSizeSetting = -1;
+                     ElementLastRowIndex = lrCurrentRow2.RowIndex;
+                    ElementEditRowIndex = -1;
                     
                     gvMultiControlElements.DataBind();
                     break;
@@ -212,12 +212,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     gvMultiControlElements.Columns[6].Visible = false;
 
                     GridViewRow lrCurrentRow4 = (GridViewRow)((LinkButton)e.CommandSource).NamingContainer;
-                    PageSizeSetting = lrCurrentRow4.RowIndex;
+                    ElementEditRowIndex = lrCurrentRow4.RowIndex;
 
                     DropDownList lDDLThiredCultureElement3 = (DropDownList)lrCurrentRow4.FindControl("ddlThiredCultureElement");
                     if (lDDLThiredCultureElement3 != null && lDDLThiredCultureElement3.SelectedValue != "")
                     {
-                           SelectedParentKey = lDDLThiredCultureElement3.SelectedValue;
+                           ElementLanguageCode = lDDLThiredCultureElement3.SelectedValue;
                     }
 
                     gvMultiControlElements.DataBind();
@@ -231,7 +231,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     gvMultiControlElements.Columns[6].Visible = false;
 
                     GridViewRow lrCurrentRow3 = (GridViewRow)((LinkButton)e.CommandSource).NamingContainer;
-                    PageSizeSetting = lrCurrentRow3.RowIndex;
+                    ElementEditRowIndex = lrCurrentRow3.RowIndex;
 
                     DropDownList lDDLThiredCultureElement = (DropDownList)lrCurrentRow3.FindControl("ddlThiredCultureElement");                   
                     if (lDDLThiredCultureElement != null && lDDLThiredCultureElement.SelectedValue != "")
@@ -259,7 +259,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 e.ExceptionHandled = true;
                 
             }
-                BindMultiControlElements(GetPageIndex(), false);
+                BindMultiControlElements(GetCurrentFieldId(), false);
         }
 
         /// <summary>
@@ -449,40 +449,40 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 else
                 {
                     DataRowView rowView = (DataRowView)e.Row.DataItem;
-                    DropDownList ddlCultureSelect = (DropDownList)e.Row.FindControl("ddlCControls");
+                    DropDownList ddlParentFieldSelect = (DropDownList)e.Row.FindControl("ddlCControls");
 
-                    if (ddlCultureSelect != null)
+                    if (ddlParentFieldSelect != null)
                     {
 
-                        ddlCultureSelect.Items.Clear();
-                        DataSet dsAllActivatedOtherCultureCFieldsForControltype = CustomFieldsDB.GetCustomFieldsByControlType(PortalId, currentField.ControlTypeID, GetPageIndex());
-                        if (dsAllActivatedOtherCultureCFieldsForControltype.Tables[0].Rows.Count > 0)
+                        ddlParentFieldSelect.Items.Clear();
+                        DataSet dsParentFields = CustomFieldsDB.GetCustomFieldsByControlType(PortalId, currentField.ControlTypeID, GetCurrentFieldId());
+                        if (dsParentFields.Tables[0].Rows.Count > 0)
                         {
-                            foreach (DataRow drInsideRow in dsAllActivatedOtherCultureCFieldsForControltype.Tables[0].Rows)
+                            foreach (DataRow drInsideRow in dsParentFields.Tables[0].Rows)
                             {
-                                ddlCultureSelect.Items.Add(new ListItem(drInsideRow["NAME"].ToString(), drInsideRow["FieldID"].ToString()));
+                                ddlParentFieldSelect.Items.Add(new ListItem(drInsideRow["NAME"].ToString(), drInsideRow["FieldID"].ToString()));
                             }
 
-                            DropDownList ddlThiredCultureElement_Child = (DropDownList)e.Row.FindControl("ddlParentControls");
-                            if (ddlThiredCultureElement_Child != null)
+                            DropDownList ddlParentElementSelect = (DropDownList)e.Row.FindControl("ddlParentControls");
+                            if (ddlParentElementSelect != null)
                             {
                                 
 
-                                if (DecimalDigitsSetting != 0)
+                                if (ChildEditParentFieldId != 0)
                                 {
-                                    if (ddlCultureSelect.Items.FindByValue(DecimalDigitsSetting.ToString()) != null)
+                                    if (ddlParentFieldSelect.Items.FindByValue(ChildEditParentFieldId.ToString()) != null)
                                     {
-                                        ddlCultureSelect.SelectedValue = DecimalDigitsSetting.ToString();
+                                        ddlParentFieldSelect.SelectedValue = ChildEditParentFieldId.ToString();
                                     }
 
-                                    List<CFMultiElementInfo> lsbManFields = CustomFieldsDB.GetMultiControlsElementsLoc(DecimalDigitsSetting, "");
+                                    List<CFMultiElementInfo> parentElements = CustomFieldsDB.GetMultiControlsElementsLoc(ChildEditParentFieldId, "");
 
-                                    ddlThiredCultureElement_Child.Items.Clear();
-                                    if (lsbManFields.Count > 0)
+                                    ddlParentElementSelect.Items.Clear();
+                                    if (parentElements.Count > 0)
                                     {
-                                        foreach (CFMultiElementInfo li in lsbManFields)
+                                        foreach (CFMultiElementInfo li in parentElements)
                                         {
-                                            ddlThiredCultureElement_Child.Items.Add(new ListItem(li.Text, li.FieldElementID.ToString()));
+                                            ddlParentElementSelect.Items.Add(new ListItem(li.Text, li.FieldElementID.ToString()));
                                         }
                                     }
                                 }
@@ -492,46 +492,46 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                     if (int.TryParse(rowView["Parent"].ToString(), out lParentID))
                                     {
                                  
-                                        ddlThiredCultureElement_Child.Items.Clear();
+                                        ddlParentElementSelect.Items.Clear();
 
                                         List<CFMultiElementShort> liSibblings = CustomFieldsDB.GetCustomFieldsElementsSibblingsByParentElementID(lParentID);
                                         if (liSibblings.Count > 0)
                                         {
 
-                                            if (ddlCultureSelect.Items.FindByValue(liSibblings[0].CustomFieldID.ToString()) != null)
+                                            if (ddlParentFieldSelect.Items.FindByValue(liSibblings[0].CustomFieldID.ToString()) != null)
                                             {
-                                                ddlCultureSelect.SelectedValue = liSibblings[0].CustomFieldID.ToString();
+                                                ddlParentFieldSelect.SelectedValue = liSibblings[0].CustomFieldID.ToString();
                                             }
 
                                             foreach (CFMultiElementShort li in liSibblings)
                                             {
-                                                ddlThiredCultureElement_Child.Items.Add(new ListItem(li.Text, li.FieldElementID.ToString()));
+                                                ddlParentElementSelect.Items.Add(new ListItem(li.Text, li.FieldElementID.ToString()));
                                             }
                                         }
 
-                                        if (ddlThiredCultureElement_Child.Items.FindByValue(lParentID.ToString()) != null)
+                                        if (ddlParentElementSelect.Items.FindByValue(lParentID.ToString()) != null)
                                         {
-              ddlThiredCultureElement_Child.SelectedValue = lParentID.ToString();
+              ddlParentElementSelect.SelectedValue = lParentID.ToString();
                                         }
 
                 
                                     }
                                     else
                                     {
-                                        List<CFMultiElementInfo> lsbManFields = CustomFieldsDB.GetMultiControlsElementsLoc(Convert.ToInt32(ddlCultureSelect.SelectedValue), "");
+                                        List<CFMultiElementInfo> parentElements = CustomFieldsDB.GetMultiControlsElementsLoc(Convert.ToInt32(ddlParentFieldSelect.SelectedValue), "");
 
-                                        ddlThiredCultureElement_Child.Items.Clear();
-                                        if (lsbManFields.Count > 0)
+                                        ddlParentElementSelect.Items.Clear();
+                                        if (parentElements.Count > 0)
                                         {
-                                            foreach (CFMultiElementInfo li in lsbManFields)
+                                            foreach (CFMultiElementInfo li in parentElements)
                                             {
-                                                ddlThiredCultureElement_Child.Items.Add(new ListItem(li.Text, li.FieldElementID.ToString()));
+                                                ddlParentElementSelect.Items.Add(new ListItem(li.Text, li.FieldElementID.ToString()));
                                             }
                                         }
                                         else
                                         {
-                                            ddlThiredCultureElement_Child.Items.Add(new ListItem(Localization.GetString("_cblstSelectedItemsORD_ItemsNotFound.Text", this.LocalResourceFile), "0"));
-                                            ddlThiredCultureElement_Child.Enabled = false;
+                                            ddlParentElementSelect.Items.Add(new ListItem(Localization.GetString("_cblstSelectedItemsORD_ItemsNotFound.Text", this.LocalResourceFile), ZERO));
+                                            ddlParentElementSelect.Enabled = false;
                                         }
                                     }
                                 }
@@ -540,13 +540,13 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                         }
 
-                        dsAllActivatedOtherCultureCFieldsForControltype.Dispose();
+                        dsParentFields.Dispose();
                     }
                     
 
                 }
 
-                if (GetPageIndex() != 0 && IsFieldLoaded)
+                if (GetCurrentFieldId() != 0 && IsMultiLanguage)
                 {
                     if (ChildEditRowIndex != -1)
                     {
@@ -582,7 +582,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         if (txtThiredCultureElementText != null)
                         {
                             txtThiredCultureElementText.Visible = true;
-                            if (string.IsNullOrEmpty(ChildPendingParentValue))
+                            if (string.IsNullOrEmpty(ChildLanguageCode))
                             {
                                 if (ddlThiredCultureElement != null && ddlThiredCultureElement.SelectedValue != "")
                                 {
@@ -600,12 +600,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 int lElementID = 0;
                                 if (int.TryParse(lrvElement["FieldElementID"].ToString(), out lElementID))
                                 {
-                                    txtThiredCultureElementText.Text = CustomFieldsDB.GetMultiControlsElementLocalizedText(lElementID, ChildPendingParentValue);
+                                    txtThiredCultureElementText.Text = CustomFieldsDB.GetMultiControlsElementLocalizedText(lElementID, ChildLanguageCode);
                                 }
 
-                                if (ddlThiredCultureElement.Items.FindByValue(ChildPendingParentValue) != null)
+                                if (ddlThiredCultureElement.Items.FindByValue(ChildLanguageCode) != null)
                                 {
-                                    ddlThiredCultureElement.SelectedValue = ChildPendingParentValue;
+                                    ddlThiredCultureElement.SelectedValue = ChildLanguageCode;
                                 }
 
                             }

@@ -91,11 +91,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             }
         }
 
-        private void SaveSelectedMultiElement(string v, int FieldElementID)
+        private void SaveSelectedMultiElement(string fieldElementId, int customFieldId)
         {
-            int temp;
-            int.TryParse(v, out temp);
-            CustomFieldsDB.UpdateSelectedMultiElement(temp, FieldElementID);
+            int elementId;
+            int.TryParse(fieldElementId, out elementId);
+            CustomFieldsDB.UpdateSelectedMultiElement(elementId, customFieldId);
         }
 
         #region ADD or UPDATE custom field
@@ -112,9 +112,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             //also controll return in datasource type, for next use
             if (ct == CFControlType.CheckBoxList || ct == CFControlType.DropDownList
                 || ct == CFControlType.RadioButtonList ||
-                (int)CFControlType.SQLdatasource == (int)ct)
+                ct == CFControlType.SQLdatasource)
             {
-                if ((int)CFControlType.SQLdatasource == (int)ct)
+                if (ct == CFControlType.SQLdatasource)
                 {//view datasource customshfield settings
                     lblSaveBeforeInsert.Text = string.Empty;
                     lblSaveBeforeInsert.Visible = false;
@@ -216,7 +216,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void btnClose_Click(object sender, EventArgs e)
         {
-            int tabID = ((DotNetNuke.Entities.Tabs.TabInfo)this.PortalSettings.ActiveTab).TabID;
+            int tabID = this.PortalSettings.ActiveTab.TabID;
             string url = ""; //target
             string[] parameters = { ""}; //contentKey
             this.Redirect(DotNetNuke.Common.Globals.NavigateURL(tabID, url, parameters));
@@ -334,7 +334,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             pnlCBLOtherOptions.Visible = false;
 
             //properties
-            if (IsFieldLoaded)
+            if (IsMultiLanguage)
             {
                 rowLabelLocalization.Visible = true; rowValidationLocalization.Visible = true;
             }
@@ -351,13 +351,13 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 this.ddlTextBoxType_SelectedIndexChanged(null, null);
                 this.ddlFieldType.Enabled = false; this.ddlTextBoxType.Enabled = false;
             }
-            else if (currentField.ControlTypeID < 20) //CheckBox or dropDown CalendarPicker
+            else if (currentField.ControlTypeID < (int)CFControlType.DropDownList) //CheckBox or dropDown CalendarPicker
             {
                 this.ddlFieldType.SelectedValue = FIELD_TYPES[(int)CFFieldType.CheckBox].ToString();
                 this.ddlFieldType_SelectedIndexChanged(null, null);
                 this.ddlFieldType.Enabled = false;
             }
-            else if (currentField.ControlTypeID < 25) //multi control controls
+            else if (currentField.ControlTypeID < (int)CFControlType.UploadAttachments) //multi control controls
             {
                 pnlCBLOtherOptions.Visible = currentField.ControlTypeID == (int)CFControlType.CheckBoxList; //set showing of OtherOption controls
 
@@ -389,8 +389,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 this.ddlFieldType.Enabled = false; this.ddlSearchFields.Enabled = false;
             }
             //search additional: 
-            if (currentField.ControlTypeID == 23 ||
-                currentField.ControlTypeID == 21)
+            if (currentField.ControlTypeID == (int)CFControlType.CheckBoxList ||
+                currentField.ControlTypeID == (int)CFControlType.RadioButtonList)
             {
                 rowSearchLogicalOperator.Visible = true;
                 trSearchMultiCheckBoxViewType.Visible = true;
@@ -464,7 +464,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void ddlgvListOfCustomFieldsPageSize_SelectedIndexChanged(object sender, EventArgs e)
         {
-            gvListOfCustomFields.PageSize = (Int16)Convert.ToInt16(ddlgvListOfCustomFieldsPageSize.SelectedValue);
+            gvListOfCustomFields.PageSize = Convert.ToInt16(ddlgvListOfCustomFieldsPageSize.SelectedValue);
             gvListOfCustomFields.DataBind();
         }
 

@@ -129,7 +129,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 			rblCalculateFromDB.SelectedValue = "0";
 
 			//BIND search settings of of the item to the front end item
-			if (GetPageIndex() != 0)
+			if (GetCurrentFieldId() != 0)
 			{
 				if (currentField.IsSearchable == true)
 				{

@@ -144,8 +144,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 {
                                     LoadControlOptions(controlType);
                                     pnlRangeSearchStepDecimal.Visible = true;
-                                    CurrencyBaseSettings baseSettings = new CurrencyBaseSettings();
-                                    baseSettings = CustomFieldsDB.BaseCurrencySettings(PortalId);
+                                    CurrencyBaseSettings baseSettings = CustomFieldsDB.BaseCurrencySettings(PortalId);
                                     lblBasePortalCurrencyValue.Text = baseSettings.ACodeBase;
                                     try
                                     {
@@ -258,14 +257,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         {
                             case CFControlType.DropDownList:
                                 pnlIsParentOrChilde.Visible = true;
-                                if (GetPageIndex() != 0 && currentField.IsChilde)
+                                if (GetCurrentFieldId() != 0 && currentField.IsChilde)
                                 {
                                     ddlParentCFSelect.Enabled = false;
                                 }
                                 BindMultiControlElements(currentField.CustomFieldID, true);
                                 break;
                             case CFControlType.RadioButtonList:
-                                if (GetPageIndex() != 0 && currentField.IsChilde)
+                                if (GetCurrentFieldId() != 0 && currentField.IsChilde)
                                 {
                                     ddlParentCFSelect.Enabled = false;
                                 }
@@ -276,7 +275,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 LoadControlOptions(controlType);
                                 break;
                             case CFControlType.DropDownListText:
-                                if (GetPageIndex() != 0 && currentField.IsChilde)
+                                if (GetCurrentFieldId() != 0 && currentField.IsChilde)
                                 {
                                     ddlParentCFSelect.Enabled = false;
                                 }
@@ -284,7 +283,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 pnlIsParentOrChilde.Visible = false;
                                 break;
                             case CFControlType.CheckBoxList:
-                                if (GetPageIndex() != 0 && currentField.IsChilde)
+                                if (GetCurrentFieldId() != 0 && currentField.IsChilde)
                                 {
                                     ddlParentCFSelect.Enabled = false;
                                 }

@@ -25,7 +25,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             {
                 int counter = 1;
                 _currencyList.Add(
-                    new ListItem("Select currency", "0"));
+                    new ListItem("Select currency", ZERO));
 
                 foreach (FieldsCurrency fieldCurrency in currencyList)
                 {
@@ -43,19 +43,19 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         private void BindChildParentElements()
         {
-            odsChildeParentElements.SelectParameters[0].DefaultValue = GetPageIndex().ToString();
+            odsChildeParentElements.SelectParameters[0].DefaultValue = GetCurrentFieldId().ToString();
 
             if (string.IsNullOrEmpty(ddlFilterByCFParentID.SelectedValue))
-                odsChildeParentElements.SelectParameters[1].DefaultValue = "0";
-            else if (ddlFilterByCFParentID.SelectedValue == "0")
-                odsChildeParentElements.SelectParameters[1].DefaultValue = "0";
+                odsChildeParentElements.SelectParameters[1].DefaultValue = ZERO;
+            else if (ddlFilterByCFParentID.SelectedValue == ZERO)
+                odsChildeParentElements.SelectParameters[1].DefaultValue = ZERO;
             else
                 odsChildeParentElements.SelectParameters[1].DefaultValue = ddlFilterByCFParentID.SelectedValue;
 
             if (string.IsNullOrEmpty(ddlFilterByCFELParentID.SelectedValue))
-                odsChildeParentElements.SelectParameters[2].DefaultValue = "0";
-            else if (ddlFilterByCFELParentID.SelectedValue == "0")
-                odsChildeParentElements.SelectParameters[2].DefaultValue = "0";
+                odsChildeParentElements.SelectParameters[2].DefaultValue = ZERO;
+            else if (ddlFilterByCFELParentID.SelectedValue == ZERO)
+                odsChildeParentElements.SelectParameters[2].DefaultValue = ZERO;
             else
                 odsChildeParentElements.SelectParameters[2].DefaultValue = ddlFilterByCFELParentID.SelectedValue;
 
@@ -69,7 +69,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         /// Produces a list of cultures that format the given currency.
         /// </summary>
         /// <returns></returns>
-        private List<ListItem> GetCulturesForCurrency(string ISOCURSY)
+        private List<ListItem> GetCulturesForCurrency(string isoCurrencySymbol)
         {
             List<ListItem> result = new List<ListItem>();
 
@@ -87,14 +87,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     {
                         RegionInfo regionInfo = new RegionInfo(cInfo.Name);
 
-                        if (ISOCURSY == regionInfo.ISOCurrencySymbol)
+                        if (isoCurrencySymbol == regionInfo.ISOCurrencySymbol)
                             if (!result.Contains(new ListItem(cInfo.Name + ", " + String.Format(CultureInfo.CreateSpecificCulture(cInfo.Name), "{0:C}", counter), cInfo.Name)))
                                 result.Add(new ListItem(cInfo.Name + ", " + String.Format(CultureInfo.CreateSpecificCulture(cInfo.Name), "{0:C}", counter), cInfo.Name));
                     }
                 }
             }
 
-            if (ISOCURSY == "LTL")
+            if (isoCurrencySymbol == "LTL")
             {
                 CultureInfo cInfo = new CultureInfo("lt-LT");
                 cInfo.NumberFormat.CurrencySymbol = "Lt"; // Custom Currency symbol
@@ -138,14 +138,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             this.SetLocales(new LocaleController().GetLocales(PortalId));
 
-            IsFieldLoaded = (this.GetLocales2().Count > 1);
+            IsMultiLanguage = (this.GetLocales().Count > 1);
 
-            if (IsFieldLoaded)
+            if (IsMultiLanguage)
             {
                 if (PortalSettings.DefaultLanguage != System.Threading.Thread.CurrentThread.CurrentCulture.Name)
-                    ControlTitle = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+                    DatePickerCulture = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
 
-                foreach (Locale l in this.GetLocales2().Values)
+                foreach (Locale l in this.GetLocales().Values)
                 {
                     //Don't load default setting because basic information will be filled there
                     if (PortalSettings.DefaultLanguage != l.Code)
@@ -195,25 +195,25 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 specificOptions = Localization.GetString("specificOptions", base.LocalResourceFile);
 
                 NameValueCollection query = HttpUtility.ParseQueryString(Request.QueryString.ToString());
-                this.AsagEuijf = new Dictionary<string, string>(query.Count);
+                this.QueryParameters = new Dictionary<string, string>(query.Count);
 
                 foreach (String key in query.AllKeys.Where(k => k != null))
                 {
-                    this.AsagEuijf.Add(key.ToLower(), query.Get(key).ToLower());
+                    this.QueryParameters.Add(key.ToLower(), query.Get(key).ToLower());
                 }
 
                 int cfid = 0;
 
                 if (!IsPostBack
-                    && this.AsagEuijf.ContainsKey("mmid") && this.AsagEuijf["mmid"] == "2"
-                    && this.AsagEuijf.ContainsKey("cfid")
-                    && int.TryParse(this.AsagEuijf["cfid"], out cfid))
+                    && this.QueryParameters.ContainsKey("mmid") && this.QueryParameters["mmid"] == "2"
+                    && this.QueryParameters.ContainsKey("cfid")
+                    && int.TryParse(this.QueryParameters["cfid"], out cfid))
                     this.LoadCustomField(cfid);
 
-                if (cfid == 0 && GetPageIndex() != 0)
+                if (cfid == 0 && GetCurrentFieldId() != 0)
                 {
-                    currentField.CustomFieldID = GetPageIndex(); 
-                    currentField = CustomFieldsDB.GetCustomField(GetPageIndex());
+                    currentField.CustomFieldID = GetCurrentFieldId(); 
+                    currentField = CustomFieldsDB.GetCustomField(GetCurrentFieldId());
                 }
 
                 odsListOfCustomFields.SelectParameters[0].DefaultValue = base.PortalId.ToString();
@@ -235,7 +235,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 ddlgvListOfCustomFieldsPageSize.Visible = false;
 
             //empty??? or "select item" only
-            if (ddlDropDownListDefault.Items.Count == 0 || (ddlDropDownListDefault.Items.Count == 1 && ddlDropDownListDefault.SelectedValue == "0"))
+            if (ddlDropDownListDefault.Items.Count == 0 || (ddlDropDownListDefault.Items.Count == 1 && ddlDropDownListDefault.SelectedValue == ZERO))
                 pnlDropDownListDefault.Visible = false;
 
             if (cblCheckBoxListDefault.Items.Count == 0)
@@ -244,7 +244,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             if (rblRadioButtonListDefault.Items.Count == 0)
                 pnlRadioButtonListDefault.Visible = false;
 
-            if (GetPageIndex() == 0)
+            if (GetCurrentFieldId() == 0)
             {
                 pnlNormalMultiElementsAdministration.Visible = false;
                 pnlCBLOtherOptions.Visible = false;
@@ -259,7 +259,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             rowOptionIsHidden.Visible = true;
             pnlValidation.Visible = true;
             //set orderable options visibility
-            if (ddlFieldType.SelectedValue == "1"
+            if (ddlFieldType.SelectedValue == FIELD_TYPES[(int)CFFieldType.TextBox].ToString()
                 && !string.IsNullOrEmpty(ddlTextBoxType.SelectedValue))
             {
                 switch ((CFControlType)Convert.ToInt16(ddlTextBoxType.SelectedValue))
@@ -276,7 +276,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         break;
                 }
             }
-            else if (ddlFieldType.SelectedValue == "5"
+            else if (ddlFieldType.SelectedValue == FIELD_TYPES[(int)CFFieldType.SearchPanel].ToString()
                      && !string.IsNullOrEmpty(ddlSearchFields.SelectedValue))
             {
                 rowOptionIsHidden.Visible = false;
@@ -285,7 +285,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             else
                 pnlOrderable.Visible = false;
 
-            if (GetPageIndex() != 0)
+            if (GetCurrentFieldId() != 0)
                 pnlFieldsListcss.Visible = false;
             else
                 pnlFieldsListcss.Visible = true;
@@ -300,10 +300,10 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             resources.RegisterScript("~/DesktopModules/" + base._RootPath + "/jquery/DatePicker/skins/Black/picker/jqueryDatePick.min.js");
             resources.RegisterScript("~/DesktopModules/" + base._RootPath + "/jquery/accesibleJqueryDatePicker/javascripts/Datepickercontrol.js");
 
-            resources.LoadDatePicker(this.ControlPath, ControlTitle);
+            resources.LoadDatePicker(this.ControlPath, DatePickerCulture);
 
             if (!string.IsNullOrEmpty(ddlTextBoxType.SelectedValue)
-                && Convert.ToInt16(ddlTextBoxType.SelectedValue) == 9)
+                && Convert.ToInt16(ddlTextBoxType.SelectedValue) == (int)CFControlType.DateTime)
             {
                 IncludeJavaScript = @"jQuery(document).ready(function($) {
                         $('#" + tbxDefaultValue.ClientID + @"').datepicker({ dateFormat: '" + System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern.ToLower() + @"',  inline: true });
@@ -322,9 +322,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         });";
                 }
             }
-            else if (ddlFieldType.SelectedValue == "5"
+            else if (ddlFieldType.SelectedValue == FIELD_TYPES[(int)CFFieldType.SearchPanel].ToString()
                      && !string.IsNullOrEmpty(ddlSearchFields.SelectedValue)
-                     && Convert.ToInt16(ddlSearchFields.SelectedValue) == 301)
+                     && Convert.ToInt16(ddlSearchFields.SelectedValue) == (int)CFControlType.SearchField_NewsAuthorsOrGroups)
             {
                 IncludeJavaScript = " var treeDispose = \"" + tvAuthorAndGroupSelection.ClientID + "\"; ";
             }

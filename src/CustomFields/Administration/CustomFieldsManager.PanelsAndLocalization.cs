@@ -16,12 +16,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 {
     public partial class CustomFieldsManager : EvriRen.Modules.LanraVexnews.Library.AdminModuleBase
     {
-        private void ConfigureFieldPanels(bool e)
+        private void ConfigureFieldPanels(bool fromLoadedField)
         {
             lblMultiElementsMainInfo.Text = "";
 
 
-            if (e)
+            if (fromLoadedField)
             {
                 if (currentField.IsChilde)
                 {
@@ -66,7 +66,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             }
             else
             {
-                if (GetPageIndex() != 0)
+                if (GetCurrentFieldId() != 0)
                 {
                     if (currentField.IsChilde)
                     {
@@ -88,7 +88,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         }
                         else if (rblIsParentOrChilde.SelectedValue == Resources.StringTable.GetString(36))
                         {
-                            if (CustomFieldsDB.CheckIfMultiCFHasElements(GetPageIndex()))
+                            if (CustomFieldsDB.CheckIfMultiCFHasElements(GetCurrentFieldId()))
                             {
                                 lblMultiElementsMainInfo.Text = Localization.GetString(Resources.StringTable.GetString(10770), LocalResourceFile);
                                 lblMultiElementsMainInfo.CssClass = Resources.StringTable.GetString(5858);
@@ -109,7 +109,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                         {
                             ddlParentCFSelect.Enabled = true;
 
-                            if (CustomFieldsDB.CheckIfMultiCFHasElements(GetPageIndex()))
+                            if (CustomFieldsDB.CheckIfMultiCFHasElements(GetCurrentFieldId()))
                             {
                                 pnlIsChilde.Visible = true;
                                 pnlSelectParentID.Visible = true;
@@ -205,7 +205,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void lbLabelLocalization_Click(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0 && IsFieldLoaded)
+            if (GetCurrentFieldId() != 0 && IsMultiLanguage)
             {
                 pnlLabelLocalization.Visible = true;
                 ddlLabelSelectLanguage.Items.Clear();
@@ -214,11 +214,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 ddlLabelSelectLanguage.DataValueField = Resources.StringTable.GetString(5446);
                 ddlLabelSelectLanguage.DataBind();
                 lbLabelLocalization.Visible = false;
-                if (GetPageIndex() != 0)
+                if (GetCurrentFieldId() != 0)
                 {
                     if (ddlLabelSelectLanguage.SelectedValue != "")
                     {
-                        CustomFieldsDB.CFLabelLocalization labelLoc=   CustomFieldsDB.GetFieldLabelLocalization(GetPageIndex(), ddlLabelSelectLanguage.SelectedValue);
+                        CustomFieldsDB.CFLabelLocalization labelLoc=   CustomFieldsDB.GetFieldLabelLocalization(GetCurrentFieldId(), ddlLabelSelectLanguage.SelectedValue);
                         tbxLabelOfTheFeildLoc.Text = labelLoc.LabelValue;
                         tbxLabelHelpLoc.Text = labelLoc.LabelHelp;
                     }
@@ -228,11 +228,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         }
         protected void lbSaveLabelLocalization_Click(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0)
+            if (GetCurrentFieldId() != 0)
             {
                 if (ddlLabelSelectLanguage.SelectedValue != "")
                 {
-                    CustomFieldsDB.InsertUpdateFieldLabelLocalization(GetPageIndex(), ddlLabelSelectLanguage.SelectedValue, tbxLabelOfTheFeildLoc.Text, tbxLabelHelpLoc.Text);
+                    CustomFieldsDB.InsertUpdateFieldLabelLocalization(GetCurrentFieldId(), ddlLabelSelectLanguage.SelectedValue, tbxLabelOfTheFeildLoc.Text, tbxLabelHelpLoc.Text);
 
                     lblLabelLocalizationInfo.Text = Resources.StringTable.GetString(10840);
                     lblLabelLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
@@ -247,11 +247,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         }
         protected void ddlLabelSelectLanguage_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0)
+            if (GetCurrentFieldId() != 0)
             {
                 if (ddlLabelSelectLanguage.SelectedValue != "")
                 {
-                    CustomFieldsDB.CFLabelLocalization labelLoc = CustomFieldsDB.GetFieldLabelLocalization(GetPageIndex(), ddlLabelSelectLanguage.SelectedValue);
+                    CustomFieldsDB.CFLabelLocalization labelLoc = CustomFieldsDB.GetFieldLabelLocalization(GetCurrentFieldId(), ddlLabelSelectLanguage.SelectedValue);
                     tbxLabelOfTheFeildLoc.Text = labelLoc.LabelValue;
                     tbxLabelHelpLoc.Text = labelLoc.LabelHelp;
                 }
@@ -259,11 +259,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         }
         protected void lbDeleteLabelLocalization_Click(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0)
+            if (GetCurrentFieldId() != 0)
             {
                 if (ddlLabelSelectLanguage.SelectedValue != "")
                 {
-                    CustomFieldsDB.InsertUpdateFieldLabelLocalization(GetPageIndex(), ddlLabelSelectLanguage.SelectedValue, null, null);
+                    CustomFieldsDB.InsertUpdateFieldLabelLocalization(GetCurrentFieldId(), ddlLabelSelectLanguage.SelectedValue, null, null);
                     tbxLabelOfTheFeildLoc.Text = "";
                     tbxLabelHelpLoc.Text = "";
                     lblLabelLocalizationInfo.Text = Resources.StringTable.GetString(10856);
@@ -283,7 +283,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         protected void lbValidationLocalization_Click(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0 && IsFieldLoaded)
+            if (GetCurrentFieldId() != 0 && IsMultiLanguage)
             {
                 pnlValidationLocalization.Visible = true;
                 ddlValidationSelectLanguage.Items.Clear();
@@ -292,11 +292,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 ddlValidationSelectLanguage.DataValueField = Resources.StringTable.GetString(5446);
                 ddlValidationSelectLanguage.DataBind();
                 lbValidationLocalization.Visible = false;
-                if (GetPageIndex() != 0)
+                if (GetCurrentFieldId() != 0)
                 {
                     if (ddlValidationSelectLanguage.SelectedValue != "")
                     {
-                        tbxRequiredErrorMsgLoc.Text = CustomFieldsDB.GetFieldValidationLocalization(GetPageIndex(), ddlValidationSelectLanguage.SelectedValue);
+                        tbxRequiredErrorMsgLoc.Text = CustomFieldsDB.GetFieldValidationLocalization(GetCurrentFieldId(), ddlValidationSelectLanguage.SelectedValue);
                     }
                 }
                 upValidationLocalization.Update();
@@ -304,11 +304,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         }
         protected void lbSaveValidationLocalization_Click(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0)
+            if (GetCurrentFieldId() != 0)
             {
                 if (ddlValidationSelectLanguage.SelectedValue != "")
                 {
-                    CustomFieldsDB.InsertUpdateValidationLocalization(GetPageIndex(), ddlValidationSelectLanguage.SelectedValue, tbxRequiredErrorMsgLoc.Text);
+                    CustomFieldsDB.InsertUpdateValidationLocalization(GetCurrentFieldId(), ddlValidationSelectLanguage.SelectedValue, tbxRequiredErrorMsgLoc.Text);
 
                     lblValidationLocalizationInfo.Text = Resources.StringTable.GetString(10840);
                     lblValidationLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
@@ -323,21 +323,21 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         }
         protected void ddlValidationSelectLanguage_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0)
+            if (GetCurrentFieldId() != 0)
             {
                 if (ddlValidationSelectLanguage.SelectedValue != "")
                 {
-                    tbxRequiredErrorMsgLoc.Text = CustomFieldsDB.GetFieldValidationLocalization(GetPageIndex(), ddlValidationSelectLanguage.SelectedValue);
+                    tbxRequiredErrorMsgLoc.Text = CustomFieldsDB.GetFieldValidationLocalization(GetCurrentFieldId(), ddlValidationSelectLanguage.SelectedValue);
                 }
             }
         }
         protected void lbDeleteValidationLocalization_Click(object sender, EventArgs e)
         {
-            if (GetPageIndex() != 0)
+            if (GetCurrentFieldId() != 0)
             {
                 if (ddlValidationSelectLanguage.SelectedValue != "")
                 {
-                    CustomFieldsDB.InsertUpdateValidationLocalization(GetPageIndex(), ddlValidationSelectLanguage.SelectedValue, null);
+                    CustomFieldsDB.InsertUpdateValidationLocalization(GetCurrentFieldId(), ddlValidationSelectLanguage.SelectedValue, null);
                     tbxRequiredErrorMsgLoc.Text = "";
                     lblValidationLocalizationInfo.Text = Resources.StringTable.GetString(10856);
                     lblValidationLocalizationInfo.CssClass = Resources.StringTable.GetString(7476);
@@ -416,11 +416,11 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             }
         }
 
-        private void LoadParentCustomFields(int e)
+        private void LoadParentCustomFields(int customFieldId)
         {
 
             ddlFilterByCFParentID.Items.Clear();
-            DataSet ds = CustomFieldsDB.GetParentCustomFieldsByChildeCFID(e);
+            DataSet ds = CustomFieldsDB.GetParentCustomFieldsByChildeCFID(customFieldId);
             ddlFilterByCFParentID.Items.Add(new System.Web.UI.WebControls.ListItem(Resources.StringTable.GetString(8508), Resources.StringTable.GetString(36)));
             foreach (System.Data.DataRow _DR in ds.Tables[0].Rows)
             {
@@ -479,7 +479,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                   = (System.Web.UI.WebControls.DropDownList)sender;
             if (!string.IsNullOrEmpty(parentList.SelectedValue))
             {
-                DecimalDigitsSetting = System.Convert.ToInt32(parentList.SelectedValue);
+                ChildEditParentFieldId = System.Convert.ToInt32(parentList.SelectedValue);
                 BindChildParentElements();
             }
             

@@ -126,7 +126,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("RangeSearchStepInteger", tbRangeSearchStepInteger.Text.ToString().ToLower())
+                                new System.Xml.Linq.XElement("RangeSearchStepInteger", tbRangeSearchStepInteger.Text.ToLower())
                         ));
 
                         break;

@@ -80,7 +80,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
             if (isUpdate)
             {
-                currentField = CustomFieldsDB.GetCustomField(GetPageIndex());
+                currentField = CustomFieldsDB.GetCustomField(GetCurrentFieldId());
                 if (currentField == null)
                 {
                     lblSaveInfo.Text = "ErrorColdNotFindEntity.ErrorMessage";  
@@ -117,7 +117,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             }
 
             currentField.IsRequired = cbRequired.Checked;
-            currentField.ValidationType = (int)Convert.ToInt16(ddlValidationType.SelectedValue);
+            currentField.ValidationType = Convert.ToInt16(ddlValidationType.SelectedValue);
             currentField.RegularExpression = tbxRegularExpression.Text;
             currentField.ValidationErrorMsg = tbxRequiredErrorMsg.Text;
             currentField.ValidationFocusOnError = true;
@@ -200,7 +200,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                             break;
                         case CFControlType.Money:
-                            if (ddlMoneyDefSelect.SelectedValue != "0")
+                            if (ddlMoneyDefSelect.SelectedValue != ZERO)
                             {
                                 if (string.IsNullOrEmpty(tbxDefaultValue.Text))
                                 {
@@ -509,7 +509,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                     InsertResult = CustomFieldsDB.InsertCustomField(currentField);
                     if (InsertResult > 0)
                     {
-                        UpdateProperTabModuleIDField(InsertResult);
+                        SetCurrentFieldId(InsertResult);
 
                         currentField.CustomFieldID = InsertResult;
 
@@ -583,7 +583,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 if (rblIsParentOrChilde.SelectedValue == "childField")
                 {
                     currentField.IsChilde = true;
-                    if (ddlParentCFSelect.SelectedValue != null && ddlParentCFSelect.SelectedValue != "0")
+                    if (ddlParentCFSelect.SelectedValue != null && ddlParentCFSelect.SelectedValue != ZERO)
                     {
                         currentField.CommonDataID = null;
                     }

@@ -29,7 +29,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         #region Conditional Update Panel Support
 
-        protected void btnRemoveSortDields_Click(object sender, EventArgs e)
+        protected void btnRemoveSortFields_Click(object sender, EventArgs e)
         {
 
             if (listSortFields.SelectedIndex == -1)

@@ -259,7 +259,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         private Dictionary<string, Locale> Locales;
 
-        private Dictionary<string, Locale> GetLocales2()
+        private Dictionary<string, Locale> GetLocales()
         {
             return Locales;
         }
@@ -272,14 +272,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
         #region ModuleSessionId
 
-        // read and save Session ID as part of the Page ViewState
-        private int GetPageIndex()
+        // read and save the id of the custom field being edited as part of the Page ViewState
+        private int GetCurrentFieldId()
         {
             if (ViewState["_sessionID"] == null) { ViewState["_sessionID"] = 0; } // create the session id "0" if not present
             return (int)ViewState["_sessionID"];
         }
 
-        private void SetPageIndex(int value)
+        private void SetCurrentFieldId(int value)
         {
             ViewState["_sessionID"] = value;
         }
@@ -287,15 +287,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         // the form now edits the custom field with this id (0: a new field)
         private void ResetFields(int customFieldId)
         {
-            SetPageIndex(customFieldId);
+            SetCurrentFieldId(customFieldId);
             if (customFieldId == 0)
                 currentField = new CustomFieldsController.CustomField();
-        }
-
-        // the field just inserted is the one the form edits from now on
-        private void UpdateProperTabModuleIDField(int customFieldId)
-        {
-            SetPageIndex(customFieldId);
         }
 
         private static int CompareListItemTexts(ListItem x, ListItem y)
@@ -308,28 +302,28 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         #region Page Public variables
 
         PageType CurrentPageType;
-        bool IsFieldLoaded;
+        bool IsMultiLanguage;
         List<ListItem> LanguageItems = new List<ListItem>();
         CustomFieldsController.CustomField currentField = new CustomFieldsController.CustomField();
         List<ListItem> ParentElementItems = new List<ListItem>();
-        Dictionary<string, string> AsagEuijf;
+        Dictionary<string, string> QueryParameters;
         Comparison<ListItem> AscendingItemComparison;
-        string ControlTitle;
+        string DatePickerCulture;
 
         Dictionary<string, string> viewsAndControlKeys;
         bool AdminNoSkinUrl;
         XDocument ScriptDocument;
 
-        int PageSizeSetting = -1;
-        int SortIndex;
-        string SelectedParentKey;
+        int ElementEditRowIndex = -1;
+        int ElementLastRowIndex;
+        string ElementLanguageCode;
         int ChildEditRowIndex = -1;
         int ChildLastRowIndex;
-        string ChildPendingParentValue;
+        string ChildLanguageCode;
         int OrderByEditRowIndex = -1;
         int OrderByLastSelectedRowIndex;
-        string CurrentLanguageCode;
-        int DecimalDigitsSetting;
+        string OrderByLanguageCode;
+        int ChildEditParentFieldId;
 
         #endregion
 
@@ -372,7 +366,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 
                 switch (currentField.ControlTypeID)
                 {
-                    case 20: // drop down list
+                    case (int)CFControlType.DropDownList:
                         {
                             pnlMultiControlElements.Visible = true;
                             string selectedValue = Resources.StringTable.GetString(36);
@@ -403,7 +397,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             gvMultiControlElements.DataBind();
                             break;
                         }
-                    case 21: // radio button list
+                    case (int)CFControlType.RadioButtonList:
                         {
                             pnlMultiControlElements.Visible = true;
                             string selectedValue = Resources.StringTable.GetString(36);
@@ -433,7 +427,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                                 pnlRadioButtonListDefault.Visible = true;
                             break;
                         }
-                    case 23: // check box list
+                    case (int)CFControlType.CheckBoxList:
                         {
                             pnlMultiControlElements.Visible = true;
                             List<string> selectedValues = new List<string>();
@@ -487,7 +481,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
             ddlParentCFSelect.Items.Clear();
             ddlParentCFSelect.Items.Add(new ListItem(Resources.StringTable.GetString(136), Resources.StringTable.GetString(36)));
 
-            DataSet parentFields = CustomFieldsDB.GetCustomFieldsByControlType(PortalId, controlTypeId, GetPageIndex());
+            DataSet parentFields = CustomFieldsDB.GetCustomFieldsByControlType(PortalId, controlTypeId, GetCurrentFieldId());
             if (parentFields.Tables[0].Rows.Count > 0)
             {
                 foreach (DataRow row in parentFields.Tables[0].Rows)
