@@ -72,7 +72,7 @@ namespace LanraVexNews.CustomFields.Tests
             NewField("1", "3").Set("tbxCustomFieldName", "Bottles").Set("tbxToken", "BOTTLES").Check("cbIsSearchable", true).Post("cbIsSearchable")
                 .Set("tbRangeSearchStepInteger", "6").Click("btnSaveField");
 
-            Assert.Equal("true", Options("CONTACT").Element("ConvertFromString").Value);
+            Assert.Equal("true", Options("CONTACT").Element("OpenLinkInNewWindow").Value);
             Assert.Equal("true", Options("TASTING").Element("ShowTimePicker").Value);
             Assert.Equal("6", Options("BOTTLES").Element("RangeSearchStepInteger").Value);
             Assert.Equal("on", new Browser().Open("mmid=2&cfid=" + FieldId("CONTACT")).Value("cbHyperLinkOpenLinkInNewWindow"));

@@ -235,9 +235,9 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 if ((e.Row.RowState != DataControlRowState.Edit & e.Row.RowState != (DataControlRowState.Alternate | DataControlRowState.Edit)))
                 {
 
-                    LinkButton ebut = (LinkButton)e.Row.FindControl("btnEdit");
-                    if (ebut != null)
-                        ebut.Visible = true;
+                    LinkButton lbEditItem = (LinkButton)e.Row.FindControl("btnEdit");
+                    if (lbEditItem != null)
+                        lbEditItem.Visible = true;
                 }
 
                 if (GetCurrentFieldId() != 0 & IsMultiLanguage)

@@ -75,8 +75,8 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
 						break;
 
 					case CFControlType.EmailAddress:
-                        if (currentField.Options != null && currentField.Options.Root.Element("ConvertFromString") != null)
-						    cbHyperLinkOpenLinkInNewWindow.Checked = Convert.ToBoolean(currentField.Options.Root.Element("ConvertFromString").Value);
+                        if (currentField.Options != null && currentField.Options.Root.Element("OpenLinkInNewWindow") != null)
+						    cbHyperLinkOpenLinkInNewWindow.Checked = Convert.ToBoolean(currentField.Options.Root.Element("OpenLinkInNewWindow").Value);
 						break;
 
 					case CFControlType.SearchField_NewsDates:

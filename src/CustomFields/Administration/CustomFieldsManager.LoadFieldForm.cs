@@ -508,20 +508,14 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         private void BindAuthorTree(int portalId)
         {
             tvAuthorAndGroupSelection.Nodes.Clear();
-            int currentPortalId = PortalId;
-            int currentModuleId = ModuleId;
-            bool filterFlag = false;
-            bool groupFlag = true;
-            int selectedId = -1;
 
             List<int> idFilter = new List<int>();
             idFilter.Add(-1);
 
-            DataSet authorScheme;
-            authorScheme = NewsDataDB.GetAuthorMenuScheme(currentPortalId, currentModuleId,
-                                                          filterFlag,
-                                                          groupFlag,
-                                                          selectedId, idFilter);
+            DataSet authorScheme = NewsDataDB.GetAuthorMenuScheme(PortalId, ModuleId,
+                                                          filterFlag: false,
+                                                          groupFlag: true,
+                                                          selectedId: -1, idFilter: idFilter);
             TreeNode groupNode = new TreeNode();
             bool insideGroup = false;
 

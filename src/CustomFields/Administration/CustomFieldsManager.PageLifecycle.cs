@@ -191,7 +191,6 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 titleOfControle = Localization.GetString("titleOfControle", base.LocalResourceFile);
                 searchableOptions = Localization.GetString("searchableOptions", base.LocalResourceFile);
                 orderableTitle = Localization.GetString("orderableTitle", base.LocalResourceFile);
-                orderableTitle = Localization.GetString("orderableTitle", base.LocalResourceFile);
                 specificOptions = Localization.GetString("specificOptions", base.LocalResourceFile);
 
                 NameValueCollection query = HttpUtility.ParseQueryString(Request.QueryString.ToString());

@@ -188,7 +188,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                             new System.Xml.Linq.XElement(
                                 "settings",
                                 new System.Xml.Linq.XAttribute("mode", "1.0"),
-                                new System.Xml.Linq.XElement("ConvertFromString", cbHyperLinkOpenLinkInNewWindow.Checked)                               
+                                new System.Xml.Linq.XElement("OpenLinkInNewWindow", cbHyperLinkOpenLinkInNewWindow.Checked)                               
                         ));
 
                         break;

@@ -246,7 +246,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         protected string specificOptions;
         protected string labelLocalization;
 
-        #region Page/object moduleSessionID/ResetModuleSessionID variables
+        #region Page and application objects
 
         protected DefaultProfile Profile { get { return (DefaultProfile)Context.Profile; } }
         protected ASP.global_asax ApplicationInstance { get { return (ASP.global_asax)Context.ApplicationInstance; } } 
@@ -270,12 +270,12 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         }
         #endregion
 
-        #region ModuleSessionId
+        #region Id of the edited custom field
 
         // read and save the id of the custom field being edited as part of the Page ViewState
         private int GetCurrentFieldId()
         {
-            if (ViewState["_sessionID"] == null) { ViewState["_sessionID"] = 0; } // create the session id "0" if not present
+            if (ViewState["_sessionID"] == null) { ViewState["_sessionID"] = 0; } // 0 (a new field) if not present
             return (int)ViewState["_sessionID"];
         }
 
