@@ -270,11 +270,7 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
                 fields.Add(new ListItem(cfitem.Name, cfitem.Id.ToString()));
             }
 
-            if (AscendingItemComparison == null)
-            {
-                AscendingItemComparison = new Comparison<ListItem>(CompareListItemTexts);
-            }
-            fields.Sort(AscendingItemComparison);
+            fields.Sort(CompareListItemTexts);
 
             ddlSortFieldBy.Items.Clear();
             ddlSortFieldBy.DataSource = fields;

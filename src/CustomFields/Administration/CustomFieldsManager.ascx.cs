@@ -307,7 +307,6 @@ namespace EvriRen.Modules.LanraVexNews.CustomFields.Administration
         CustomFieldsController.CustomField currentField = new CustomFieldsController.CustomField();
         List<ListItem> ParentElementItems = new List<ListItem>();
         Dictionary<string, string> QueryParameters;
-        Comparison<ListItem> AscendingItemComparison;
         string DatePickerCulture;
 
         Dictionary<string, string> viewsAndControlKeys;
